@@ -1,4 +1,3 @@
-using BRAND;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

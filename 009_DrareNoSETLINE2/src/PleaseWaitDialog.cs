@@ -1,0 +1,109 @@
+using System;
+using System.Drawing;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace DrareNo.SETLINE2
+{
+	/// <summary>
+	/// A small box telling the user to wait. Execute runs the work on a worker thread (STA, with
+	/// the caller's cultures) while the box is shown modally over its owner, and returns when the
+	/// work ends; an exception thrown by the work is thrown again to the caller. Built without
+	/// work, the box is only shown and closed by its caller.
+	/// </summary>
+	public class PleaseWaitDialog : Form
+	{
+		private readonly ParameterizedThreadStart work;
+		private readonly Form owner;
+		private Exception failure;
+		private bool done;
+
+		public PleaseWaitDialog(ParameterizedThreadStart work, string text, Form owner)
+			: this(text, owner)
+		{
+			this.work = work;
+		}
+
+		public PleaseWaitDialog(string text, Form owner)
+		{
+			this.owner = owner;
+			Label label = new Label();
+			label.Text = text;
+			label.Dock = DockStyle.Fill;
+			label.TextAlign = ContentAlignment.MiddleCenter;
+			ProgressBar bar = new ProgressBar();
+			bar.Style = ProgressBarStyle.Marquee;
+			bar.Dock = DockStyle.Bottom;
+			Controls.Add(label);
+			Controls.Add(bar);
+			Text = Application.ProductName;
+			ClientSize = new Size(300, 80);
+			FormBorderStyle = FormBorderStyle.FixedDialog;
+			ControlBox = false;
+			ShowInTaskbar = false;
+			StartPosition = owner != null ? FormStartPosition.CenterParent : FormStartPosition.CenterScreen;
+			Owner = owner;
+		}
+
+		public void Execute()
+		{
+			Execute(null);
+		}
+
+		public void Execute(object arg)
+		{
+			Thread worker = new Thread(delegate()
+			{
+				try
+				{
+					work(arg);
+				}
+				catch (Exception e)
+				{
+					failure = e;
+				}
+				lock (this)
+				{
+					done = true;
+					if (IsHandleCreated)
+					{
+						BeginInvoke(new MethodInvoker(CloseIfShown));
+					}
+				}
+			});
+			worker.SetApartmentState(ApartmentState.STA);
+			worker.CurrentCulture = Thread.CurrentThread.CurrentCulture;
+			worker.CurrentUICulture = Thread.CurrentThread.CurrentUICulture;
+			worker.IsBackground = true;
+			worker.Start();
+			ShowDialog(owner);
+			worker.Join();
+			Dispose();
+			if (failure != null)
+			{
+				ExceptionDispatchInfo.Capture(failure).Throw();
+			}
+		}
+
+		protected override void OnShown(EventArgs e)
+		{
+			base.OnShown(e);
+			lock (this)
+			{
+				if (done)
+				{
+					Close();
+				}
+			}
+		}
+
+		private void CloseIfShown()
+		{
+			if (Visible)
+			{
+				Close();
+			}
+		}
+	}
+}

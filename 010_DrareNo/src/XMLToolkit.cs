@@ -58,7 +58,7 @@ namespace DrareNo
             {
                 // if the attribute is not set
                 // use tag content as filename
-                filename = input.ReadContentAsString();
+                filename = input.ReadElementContentAsString();
             }
 
             return filename;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using framework;
 
 namespace DrareNo.SETLINE2 {
 	/// <summary>

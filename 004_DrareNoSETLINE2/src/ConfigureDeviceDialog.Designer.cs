@@ -1,5 +1,3 @@
-using framework;
-
 namespace DrareNo.SETLINE2 {
     partial class ConfigureDeviceDialog {
         private System.ComponentModel.IContainer components = null;

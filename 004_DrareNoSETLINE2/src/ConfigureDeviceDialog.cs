@@ -142,18 +142,20 @@ namespace DrareNo.SETLINE2 {
       // closing.
       isClosing = true;
 
-      // Commit always runs, even when StartTransaction or a panel throws; the error is shown and
-      // closing goes ahead.
+      // Commit runs once the transaction has started, even when a panel throws; the error is shown
+      // and closing goes ahead.
       if (this.DialogResult == DialogResult.OK) {
+        bool started = false;
         try {
           this.testDevice.StartTransaction();
+          started = true;
           ApplyModifications();
         }
         catch (Exception ex) {
           MessageBox.Show(ex.Message, ex.GetType().Name, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
         finally {
-          testDevice.CommitTransaction();
+          if (started) testDevice.CommitTransaction();
         }
       }
       else if (e.CloseReason == CloseReason.UserClosing) {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DrareNo.SETLINE2.Activities;
 
 namespace DrareNo.SETLINE2
 {

@@ -88,20 +88,20 @@ namespace DrareNo.SETLINE2
             // Manufacturer and ProductDesignation are abstract and are read here, before the
             // derived constructor body has run, so overrides must not depend on fields set in the
             // derived constructor.
-            StateProperty = new InteractiveObjectState ( this, "Device.State", isReadOnly: true );
+            StateProperty = new InteractiveObjectState ( this, "Device.State", readOnly: true );
             StateProperty.Description = InteractiveObjectResources.StatePropertyDescription;
-            ManufacturerProperty = new InteractiveString ( this, "Device.Manufacturer", isReadOnly: true, value: Manufacturer );
+            ManufacturerProperty = new InteractiveString ( this, "Device.Manufacturer", readOnly: true, defaultValue: Manufacturer );
             ManufacturerProperty.Description = InteractiveObjectResources.ManufacturerPropertyDescription;
-            ProductDesignationProperty = new InteractiveString ( this, "Device.Product", isReadOnly: true, value: ProductDesignation );
+            ProductDesignationProperty = new InteractiveString ( this, "Device.Product", readOnly: true, defaultValue: ProductDesignation );
             ProductDesignationProperty.Description = InteractiveObjectResources.ProductDesignationPropertyDescription;
             // The default display name combines both abstract strings, e.g. "Acme" and "X1" give
             // "Acme - X1".
-            DisplayNameProperty = new InteractiveString ( this, "Device.DisplayName", isReadOnly: false, value: Manufacturer + " - " + ProductDesignation );
+            DisplayNameProperty = new InteractiveString ( this, "Device.DisplayName", readOnly: false, defaultValue: Manufacturer + " - " + ProductDesignation );
             DisplayNameProperty.Description = InteractiveObjectResources.DisplayNamePropertyDescription;
             Add ( "Object.Name", DisplayNameProperty );
-            AliasProperty = new InteractiveString ( this, "Device.Alias", isReadOnly: false, value: ProductDesignation );
+            AliasProperty = new InteractiveString ( this, "Device.Alias", readOnly: false, defaultValue: ProductDesignation );
             AliasProperty.Description = InteractiveObjectResources.AliasPropertyDescription;
-            OnlineProperty = new InteractiveBoolean ( this, "Device.Online", isReadOnly: false, value: false );
+            OnlineProperty = new InteractiveBoolean ( this, "Device.Online", readOnly: false, defaultValue: false );
             // Subscribing here means every write to OnlineProperty connects or disconnects,
             // whether it comes from GoOnline, the Online setter or ClearState.
             OnlineProperty.PropertyWritten += OnlinePropertyWritten;
@@ -111,18 +111,18 @@ namespace DrareNo.SETLINE2
             PicturesProperty = new InteractiveList.PictureList ( this, "Device.Pictures" );
             PicturesProperty.Description = InteractiveObjectResources.PicturesPropertyDescription;
             Add ( "Object.Pictures", PicturesProperty );
-            EnablePollingProperty = new InteractiveBoolean ( this, "Device.Polling", isReadOnly: false, value: false );
+            EnablePollingProperty = new InteractiveBoolean ( this, "Device.Polling", readOnly: false, defaultValue: false );
             EnablePollingProperty.Description = InteractiveObjectResources.EnablePollingPropertyDescription;
             EnablePollingProperty.PropertyWritten += EnablePollingProperty_PropertyWritten;
             // The timeout is in milliseconds as passed to WaitOne in LockTransaction, so 60000
             // waits one minute; the cast to int there overflows for values above int.MaxValue.
             LockTransactionTimeout = new InteractiveDecimal (
-                device: this,
+                io: this,
                 name: "Device.LockTransactionTimeout",
-                isReadOnly: false,
-                value: 60000,
-                min: 0,
-                max: Decimal.MaxValue
+                readOnly: false,
+                defaultValue: 60000,
+                defaultMin: 0,
+                defaultMax: Decimal.MaxValue
             );
         }
 

@@ -108,10 +108,7 @@ namespace DrareNo.SETLINE2
 					}
 					break;
 				case IOStateLevels.ERROR:
-					// The error branch also clears the error list itself; Contains is then false,
-					// so the key is added again and reported as changed even if it was already an
-					// error.
-					changed = ResetSilently(key, true, true, true);
+					changed = ResetSilently(key, true, true, false);
 					if (!errorKeys.Contains(key))
 					{
 						errorKeys.Add(key);

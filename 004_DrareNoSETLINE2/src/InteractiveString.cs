@@ -1,5 +1,4 @@
 using System;
-using DrareNo.SETLINE2.Activities;
 namespace DrareNo.SETLINE2
 {	
 	/// <summary>

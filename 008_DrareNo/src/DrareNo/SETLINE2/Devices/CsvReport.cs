@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using System.Drawing;
-using DrareNo.Resources.Generic.Report;
+using Generic.Report;
 using DrareNo.SETLINE2.Devices;
 using System.Windows.Forms;
 using System.IO;
@@ -41,11 +41,11 @@ namespace DrareNo.SETLINE2.Devices
 			using (FileStream fs = File.Open(path, FileMode.Create, FileAccess.Write))
 			using (StreamWriter sw = new StreamWriter(fs, Encoding.UTF8))
 			{
-				sw.WriteLine("{0}{1}{2}", m_traduction.diverse(Trad.miscellaneous.title_label), CSV_SEPARATOR, ReportTitle);
-				sw.WriteLine("{0}{1}{2}", m_traduction.diverse(Trad.miscellaneous.maopenspace), CSV_SEPARATOR, ReportSubTitle);
-				sw.WriteLine("{0}{1}{2}", m_traduction.diverse(Trad.miscellaneous.date), CSV_SEPARATOR, ReportDate);
-				sw.WriteLine("{0}{1}{2}", m_traduction.diverse(Trad.miscellaneous.time), CSV_SEPARATOR, ReportTime);
-				sw.WriteLine("{0}{1}{2}", m_traduction.diverse(Trad.miscellaneous.operator_name), CSV_SEPARATOR, OperatorName);
+				sw.WriteLine("{0}{1}{2}", m_traduction.diverse(Trad.miscellaneous.TITLE), CSV_SEPARATOR, ReportTitle);
+				sw.WriteLine("{0}{1}{2}", m_traduction.diverse(Trad.miscellaneous.SUB_TITLE), CSV_SEPARATOR, ReportSubTitle);
+				sw.WriteLine("{0}{1}{2}", m_traduction.diverse(Trad.miscellaneous.DATE), CSV_SEPARATOR, ReportDate);
+				sw.WriteLine("{0}{1}{2}", m_traduction.diverse(Trad.miscellaneous.TIME), CSV_SEPARATOR, ReportTime);
+				sw.WriteLine("{0}{1}{2}", m_traduction.diverse(Trad.miscellaneous.OPERATOR), CSV_SEPARATOR, OperatorName);
 				sw.WriteLine(ReportIntroduction);
 				sw.WriteLine();
 				ProduceTables(sw);
@@ -177,14 +177,14 @@ namespace DrareNo.SETLINE2.Devices
 			{
 				string path = Path.Combine(dir, file);
 				this.ProduceReport(path);
-				StateProperty.Set(IOStateLevels.info, IOStateKeys.reportgeneration, "Report exported to " + path);
+				StateProperty.Set(IOStateLevels.NORMAL, IOStateKeys.EXPORT_TO_FILE, "Report exported to " + path);
 				return path;
 			}
 			catch (Exception ex)
 			{
 				// The state is set to error before rethrowing, so callers still see the original
 				// exception.
-				StateProperty.Set(IOStateLevels.error, IOStateKeys.reportgeneration, ex.Message);
+				StateProperty.Set(IOStateLevels.ERROR, IOStateKeys.EXPORT_TO_FILE, ex.Message);
 				throw;
 			}
 		}

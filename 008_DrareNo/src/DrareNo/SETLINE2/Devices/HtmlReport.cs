@@ -4,6 +4,9 @@ using System.IO;
 using System.Windows.Forms;
 using TRANSLATIONS;
 using System.Text;
+using WebBrowser = HtmlDom.WebBrowser;
+using HtmlDocument = HtmlDom.HtmlDocument;
+using HtmlElement = HtmlDom.HtmlElement;
 
 namespace DrareNo.SETLINE2.Devices
 {
@@ -191,8 +194,8 @@ namespace DrareNo.SETLINE2.Devices
         private WebBrowser ProduceReport()
         {
             WebBrowser browser = new WebBrowser();
-            // Navigating to about:blank creates the Document so it can be written to. Document may
-            // still be null if navigation has not completed, since nothing waits for it here.
+            // The Document comes from the HtmlDom stand-in, so it can be written to at once, with
+            // or without a browser engine behind the control.
             browser.Navigate("about:blank");
             // The skeleton supplies the head, stylesheet and an empty body, which the elements
             // below are appended to.
@@ -241,11 +244,11 @@ namespace DrareNo.SETLINE2.Devices
 				{
 					browser.Print();
 				}
-                StateProperty.Set(IOStateLevels.INFORMATION, IOStateKeys.REPORTING, "Report exported to printer");
+                StateProperty.Set(IOStateLevels.NORMAL, IOStateKeys.EXPORT_TO_PRINTER, "Report exported to printer");
 			}
 			catch (Exception e)
 			{
-				StateProperty.Set(IOStateLevels.ERROR, IOStateKeys.REPORTING, e.Message);
+				StateProperty.Set(IOStateLevels.ERROR, IOStateKeys.EXPORT_TO_PRINTER, e.Message);
 			}
 		}
 
@@ -278,12 +281,12 @@ namespace DrareNo.SETLINE2.Devices
 				string content = doctype + browser.Document.Body.Parent.OuterHtml;
 				sw.Write(content);
 
-                StateProperty.Set(IOStateLevels.INFORMATION, IOStateKeys.DATA_EXPORT, "Report exported to " + filePath);
+                StateProperty.Set(IOStateLevels.NORMAL, IOStateKeys.EXPORT_TO_FILE, "Report exported to " + filePath);
 				return filePath;
 			}
 			catch (Exception e)
 			{
-				StateProperty.Set(IOStateLevels.ERROR, IOStateKeys.DATA_EXPORT, e.Message);
+				StateProperty.Set(IOStateLevels.ERROR, IOStateKeys.EXPORT_TO_FILE, e.Message);
 				// The error is recorded and then rethrown, so the caller still sees the failure;
 				// the printer export, by contrast, swallows errors.
 				throw;
@@ -346,7 +349,7 @@ namespace DrareNo.SETLINE2.Devices
 					ReportValue column = headerRow[i];
 
 					HtmlElement columnElement = doc.CreateElement("TH");
-					columnElement.InnerText = column.Title;
+					if (column != null) columnElement.InnerText = column.Title;
 
 					/* colspan if needed */
 					int colspan = 0;

@@ -265,23 +265,23 @@ namespace DrareNo.SETLINE2.Devices
         {
             // Only black, red, blue and green are recognised, ignoring case; any other name, or
             // none, gives black.
-            BaseColor baseColor = BaseColor.BLACK;
+            BaseColor baseColor = new BaseColor(0, 0, 0);
             if (!string.IsNullOrEmpty(color))
             {
                 color = color.Trim().ToLower();
                 switch (color)
                 {
                     case "black":
-                        baseColor = BaseColor.BLACK;
+                        baseColor = new BaseColor(0, 0, 0);
                         break;
                     case "red":
-                        baseColor = BaseColor.RED;
+                        baseColor = new BaseColor(255, 0, 0);
                         break;
                     case "blue":
-                        baseColor = BaseColor.BLUE;
+                        baseColor = new BaseColor(0, 0, 255);
                         break;
                     case "green":
-                        baseColor = BaseColor.GREEN;
+                        baseColor = new BaseColor(0, 255, 0);
                         break;
                 }
             }
@@ -472,10 +472,9 @@ namespace DrareNo.SETLINE2.Devices
                     ReportValue column = headerRow[i];
 
                     PdfPCell cellHeader = new PdfPCell();
-                    // A null entry in headerRow is never read here, because the colspan step below
-                    // always jumps past nulls that follow a real header. A null in position 0
-                    // would throw.
-                    cellHeader.AddElement(MakeParagraph(column.Title, "ReportTableHeader", false));
+                    // Nulls that follow a real header are jumped by the colspan step below; a null
+                    // that leads a row (under a header placed a level higher) gives an empty cell.
+                    if (column != null) cellHeader.AddElement(MakeParagraph(column.Title, "ReportTableHeader", false));
 
                     /* colspan if needed */
                     int colspan = 0;
@@ -607,7 +606,9 @@ namespace DrareNo.SETLINE2.Devices
 
             public MyPageEventHandler() : base()
             {
-                imageHeader = Image.GetInstance(DrareNo.BrandManager.GetBitmap("reportHeader"), BaseColor.WHITE);
+                MemoryStream png = new MemoryStream();
+                DrareNo.BrandManager.GetBitmap("reportHeader").Save(png, System.Drawing.Imaging.ImageFormat.Png);
+                imageHeader = Image.GetInstance(png.ToArray());
             }
 
             public Image ImageHeader

@@ -6,8 +6,6 @@ using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
 using System.Diagnostics.CodeAnalysis;
-using DrareNo.VelreNo.System.Diagnostics;
-using DrareNo.SETLINE2.Translations;
 
 namespace DrareNo.SETLINE2.Chart
 {
@@ -600,14 +598,14 @@ namespace DrareNo.SETLINE2.Chart
                         // Screen Y grows downward, so the value is subtracted from PaintBottom:
                         // ViewStart sits at the bottom edge.
                         int y = PaintBottom - (int)((cp.Y - axis.ViewStart) * yFactorToScreen);
-                        // Blank points are kept in the cache so cache index j still matches
-                        // SelectedPoints[j]. SelectClosestChart relies on this to map bestPoint
-                        // back to the real point.
+                        // Blank points are kept and every point is appended in order (not
+                        // sorted-inserted), so cache index j matches SelectedPoints[j].
+                        // SelectClosestChart relies on this to map bestPoint back to the real point.
                         if (cp.IsBlank) {
-                            selectionCache[i].AddBlankSilently(x, y);
+                            selectionCache[i].InsertPointSilently(j, new ChartPoint(x, y, true));
                         }
                         else {
-                            selectionCache[i].AddPointSilently(x, y);
+                            selectionCache[i].InsertPointSilently(j, new ChartPoint(x, y));
                         }
                     }
                 }
@@ -756,10 +754,32 @@ namespace DrareNo.SETLINE2.Chart
                 int x1 = Math.Min(left, right);
                 int x2 = Math.Max(left, right);
                 switch (band.FillMethod) {
-                    // Vertical bands only support the BETWEEN_SLIDERS fill mode; any other mode
-                    // throws.
+                    // For vertical bands "above" means right of the slider (higher X) and "below"
+                    // left of it.
                     case ChartBand.FillMethods.BETWEEN_SLIDERS:
                         g.FillRectangle(band.Brush, x1, 0, x2 - x1, this.Height);
+                        break;
+                    case ChartBand.FillMethods.ABOVE_AND_BELOW_SLIDERS:
+                        g.FillRectangle(band.Brush, 0, 0, x1, this.Height);
+                        g.FillRectangle(band.Brush, x2, 0, this.Width - x2, this.Height);
+                        break;
+                    case ChartBand.FillMethods.ABOVE_TOP_SLIDER:
+                        g.FillRectangle(band.Brush, x2, 0, this.Width - x2, this.Height);
+                        break;
+                    case ChartBand.FillMethods.ABOVE_SLIDER1:
+                        g.FillRectangle(band.Brush, left, 0, this.Width - left, this.Height);
+                        break;
+                    case ChartBand.FillMethods.ABOVE_SLIDER2:
+                        g.FillRectangle(band.Brush, right, 0, this.Width - right, this.Height);
+                        break;
+                    case ChartBand.FillMethods.BELOW_BOTTOM_SLIDER:
+                        g.FillRectangle(band.Brush, 0, 0, x1, this.Height);
+                        break;
+                    case ChartBand.FillMethods.BELOW_SLIDER1:
+                        g.FillRectangle(band.Brush, 0, 0, left, this.Height);
+                        break;
+                    case ChartBand.FillMethods.BELOW_SLIDER2:
+                        g.FillRectangle(band.Brush, 0, 0, right, this.Height);
                         break;
                     default:
                         throw new Exception(String.Format(

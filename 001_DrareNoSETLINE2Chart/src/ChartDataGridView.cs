@@ -388,8 +388,12 @@ namespace DrareNo.SETLINE2.Chart
 					// last. Row headers are numbered from 1.
 					if (index < dataGridView1.RowCount && index != dataGridView1.NewRowIndex)
 					{
-						dataGridView1[0,index].Value = p.X;
-						dataGridView1[1,index].Value = p.Y;
+						// Mono raises CellValueChanged on every set (.NET only on a change), which
+						// loops back here through OnChartPointUpdated: only changed values are set.
+						if (!p.X.Equals(dataGridView1[0,index].Value))
+							dataGridView1[0,index].Value = p.X;
+						if (!p.Y.Equals(dataGridView1[1,index].Value))
+							dataGridView1[1,index].Value = p.Y;
 					}
 					else
 					{
@@ -693,6 +697,9 @@ namespace DrareNo.SETLINE2.Chart
         {
             if (disposing)
             {
+                // Mono's DataGridView removes its rows while disposing: unhook first, so that
+                // does not remove the chart's points.
+                DisableEvents();
                 if (components != null)
                 {
                     components.Dispose();

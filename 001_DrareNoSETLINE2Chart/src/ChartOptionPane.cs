@@ -1,5 +1,3 @@
-using DrareNo.ToolKit;
-
 namespace DrareNo.SETLINE2.Chart
 {
 	/// <summary>

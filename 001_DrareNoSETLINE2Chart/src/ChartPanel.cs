@@ -140,7 +140,7 @@ namespace DrareNo.SETLINE2.Chart
 		{
 			this.panel2 = new System.Windows.Forms.Panel();
 			this.panel1 = new System.Windows.Forms.Panel();
-			this.ribbon1 = new DrareNo.SETLINE2.Chart.Ribbon();
+			this.ribbon1 = new DrareNo.Ribbon();
 			this.SuspendLayout();
 			// 
 			// panel2

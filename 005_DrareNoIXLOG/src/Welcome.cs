@@ -13,7 +13,6 @@ using DrareNo.SETLINE2;
 using System.Xml;
 using System.Text.RegularExpressions;
 using DrareNo.SETLINE2.Devices;
-using IXLOGbase;
 
 
 namespace DrareNo.IXLOG

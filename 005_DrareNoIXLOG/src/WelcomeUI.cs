@@ -18,7 +18,6 @@ using DrareNo.SETLINE2.Devices;
 using DrareNo.SETLINE2.Devices.AutoDetectHelper;
 using System.Text;
 using TRANSLATIONS;
-using IXLOGbase;
 using RawColor = System.Drawing.Color;
 
 

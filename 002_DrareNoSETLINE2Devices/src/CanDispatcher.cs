@@ -87,7 +87,7 @@ namespace DrareNo.SETLINE2.Devices
 				txDataTable.Rows.Add(r);
 			}
 			r["ID"] = identifier.ToString("X");
-			r["Data"] = data.ToHexaString();
+			r["Data"] = Toolkit.ToHexaString(data);
 			r["When"] = Now;
 
 			return true;
@@ -115,7 +115,7 @@ namespace DrareNo.SETLINE2.Devices
 				rxDataTable.Rows.Add(r);
 			}
 			r["ID"] = identifier.ToString("X");
-			r["Data"] = data.ToHexaString();
+			r["Data"] = Toolkit.ToHexaString(data);
 			r["When"] = Now;
 
 			return result;

@@ -162,10 +162,15 @@ namespace DrareNo.SETLINE2.Devices
 		protected override void XMLTags(string dstFile, StreamWriter output)
 		{
 			base.XMLTags(dstFile, output);
+			output.WriteLine(String.Format("<server port=\"{0}\" />", ServerPortProperty.Value));
 		}
 
 		protected override void XMLTag(string srcFile, XmlReader input)
 		{
+			if (input.Name == "server")
+			{
+				ImportAttribute(input, "port", ServerPortProperty);
+			}
 			base.XMLTag(srcFile, input);
 		}
 

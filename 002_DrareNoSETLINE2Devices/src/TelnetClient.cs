@@ -234,7 +234,7 @@ namespace DrareNo.SETLINE2.Devices
 					case TelnetOptions.Echo: this.EchoEnabledProperty.Write(false); break;
 					case TelnetOptions.SuppressGoAhead: this.GoAheadEnabledProperty.Write(false); break;
 					default:
-						throw new UnsupportedFeatureException(String.Format("TELNET option {0} cannot be enabled", oneByte[0]));
+						throw new UnsupportedFeatureException(String.Format("TELNET option {0} cannot be disabled", oneByte[0]));
 				}
 			}
 			else

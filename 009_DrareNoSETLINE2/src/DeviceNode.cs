@@ -85,8 +85,8 @@ namespace DrareNo.SETLINE2
             String imageKey = "StateNormal";
             switch (stateData.State)
             {
-                case IOStateLevels.Warning:  imageKey = "StateWarning"; break;
-                case IOStateLevels.Error:    imageKey = "StateError"; break;
+                case IOStateLevels.WARNING:  imageKey = "StateWarning"; break;
+                case IOStateLevels.ERROR:    imageKey = "StateError"; break;
             }
             
             ChangeImageKey(imageKey);

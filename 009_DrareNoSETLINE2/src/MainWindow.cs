@@ -14,7 +14,6 @@ using System.IO;
 using System.Globalization;
 
 using SL2_ITF;
-using FTDI;
 
 namespace DrareNo.SETLINE2
 {
@@ -151,9 +150,9 @@ namespace DrareNo.SETLINE2
 
 		private void saveWorkspaceToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			// The label shows "[ no file ]" when no workspace is loaded. File.Exists is false for
-			// that text, so saving falls back to Save As.
-			string filename = fileStatusLabel.Text;
+			// FileStatus is null when no workspace is loaded. File.Exists is false for null, so
+			// saving falls back to Save As.
+			string filename = FileStatus;
 			if (!File.Exists(filename))
 			{
 				// sauvegarde des configurations as
@@ -241,7 +240,7 @@ namespace DrareNo.SETLINE2
 
 		void tabControl1_Selecting(object sender, TabControlCancelEventArgs e)
 		{
-			ActivityTab tab = tabControl1.SelectedTab as ActivityTab;
+			ActivityTab tab = e.TabPage as ActivityTab;
 
 			// Only the activity being left is asked. If it is not safe to switch, the switch goes
 			// ahead only when the delegate answers Yes.
@@ -253,7 +252,7 @@ namespace DrareNo.SETLINE2
 
 					if (!current.Activity.IsActivitySafeToSwitch)
 					{
-						DialogResult really = this.currentAskIfActivityIsSafeToSwitchDelegate(current.Activity, tab.Activity);
+						DialogResult really = this.currentAskIfActivityIsSafeToSwitchDelegate(current.Activity, tab == null ? null : tab.Activity);
 						if (really != DialogResult.Yes)
 						{
 							e.Cancel = true;
@@ -358,7 +357,7 @@ namespace DrareNo.SETLINE2
 
 			foreach (Activity a in list)
 			{
-				if (a is IWorkspaceEventsListener)
+				if (a is IWorkspaceEventsListener && workspace != null)
 				{
 					workspace.RemoveWorkspaceEventsListener((IWorkspaceEventsListener) a);
 				}
@@ -559,7 +558,7 @@ namespace DrareNo.SETLINE2
 
 			tabControl1.TabPages.Add(tab);
 
-			if (a is IWorkspaceEventsListener)
+			if (a is IWorkspaceEventsListener && workspace != null)
 			{
 				workspace.AddWorkspaceEventsListener((IWorkspaceEventsListener) a);
 			}
@@ -584,7 +583,10 @@ namespace DrareNo.SETLINE2
 		{
 			if (!a.TiedToAnObject)
 			{
-				workspace.Remove(a);
+				if (workspace != null)
+				{
+					workspace.Remove(a);
+				}
 				a.Dispose();
 			}
 			CloseActivity(a);
@@ -682,7 +684,7 @@ namespace DrareNo.SETLINE2
 		public ScriptDashboard CreateScriptDashboard()
 		{
 			// refuser si le tableau de bord est déjà ouvert
-			List<Activity> ads = workspace.FindActivities("script_dashboard", null);
+			List<Activity> ads = workspace.FindActivities(null, ScriptDashboard.ACTIVITY_NAME);
 			if (ads.Count > 0)
 			{
 				ScriptDashboard sd = (ScriptDashboard)ads[0];
@@ -988,7 +990,7 @@ namespace DrareNo.SETLINE2
                 // The label and the recent list are updated only after the copy has succeeded.
                 File.Copy(temp, path, true);
 
-                fileStatusLabel.Text = path;
+                FileStatus = path;
 
 				UpdateMostRecentlyUsedWorkspaces(path);
 			}
@@ -1118,7 +1120,7 @@ namespace DrareNo.SETLINE2
 				Activity a = null;
 
 				// "welcome" entries are skipped, because SaveOpenedActivities never writes a
-				// Welcome activity.
+				// Welcome activity. A CAN dispatcher page is reopened from its device.
 				switch (t)
 				{
 					case "lcd_stream": 
@@ -1131,7 +1133,14 @@ namespace DrareNo.SETLINE2
                         a = new ModbusMaster(); 
                         break;
 					case "welcome": 
+                    case "can_dispatcher": 
                         continue; 
+                    case "stream_sink": 
+                        a = new StreamSink(); 
+                        break;
+                    case "dummy_activity": 
+                        a = new DummyActivity(); 
+                        break;
                     case "script_editor": 
                         a = new ScriptEditor(); 
                         break;
@@ -1333,13 +1342,13 @@ namespace DrareNo.SETLINE2
 				// shows the connected text with the count and inverted colours, for example "(3)".
 				if (value == 0)
 				{
-					onlineStatusLabel.Text = string.Format("[ {0} ]", m_traduction.diverse(TRANSLATIONS.Trad.miscellaneous.APP_DISCO));
+					onlineStatusLabel.Text = string.Format("[ {0} ]", m_traduction.diverse(TRANSLATIONS.Trad.miscellaneous.OFFLINE));
 					onlineStatusLabel.ForeColor = Control.DefaultForeColor;
 					onlineStatusLabel.BackColor = Control.DefaultBackColor;
 				}
 				else
 				{
-					onlineStatusLabel.Text = string.Format("[ {0} ({1}) ]", m_traduction.diverse(TRANSLATIONS.Trad.miscellaneous.APP_CONNECT), value);
+					onlineStatusLabel.Text = string.Format("[ {0} ({1}) ]", m_traduction.diverse(TRANSLATIONS.Trad.miscellaneous.ONLINE), value);
 					onlineStatusLabel.ForeColor = Control.DefaultBackColor;
 					onlineStatusLabel.BackColor = Control.DefaultForeColor;
 				}

@@ -1,7 +1,6 @@
 using DrareNo;
 using DrareNo.SETLINE2;
 using DrareNo.SETLINE2.Devices;
-using Setline2;
 using SL2_ITF;
 using System;
 using System.Collections.Generic;
@@ -42,6 +41,14 @@ namespace DrareNo.SETLINE2
         private List<IWorkspaceEventsListener> listeners = new List<IWorkspaceEventsListener>();
 
         private TreeNode previouslySelectedNode = null;
+
+        /// <summary>
+        /// The window holding this workspace.
+        /// </summary>
+        private MainWindow MainWindow
+        {
+            get { return (MainWindow)FindForm(); }
+        }
 
         #region --- Visual Initialization ---
         /// <summary>
@@ -121,6 +128,10 @@ namespace DrareNo.SETLINE2
             foreach (TreeNode tn in devicesTreeRoot.Nodes.Cast<TreeNode>().ToList())
             {
                 RemoveDeviceNodes(tn);
+            }
+            foreach (Activity a in FindActivities())
+            {
+                Remove(a);
             }
         }
 
@@ -540,6 +551,10 @@ namespace DrareNo.SETLINE2
         {
             TreeNode match = FindTreeNodeByContent(a);
             ActivityNode fn = (ActivityNode)match;
+            if (fn == null)
+            {
+                return;
+            }
             a.TitleChanged -= fn.OnActivityTitleChanged;
             RemoveNode(match);
         }
@@ -919,6 +934,8 @@ namespace DrareNo.SETLINE2
     private void treeView1_RightClick(object sender, MouseEventArgs mea)
     {
         TreeNode tn = treeView1.GetNodeAt(mea.X, mea.Y);
+        // The menu handlers act on the selected node, so the right-clicked node is selected.
+        treeView1.SelectedNode = tn;
         // The remove item is hidden on the devices root so the root itself cannot be removed, and
         // shown again for device folders. Folders under the files root get no menu.
         if (tn == devicesTreeRoot)
@@ -1155,7 +1172,7 @@ namespace DrareNo.SETLINE2
             DeviceNode dn = (DeviceNode)child;
             dn.Dispose();
         }
-        tn.Remove();
+        RemoveNode(tn);
     }
 
     private void removeToolStripMenuItem1_Click(object sender, EventArgs e)

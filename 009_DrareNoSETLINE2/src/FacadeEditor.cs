@@ -4,13 +4,8 @@ using System.IO;
 using System.Collections.Generic;
 using System.Xml;
 using System.Resources;
-using DrareNo.SL2.SL2CoreDomain;
-using DrareNo.DEVICES.Interfaces;
 using System.Xml.Schema;
-using DrareNo.TOOLK.Utils;
-using DrareNo.TOOLK.Serialization;
 
-using DrareNo.SCRIPT.ITF;
 
 namespace DrareNo.SETLINE2
 {

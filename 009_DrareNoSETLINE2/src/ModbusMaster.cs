@@ -234,6 +234,9 @@ namespace DrareNo.SETLINE2
 				}
 				while(this._runThread_);
 			}
+			catch
+			{
+			}
 			finally
 			{
 				this.Connection.GoOffline(serialMonitorId);
@@ -243,14 +246,14 @@ namespace DrareNo.SETLINE2
 
 		private void OnMasterStarted()
 		{
-            // Invoke blocks this worker thread until the UI thread has ticked the box.
-            this.modbusMasterUI.Invoke(new MethodInvoker(delegate { modbusMasterUI.startStopCeckBoxh.Checked = true;}));
+            // BeginInvoke does not wait for the UI thread, which may be blocked in StopMaster's Join.
+            this.modbusMasterUI.BeginInvoke(new MethodInvoker(delegate { modbusMasterUI.startStopCeckBoxh.Checked = true;}));
             console.Status = "Running.";
 		}
 
 		private void OnMasterStopped()
 		{
-            this.modbusMasterUI.Invoke(new MethodInvoker(delegate { modbusMasterUI.startStopCeckBoxh.Checked = false; }));
+            this.modbusMasterUI.BeginInvoke(new MethodInvoker(delegate { modbusMasterUI.startStopCeckBoxh.Checked = false; }));
         }
 
 		/// <summary>

@@ -3,12 +3,6 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Windows.Forms;
 using System.IO;
-using DrareNo.TOOLKIT;
-using DrareNo.FTDI;
-using DrareNo.DEVICES;
-using DrareNo.BRAND;
-using DrareNo.SCRIPT_ITF;
-using DrareNo.TRANSLATIONS;
 
 namespace DrareNo.SETLINE2
 {

@@ -447,7 +447,7 @@ namespace DrareNo.SETLINE2
 
 			try
 			{
-				console.StateProperty.Set(IOStateLevels.Busy, IOStateKeys.Script, "script running");
+				console.StateProperty.Set(IOStateLevels.WARNING, IOStateKeys.SCRIPT_RUNNING, "script running");
 
 				IOList ioList = new IOList(interactiveObjects);
 
@@ -457,13 +457,13 @@ namespace DrareNo.SETLINE2
 
 				if (results.Errors.Count > 0)
 				{
-					console.StateProperty.Set(IOStateLevels.Error, IOStateKeys.Script, "A compilation error occured");
+					console.StateProperty.Set(IOStateLevels.ERROR, IOStateKeys.SCRIPT_RUNNING, "A compilation error occured");
 					console.SetException("A compilation error occured");
 				}
 			}
 			catch (Exception ex)
 			{
-				console.StateProperty.Set(IOStateLevels.Error, IOStateKeys.Script, ex.Message);
+				console.StateProperty.Set(IOStateLevels.ERROR, IOStateKeys.SCRIPT_RUNNING, ex.Message);
 				console.SetException(ex.Message);
 				console.SetDebug(ex.ToString());
 			}
@@ -490,7 +490,7 @@ namespace DrareNo.SETLINE2
 
 			try
 			{
-				console.StateProperty.Set(IOStateLevels.Busy, IOStateKeys.Script, "script running");
+				console.StateProperty.Set(IOStateLevels.WARNING, IOStateKeys.SCRIPT_RUNNING, "script running");
 
 				IOList ioList = new IOList(interactiveObjects);
 
@@ -500,7 +500,7 @@ namespace DrareNo.SETLINE2
 
 				if (results.Errors.Count > 0)
 				{
-					console.StateProperty.Set(IOStateLevels.Error, IOStateKeys.Script, "A compilation error occured");
+					console.StateProperty.Set(IOStateLevels.ERROR, IOStateKeys.SCRIPT_RUNNING, "A compilation error occured");
 					console.SetException("A compilation error occured");
 					return;
 				}
@@ -512,7 +512,7 @@ namespace DrareNo.SETLINE2
 
 				if (scriptInterface == null)
 				{
-					console.StateProperty.Set(IOStateLevels.Error, IOStateKeys.Script, "ScriptInterface not implemented");
+					console.StateProperty.Set(IOStateLevels.ERROR, IOStateKeys.SCRIPT_RUNNING, "ScriptInterface not implemented");
 					console.SetException("ScriptInterface not implemented");
 					return;
 				}
@@ -538,11 +538,11 @@ namespace DrareNo.SETLINE2
 					scriptInterface.Initialize(ioList, InstanceTitle, this.scriptFile);
 					scriptInterface.Run(ioList);
 
-					console.StateProperty.Set(IOStateLevels.OK, IOStateKeys.Script, "Ready");
+					console.StateProperty.Set(IOStateLevels.NORMAL, IOStateKeys.SCRIPT_RUNNING, "Ready");
 				}
 				catch (Exception ex)
 				{
-					console.StateProperty.Set(IOStateLevels.Error, IOStateKeys.Script, ex.Message);
+					console.StateProperty.Set(IOStateLevels.ERROR, IOStateKeys.SCRIPT_RUNNING, ex.Message);
 					console.SetException(ex.Message);
 					console.SetDebug(ex.ToString());
 
@@ -557,7 +557,7 @@ namespace DrareNo.SETLINE2
 			}
 			catch (Exception ex)
 			{
-				console.StateProperty.Set(IOStateLevels.Error, IOStateKeys.Script, ex.Message);
+				console.StateProperty.Set(IOStateLevels.ERROR, IOStateKeys.SCRIPT_RUNNING, ex.Message);
 				console.SetException(ex.Message);
 				console.SetDebug(ex.ToString());
 			}

@@ -54,7 +54,8 @@ namespace DrareNo.SETLINE2
     {
       get
       {
-        return this.interactiveString.Value;
+        // Never null: Mono cannot create the window of a control whose text is null.
+        return this.interactiveString.Value ?? string.Empty;
       }
       set
       {

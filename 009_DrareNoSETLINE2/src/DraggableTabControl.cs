@@ -106,28 +106,23 @@ namespace DrareNo
 			dragged = e.Button == MouseButtons.Left ? TabAt(e.Location) : null;
 		}
 
+		/// <summary>
+		/// While the left button holds a tab, the tab takes the place of the tab under the pointer.
+		/// </summary>
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
 			base.OnMouseMove(e);
-			if (dragged != null && e.Button == MouseButtons.Left && TabAt(e.Location) != dragged)
+			TabPage target = TabAt(e.Location);
+			if (dragged != null && e.Button == MouseButtons.Left && target != null && target != dragged)
 			{
-				DoDragDrop(dragged, DragDropEffects.Move);
-				dragged = null;
+				MoveTab(dragged, TabPages.IndexOf(target));
 			}
 		}
 
-		protected override void OnDragOver(DragEventArgs e)
+		protected override void OnMouseUp(MouseEventArgs e)
 		{
-			base.OnDragOver(e);
-			if (dragged != null)
-			{
-				e.Effect = DragDropEffects.Move;
-				TabPage target = TabAt(PointToClient(new Point(e.X, e.Y)));
-				if (target != null && target != dragged)
-				{
-					MoveTab(dragged, TabPages.IndexOf(target));
-				}
-			}
+			base.OnMouseUp(e);
+			dragged = null;
 		}
 	}
 }

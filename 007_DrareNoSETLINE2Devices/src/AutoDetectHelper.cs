@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
-using DrareNo.ModbusToolkit;
+using static DrareNo.ModbusToolkit;
 using DrareNo.SETLINE2;
 
 namespace DrareNo.SETLINE2.Devices

@@ -52,20 +52,20 @@ namespace DrareNo.SETLINE2.Devices
 			// The property stores an index into AvailableInputCalibers, not a caliber value, so
 			// the default of zero selects the first entry; that array must be non-empty for this
 			// to resolve.
-			InputCaliberProperty = new InteractiveDecimal(parentDevice, m_traduction.calibers(Trad.caliber.name), false, DefaultInputCaliber); // parentDevice because with GlobalInputType it may change
-			InputCaliberProperty.Description = m_traduction.calibers(Trad.caliber.description);
+			InputCaliberProperty = new InteractiveDecimal(parentDevice, m_traduction.calibers(Trad.caliber.CALIBER), false, DefaultInputCaliber); // parentDevice because with GlobalInputType it may change
+			InputCaliberProperty.Description = m_traduction.calibers(Trad.caliber.CALIBER_DESC);
 			InputCaliberProperty.PropertyUpdated += new EventHandler(InputCaliberProperty_PropertyUpdated);
 
 			// Created with a default of false, so the higher display limit stays read-only until a
 			// transformer is enabled.
-			HasExternalTransformerProperty = new InteractiveBoolean(parentDevice, m_traduction.inputs(Trad.input.use_external_transformer), false, false); // parentDevice because with GlobalInputType it may change
-			HasExternalTransformerProperty.Description = m_traduction.inputs(Trad.input.use_external_transformer_description);
+			HasExternalTransformerProperty = new InteractiveBoolean(parentDevice, m_traduction.inputs(Trad.input.HASTRANSFORMER), false, false); // parentDevice because with GlobalInputType it may change
+			HasExternalTransformerProperty.Description = m_traduction.inputs(Trad.input.HASTRANSFORMER_DESC);
 			HasExternalTransformerProperty.PropertyUpdated += new EventHandler(HasExternalTransformerProperty_PropertyUpdated);
 
 			// Also an index, into AvailableFrequencyRanges; the constructor does not subscribe to
 			// updates here, so a range change does not raise OnCaliberChanged in this class.
-			FrequencyRangeProperty = new InteractiveDecimal(parentDevice, m_traduction.inputs(Trad.input.frequency), false, DefaultFrequencyRange); // parentDevice because with GlobalInputType it may change
-			FrequencyRangeProperty.Description = m_traduction.inputs(Trad.input.frequency_description);
+			FrequencyRangeProperty = new InteractiveDecimal(parentDevice, m_traduction.inputs(Trad.input.FREQUENCYRANGE), false, DefaultFrequencyRange); // parentDevice because with GlobalInputType it may change
+			FrequencyRangeProperty.Description = m_traduction.inputs(Trad.input.FREQUENCYRANGE_DESC);
 		}
 
 		/// <summary>

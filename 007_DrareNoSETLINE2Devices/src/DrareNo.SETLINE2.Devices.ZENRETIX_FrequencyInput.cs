@@ -34,8 +34,8 @@ namespace DrareNo.SETLINE2.Devices
 		{
 			// As in the alternating input, this stores an index into AvailableFrequencyRanges, and
 			// zero selects the first range.
-			FrequencyRangeProperty = new InteractiveDecimal(parentDevice, m_traduction.inputs(Trad.input.frequency), false, DefaultFrequencyRange); // parentDevice because with GlobalInputType it may change
-			FrequencyRangeProperty.Description = m_traduction.inputs(Trad.input.frequency_description);
+			FrequencyRangeProperty = new InteractiveDecimal(parentDevice, m_traduction.inputs(Trad.input.FREQUENCYRANGE), false, DefaultFrequencyRange); // parentDevice because with GlobalInputType it may change
+			FrequencyRangeProperty.Description = m_traduction.inputs(Trad.input.FREQUENCYRANGE_DESC);
 			// For this input the frequency range is the caliber, so changing it must raise
 			// OnCaliberChanged.
 			FrequencyRangeProperty.PropertyUpdated += new EventHandler(FrequencyRangeProperty_PropertyUpdated);

@@ -554,7 +554,7 @@ namespace DrareNo.SETLINE2.Devices
                         string yValue = dgv[1, e.RowIndex].FormattedValue as string;
                         if (string.IsNullOrEmpty(yValue))
                         {
-                            string error = m_traduction.inputs(TRANSLATIONS.Trad.input.missingComponent);
+                            string error = m_traduction.inputs(TRANSLATIONS.Trad.input.PLEASE_EDIT_X_VALUE_FIRST);
                             string message = string.Format(error, YTitle);
                             dgv.Rows[e.RowIndex].ErrorText = message;
                         }
@@ -572,7 +572,7 @@ namespace DrareNo.SETLINE2.Devices
                         string xValue = dgv[0, e.RowIndex].FormattedValue as string;
                         if (string.IsNullOrEmpty(xValue))
                         {
-                            string error = m_traduction.inputs(TRANSLATIONS.Trad.input.missingComponent);
+                            string error = m_traduction.inputs(TRANSLATIONS.Trad.input.PLEASE_EDIT_X_VALUE_FIRST);
                             string message = string.Format(error, XTitle);
                             dgv.Rows[e.RowIndex].ErrorText = message;
                         }
@@ -597,7 +597,7 @@ namespace DrareNo.SETLINE2.Devices
                 // at the same time as its row.
                 if (value < min || value > max)
                 {
-                    string error = m_traduction.inputs(TRANSLATIONS.Trad.input.valueNotInRange);
+                    string error = m_traduction.inputs(TRANSLATIONS.Trad.input.PLEASE_TYPE_BETWEEN_X_AND_Y);
                     string message = string.Format(error, min, max);
                     dgv[e.ColumnIndex, e.RowIndex].ErrorText = message;
                 }

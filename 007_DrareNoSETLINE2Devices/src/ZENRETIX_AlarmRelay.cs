@@ -540,21 +540,21 @@ namespace DrareNo.SETLINE2.Devices
             this.alarmId = id;
             m_traduction = new TRANSLATIONS.Trad(System.Threading.Thread.CurrentThread.CurrentUICulture);
 
-            RelayMemorizingProperty = new TSL2.InteractiveBoolean(parent, m_traduction.alarms((TRANSLATIONS.Trad.alarm.alarm_relay_memory)), false, false);
-            RelayMemorizingProperty.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.alarm_relay_memory_desc));
+            RelayMemorizingProperty = new TSL2.InteractiveBoolean(parent, m_traduction.alarms((TRANSLATIONS.Trad.alarm.RELAY_MEMORISING)), false, false);
+            RelayMemorizingProperty.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.RELAY_MEMORISING_DESC));
 
-            AlarmMemorizingProperty = new TSL2.InteractiveBoolean(parent, m_traduction.alarms((TRANSLATIONS.Trad.alarm.alarm_memory)), false, false);
-            AlarmMemorizingProperty.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.alarm_memory_desc));
+            AlarmMemorizingProperty = new TSL2.InteractiveBoolean(parent, m_traduction.alarms((TRANSLATIONS.Trad.alarm.ALARM_MEMORISING)), false, false);
+            AlarmMemorizingProperty.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.ALARM_MEMORISING_DESC));
             AlarmMemorizingProperty.PropertyUpdated += AlarmMemorizingProperty_PropertyUpdated;
             // Runs the handler once at construction, so the relay memory starts read-only to match
             // the alarm memory's initial false value. RelayMemorizingProperty has to exist before
             // this call, which is why it is created first.
             AlarmMemorizingProperty.OnPropertyUpdated();
-            LedLogicProperty = new TSL2.InteractiveBoolean(parent, m_traduction.alarms((TRANSLATIONS.Trad.alarm.led)), false, true);
-            LedLogicProperty.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.led_desc));
+            LedLogicProperty = new TSL2.InteractiveBoolean(parent, m_traduction.alarms((TRANSLATIONS.Trad.alarm.LED_LOGIC)), false, true);
+            LedLogicProperty.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.LED_LOGIC_DESC));
 
-            RelayLogicProperty = new TSL2.InteractiveBoolean(parent, m_traduction.alarms((TRANSLATIONS.Trad.alarm.relay_type)), false, true);
-            RelayLogicProperty.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.relay_type_config));
+            RelayLogicProperty = new TSL2.InteractiveBoolean(parent, m_traduction.alarms((TRANSLATIONS.Trad.alarm.RELAY_LOGIC)), false, true);
+            RelayLogicProperty.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.RELAY_LOGIC_DESC));
 
             // assigned analogue input
             InputAssignmentProperty = new TSL2.InteractiveDecimal(parentDevice, TRAD.GetString("ZENRETIX_ALARM_ASSIGNED_TO"), false, DefaultInputAssignment);
@@ -562,12 +562,12 @@ namespace DrareNo.SETLINE2.Devices
             InputAssignmentProperty.PropertyUpdated += InputAssignmentProperty_PropertyUpdated;
 
             // Trigger mode
-            TriggerModeProperty = new TSL2.InteractiveDecimal(parentDevice, m_traduction.alarms((TRANSLATIONS.Trad.alarm.trigger_mode)), false, DefaultTriggerMode);
-            TriggerModeProperty.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.trigger_mode_desc));
+            TriggerModeProperty = new TSL2.InteractiveDecimal(parentDevice, m_traduction.alarms((TRANSLATIONS.Trad.alarm.TRIGGER_MODE)), false, DefaultTriggerMode);
+            TriggerModeProperty.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.TRIGGER_MODE_DESC));
 
             // "Trigger on ruptrure" property
-            TriggerOnRuptureProperty = new TSL2.InteractiveBoolean(parent, m_traduction.alarms((TRANSLATIONS.Trad.alarm.trigger_on_rupture)), false, false);
-            TriggerOnRuptureProperty.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.trigger_on_rupture_desc));
+            TriggerOnRuptureProperty = new TSL2.InteractiveBoolean(parent, m_traduction.alarms((TRANSLATIONS.Trad.alarm.TRIGGER_ONRUPTURE)), false, false);
+            TriggerOnRuptureProperty.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.TRIGGER_ONRUPTURE_DESC));
 
             // "Trigger on simulation" property
             TriggerOnSimulationProperty = new TSL2.InteractiveBoolean(parent, "Trigger on simu.", false, false);
@@ -582,39 +582,39 @@ namespace DrareNo.SETLINE2.Devices
             TriggerOnGrossValueProperty.IsSupported = false;
 
             // Activation property
-            RelayStateProperty = new TSL2.InteractiveBoolean(parent, m_traduction.alarms((TRANSLATIONS.Trad.alarm.relay_state)), IsRelayStatePropertyReadOnly, false);
+            RelayStateProperty = new TSL2.InteractiveBoolean(parent, m_traduction.alarms((TRANSLATIONS.Trad.alarm.RELAY_STATE)), IsRelayStatePropertyReadOnly, false);
 
             // Alarm state
-            AlarmStateProperty = new TSL2.InteractiveBoolean(parent, m_traduction.alarms((TRANSLATIONS.Trad.alarm.alarm_state)), true, false);
+            AlarmStateProperty = new TSL2.InteractiveBoolean(parent, m_traduction.alarms((TRANSLATIONS.Trad.alarm.ALARM_STATE)), true, false);
             AlarmStateProperty.PropertyUpdated += AlarmStateProperty_PropertyUpdated;
 
             // Alarm memorized state
-            MemorizedAlarmStateProperty = new TSL2.InteractiveBoolean(parent, m_traduction.alarms((TRANSLATIONS.Trad.alarm.memorized_alarm_state)), false, false);
+            MemorizedAlarmStateProperty = new TSL2.InteractiveBoolean(parent, m_traduction.alarms((TRANSLATIONS.Trad.alarm.ALARM_STATE_MEMORISED)), false, false);
             MemorizedAlarmStateProperty.PropertyUpdated += MemorizedAlarmStateProperty_PropertyUpdated;
 
             // Threshold 1
-            AlarmThreshold1Property = new ScalableInputValue(this, m_traduction.alarms((TRANSLATIONS.Trad.alarm.alarm_main_threshold)), false, DefaultThreshold, DefaultLowerLimit, DefaultHigherLimit);
-            AlarmThreshold1Property.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.alarm_return_threshold));
+            AlarmThreshold1Property = new ScalableInputValue(this, m_traduction.alarms((TRANSLATIONS.Trad.alarm.THRESHOLD1)), false, DefaultThreshold, DefaultLowerLimit, DefaultHigherLimit);
+            AlarmThreshold1Property.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.THRESHOLD_DESC));
 
             // Threshold 2
-            AlarmThreshold2Property = new ScalableInputValue(this, m_traduction.alarms((TRANSLATIONS.Trad.alarm.alarm_main_threshold_2)), false, DefaultThreshold, DefaultLowerLimit, DefaultHigherLimit);
-            AlarmThreshold2Property.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.alarm_return_threshold));
+            AlarmThreshold2Property = new ScalableInputValue(this, m_traduction.alarms((TRANSLATIONS.Trad.alarm.THRESHOLD2)), false, DefaultThreshold, DefaultLowerLimit, DefaultHigherLimit);
+            AlarmThreshold2Property.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.THRESHOLD_DESC));
 
             // Activation Delay
-            OnDelayProperty = new ScalableValue(parentDevice, m_traduction.alarms((TRANSLATIONS.Trad.alarm.on_delay)), false, 0, MinimumDelay, MaximumDelay);
-            OnDelayProperty.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.on_delay_desc));
+            OnDelayProperty = new ScalableValue(parentDevice, m_traduction.alarms((TRANSLATIONS.Trad.alarm.DELAY_ON)), false, 0, MinimumDelay, MaximumDelay);
+            OnDelayProperty.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.DELAY_ON_DESC));
 
             // Alarm Off Delay
-            OffDelayProperty = new ScalableValue(parentDevice, m_traduction.alarms((TRANSLATIONS.Trad.alarm.off_delay)), false, 0, MinimumDelay, MaximumDelay);
-            OffDelayProperty.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.off_delay_desc));
+            OffDelayProperty = new ScalableValue(parentDevice, m_traduction.alarms((TRANSLATIONS.Trad.alarm.DELAY_OFF)), false, 0, MinimumDelay, MaximumDelay);
+            OffDelayProperty.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.DELAY_OFF_DESC));
 
             // Hysteresis type
-            HysteresisTypeProperty = new TSL2.InteractiveDecimal(parentDevice, m_traduction.alarms((TRANSLATIONS.Trad.alarm.hysteresis_type)), false, DefaultHysteresisType);
-            HysteresisTypeProperty.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.hysteresis_type_desc));
+            HysteresisTypeProperty = new TSL2.InteractiveDecimal(parentDevice, m_traduction.alarms((TRANSLATIONS.Trad.alarm.HYSTERESIS_TYPE)), false, DefaultHysteresisType);
+            HysteresisTypeProperty.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.HYSTERESIS_TYPE_DESC));
 
             // Hysteresis amplitude
-            HysteresisAmplitudeProperty = new ScalableInputValue(this, m_traduction.alarms((TRANSLATIONS.Trad.alarm.hysteresis_amplitude)), false, 0, DefaultLowerLimit, DefaultHigherLimit);
-            HysteresisAmplitudeProperty.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.hysteresis_amplitude_desc));
+            HysteresisAmplitudeProperty = new ScalableInputValue(this, m_traduction.alarms((TRANSLATIONS.Trad.alarm.HYSTERESIS_AMPLITUDE)), false, 0, DefaultLowerLimit, DefaultHigherLimit);
+            HysteresisAmplitudeProperty.Description = m_traduction.alarms((TRANSLATIONS.Trad.alarm.HYSTERESIS_AMPLITUDE_DESC));
 
             // re-update the input assignment property,
             // now that properties are defined
@@ -1037,7 +1037,7 @@ namespace DrareNo.SETLINE2.Devices
                     case Triggers.ABOVE_THRESHOLD:
                         Parent.AddConfigRow_ForcedValue(tbl, category, 
                             TRAD.GetString("RLY_THRESHOLD"), AlarmThreshold1Property.Value.ToString(), 
-                            m_traduction.alarms((TRANSLATIONS.Trad.alarm.alarm_return_threshold)));
+                            m_traduction.alarms((TRANSLATIONS.Trad.alarm.THRESHOLD_DESC)));
                         break;
                     case Triggers.WITHIN_BAND:
                     case Triggers.OUTSIDE_BAND:

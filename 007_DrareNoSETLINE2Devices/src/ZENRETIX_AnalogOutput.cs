@@ -78,19 +78,19 @@ namespace DrareNo.SETLINE2.Devices
 
             #region OutputValue*
             OutputValueProperty = new ScalableOutputValue(this,
-                m_traduction.outputs(TRANSLATIONS.Trad.output.capteur),
+                m_traduction.outputs(TRANSLATIONS.Trad.output.OUTPUT_VALUE),
                 true,
 
                 0, 0, 110);
 
             OutputValueMinimumProperty = new ScalableOutputValue(this,
-                m_traduction.outputs(TRANSLATIONS.Trad.output.min_real_value),
+                m_traduction.outputs(TRANSLATIONS.Trad.output.OUTPUT_MIN_VALUE),
                 true,
 
                 0, 0, 110);
 
             OutputValueMaximumProperty = new ScalableOutputValue(this,
-                m_traduction.outputs(TRANSLATIONS.Trad.output.max_real_value),
+                m_traduction.outputs(TRANSLATIONS.Trad.output.OUTPUT_MAX_VALUE),
                 true,
 
                 0, 0, 110);
@@ -100,10 +100,10 @@ namespace DrareNo.SETLINE2.Devices
             // The caliber is stored as a decimal index into AvailableCalibers; CaliberIndex and
             // Caliber cast it to int.
             OutputCaliberProperty = new InteractiveDecimal(parentDevice,
-                m_traduction.calibers(TRANSLATIONS.Trad.caliber.CALIBRES),
+                m_traduction.calibers(TRANSLATIONS.Trad.caliber.OUTPUT_CALIBER),
                 false, DefaultOutputCaliber);
 
-            OutputCaliberProperty.Description = m_traduction.calibers(TRANSLATIONS.Trad.caliber.definir_calibres);
+            OutputCaliberProperty.Description = m_traduction.calibers(TRANSLATIONS.Trad.caliber.OUTPUT_CALIBER_DESC);
             // Subscribed before the dependent properties below exist, so an update raised before
             // the constructor ends would dereference null fields.
             OutputCaliberProperty.PropertyUpdated += OutputCaliberProperty_PropertyUpdated;
@@ -112,84 +112,84 @@ namespace DrareNo.SETLINE2.Devices
             // indexes AvailableCalibers, so an overriding AvailableCalibers must already answer
             // here, during base construction.
             OutputLowerCaliberProperty = new ScalableOutputValue(this,
-                m_traduction.outputs(TRANSLATIONS.Trad.output.calibre_min),
+                m_traduction.outputs(TRANSLATIONS.Trad.output.CALIBER_LOWER),
                 false,
 
                 DefaultLowerCaliber, DefaultLowerCaliber, DefaultHigherCaliber);
 
             OutputLowerCaliberProperty.OutputScales = OutputCaliberScales;
-            OutputLowerCaliberProperty.Description = m_traduction.outputs(TRANSLATIONS.Trad.output.enter_the_min_value);
+            OutputLowerCaliberProperty.Description = m_traduction.outputs(TRANSLATIONS.Trad.output.CALIBER_LOWER_DESC);
 
             OutputHigherCaliberProperty = new ScalableOutputValue(this,
-                m_traduction.outputs(TRANSLATIONS.Trad.output.calibre_max),
+                m_traduction.outputs(TRANSLATIONS.Trad.output.CALIBER_HIGHER),
                 false,
 
                 DefaultHigherCaliber, DefaultLowerCaliber, DefaultHigherCaliber);
 
             OutputHigherCaliberProperty.OutputScales = OutputCaliberScales;
-            OutputHigherCaliberProperty.Description = m_traduction.outputs(TRANSLATIONS.Trad.output.enter_the_max_value);
+            OutputHigherCaliberProperty.Description = m_traduction.outputs(TRANSLATIONS.Trad.output.CALIBER_HIGHER_DESC);
             #endregion calibres
 
             #region entrees
             // DefaultLowerInput reads AnalogInput, so an input must be assigned before this point
             // or construction fails.
             LowerInputProperty = new ScalableOutputValue(this,
-                m_traduction.outputs(TRANSLATIONS.Trad.output.lower_input),
+                m_traduction.outputs(TRANSLATIONS.Trad.output.BOUND_LOWER),
                 false,
 
                 DefaultLowerInput, DefaultLowerInput, DefaultHigherInput);
 
-            LowerInputProperty.Description = m_traduction.outputs(TRANSLATIONS.Trad.output.enter_the_min_from_input);
+            LowerInputProperty.Description = m_traduction.outputs(TRANSLATIONS.Trad.output.BOUND_LOWER_DESC);
 
             HigherInputProperty = new ScalableOutputValue(this,
-                m_traduction.outputs(TRANSLATIONS.Trad.output.higher_input),
+                m_traduction.outputs(TRANSLATIONS.Trad.output.BOUND_HIGHER),
                 false,
 
                 DefaultHigherInput, DefaultLowerInput, DefaultHigherInput);
 
-            HigherInputProperty.Description = m_traduction.outputs(TRANSLATIONS.Trad.output.enter_the_max_from_input);
+            HigherInputProperty.Description = m_traduction.outputs(TRANSLATIONS.Trad.output.BOUND_HIGHER_DESC);
             #endregion entrees
 
             #region limitations
 			OutputLimitationProperty = new InteractiveBoolean(parentDevice,
-			    m_traduction.outputs(TRANSLATIONS.Trad.output.activer_limitation_de_sortie),
+			    m_traduction.outputs(TRANSLATIONS.Trad.output.LIMITATION),
 			    false, false);
 
-			OutputLimitationProperty.Description = m_traduction.outputs(TRANSLATIONS.Trad.output.definir_calibres_de_sortie);
+			OutputLimitationProperty.Description = m_traduction.outputs(TRANSLATIONS.Trad.output.LIMITATION_DESC);
 
 			LowerOutputLimitProperty = new ScalableOutputValue(this,
-			  m_traduction.outputs(TRANSLATIONS.Trad.output.borne_optimale_min),
+			  m_traduction.outputs(TRANSLATIONS.Trad.output.LIMITATION_LOWER),
 			  false,
 
 			  DefaultLowerLimit, DefaultLowerLimit, DefaultHigherLimit);
 
 			LowerOutputLimitProperty.OutputScales = OutputLimitScales;
-			LowerOutputLimitProperty.Description = m_traduction.outputs(TRANSLATIONS.Trad.output.valeur_min_de_sortie);
+			LowerOutputLimitProperty.Description = m_traduction.outputs(TRANSLATIONS.Trad.output.LIMITATION_LOWER_DESC);
 
 			HigherOutputLimitProperty = new ScalableOutputValue(this,
-			  m_traduction.outputs(TRANSLATIONS.Trad.output.borne_optimale_max),
+			  m_traduction.outputs(TRANSLATIONS.Trad.output.LIMITATION_HIGHER),
 			  false,
 
 			  DefaultHigherLimit, DefaultLowerLimit, DefaultHigherLimit);
 
 			HigherOutputLimitProperty.OutputScales = OutputLimitScales;
-			HigherOutputLimitProperty.Description = m_traduction.outputs(TRANSLATIONS.Trad.output.valeur_max_de_sortie);
+			HigherOutputLimitProperty.Description = m_traduction.outputs(TRANSLATIONS.Trad.output.LIMITATION_HIGHER_DESC);
 			#endregion limitations
 
             #region rupture
 			MemorizeLastValueProperty = new InteractiveBoolean(parentDevice,
-				m_traduction.outputs(TRANSLATIONS.Trad.output.memorize_last_value),
+				m_traduction.outputs(TRANSLATIONS.Trad.output.RETAINVALUEONRUPTURE),
 				false, false);
 
-			MemorizeLastValueProperty.Description = m_traduction.outputs(TRANSLATIONS.Trad.output.if_breakdown_last_known_value);
+			MemorizeLastValueProperty.Description = m_traduction.outputs(TRANSLATIONS.Trad.output.RETAINVALUEONRUPTURE_DESC);
 			FallbackValueProperty = new ScalableOutputValue(this,
-				m_traduction.outputs(TRANSLATIONS.Trad.output.fallback_value),
+				m_traduction.outputs(TRANSLATIONS.Trad.output.FALLBACKVALUE),
 				false,
 
 				DefaultFallbackValue, DefaultFallbackMinimum, DefaultFallbackMaximum);
 
 			FallbackValueProperty.OutputScales = FallbackValueScales;
-			FallbackValueProperty.Description = m_traduction.outputs(TRANSLATIONS.Trad.output.replacement_value_if_input_broken);
+			FallbackValueProperty.Description = m_traduction.outputs(TRANSLATIONS.Trad.output.FALLBACKVALUE_DESC);
             #endregion rupture
 
             #region interface physique
@@ -214,11 +214,11 @@ namespace DrareNo.SETLINE2.Devices
                 // translated pattern, so rows and panels can tell them apart.
                 if (Parent.AnalogOutputsCount > 1)
                 {
-                    var format = m_traduction.outputs(TRANSLATIONS.Trad.output.too_many_outputs);
+                    var format = m_traduction.outputs(TRANSLATIONS.Trad.output.OUTPUT_ID);
                     return string.Format(format, ID);
                 }
                 else
-                    return m_traduction.outputs(TRANSLATIONS.Trad.output.signal);
+                    return m_traduction.outputs(TRANSLATIONS.Trad.output.OUTPUT);
             }
         } //DisplayName
         #endregion nom

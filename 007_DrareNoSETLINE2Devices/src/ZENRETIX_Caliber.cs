@@ -3,8 +3,6 @@ namespace DrareNo.SETLINE2.Devices
     using System;
     using System.Data;
 
-    using ITF;
-    using Toolkit;
     using TRANSLATIONS;
     using Chart;
 
@@ -70,6 +68,22 @@ namespace DrareNo.SETLINE2.Devices
         /// This overload always marks the caliber special and appends the translated special
         /// suffix, whatever the name.
         /// </summary>
+        /// <summary>
+        /// Named caliber with an optional table; the unit is the last word of the name, e.g.
+        /// "0..20 mA" gives "mA" (empty when the name has no space).
+        /// </summary>
+        public ZENRETIX_Caliber(string name, decimal min, decimal max, decimal miniMin, decimal maxiMax, InteractiveTable table)
+            : this(name, UnitOf(name), min, max, miniMin, maxiMax, false)
+        {
+            this.table = table;
+        }
+
+        private static string UnitOf(string name)
+        {
+            int space = name.LastIndexOf(' ');
+            return (space < 0) ? "" : name.Substring(space + 1);
+        }
+
         public ZENRETIX_Caliber(string name, string unit, decimal min, decimal max, decimal p)
         {
             this.name = string.Format("{0} {1}", name, Trad.GetString("ZENRETIX_SPECIAL_CALIBER"));

@@ -70,34 +70,34 @@ namespace DrareNo.SETLINE2.Devices
 		{
 			inputIndex = id;
 
-			incrDecr = new InteractiveBoolean(parent, m_traduction.inputs(Trad.input.INC_DEC), false, true);
-			incrDecr.Description = m_traduction.inputs(Trad.input.INC_DEC_DESC);
+			incrDecr = new InteractiveBoolean(parent, m_traduction.inputs(Trad.input.COUNTING_DIRECTION), false, true);
+			incrDecr.Description = m_traduction.inputs(Trad.input.COUNTING_DIRECTION_DESCR);
 
-			inputMode = new InteractiveDecimal(parent, m_traduction.inputs(Trad.input.INPUT_MODE), false, CNT_MODE);
-			inputMode.Description = m_traduction.inputs(Trad.input.INPUT_MODE_DESC);
+			inputMode = new InteractiveDecimal(parent, m_traduction.inputs(Trad.input.INPUTMODE), false, CNT_MODE);
+			inputMode.Description = m_traduction.inputs(Trad.input.INPUTMODE_DESCR);
 
-			prMode = new InteractiveDecimal(parent, m_traduction.inputs(Trad.input.PR_MODE), false, 0);
-			prMode.Description = m_traduction.inputs(Trad.input.PR_MODE_DESC);
+			prMode = new InteractiveDecimal(parent, m_traduction.inputs(Trad.input.PRMODE), false, 0);
+			prMode.Description = m_traduction.inputs(Trad.input.PRMODE_DESCR);
 
-			pr1 = new InteractiveDecimal(parent, m_traduction.inputs(Trad.input.PR1), false, 0);
-			pr1.Description = m_traduction.inputs(Trad.input.PR1_DESC);
+			pr1 = new InteractiveDecimal(parent, m_traduction.inputs(Trad.input.PR1VALUE), false, 0);
+			pr1.Description = m_traduction.inputs(Trad.input.PR1_DESCR);
 
-			pr2 = new InteractiveDecimal(parent, m_traduction.inputs(Trad.input.PR2), false, 0);
-			pr2.Description = m_traduction.inputs(Trad.input.PR2_DESC);
+			pr2 = new InteractiveDecimal(parent, m_traduction.inputs(Trad.input.PR2VALUE), false, 0);
+			pr2.Description = m_traduction.inputs(Trad.input.PR2_DESCR);
 
-			initValue = new InteractiveDecimal(parent, m_traduction.inputs(Trad.input.INIT_VALUE), false, 0);
-			initValue.Description = m_traduction.inputs(Trad.input.INIT_VALUE_DESC);
+			initValue = new InteractiveDecimal(parent, m_traduction.inputs(Trad.input.INITVALUE), false, 0);
+			initValue.Description = m_traduction.inputs(Trad.input.INITVALUE_DESCR);
 
-			scaleFactor = new InteractiveDecimal(parent, m_traduction.inputs(Trad.input.SCALE_FACTOR), false, 1);
-			scaleFactor.Description = m_traduction.inputs(Trad.input.SCALE_FACTOR_DESC);
+			scaleFactor = new InteractiveDecimal(parent, m_traduction.inputs(Trad.input.SCALEFACTOR), false, 1);
+			scaleFactor.Description = m_traduction.inputs(Trad.input.SCALEFACTOR_DESCR);
 
 			// The .NET numeric format string used for every decimal written to XML and printed in
 			// the report. For example, with "F2" a scaleFactor of 1 is written as "1.00".
 			FormattedValueDecimalsProperty = new InteractiveString( parent, m_traduction.inputs( Trad.input.DECIMALS_NUMBER ), false, "F2" );
-			FormattedValueDecimalsProperty.Description = m_traduction.inputs( Trad.input.DECIMALS_NUMBER_DESC );
+			FormattedValueDecimalsProperty.Description = m_traduction.inputs( Trad.input.PRECISION_DESCR );
 
-			reset = new InteractiveBoolean(parent, m_traduction.inputs(Trad.input.RESET_VALUE), false, false);
-			reset.Description = m_traduction.inputs(Trad.input.RESET_VALUE_DESC);
+			reset = new InteractiveBoolean(parent, m_traduction.inputs(Trad.input.RESET), false, false);
+			reset.Description = m_traduction.inputs(Trad.input.RESET_DESCR);
 		}
 
 		public override void Dispose()

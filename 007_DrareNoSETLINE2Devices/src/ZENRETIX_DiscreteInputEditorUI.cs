@@ -154,8 +154,8 @@ namespace DrareNo.SETLINE2.Devices
 
             //Counting direction comboBox elements
             countingDirectionComboBox.Items.AddRange(new object[] {
-                m_traduction.inputs(Trad.input.up),
-                m_traduction.inputs(Trad.input.down) });
+                m_traduction.inputs(Trad.input.INCREASE),
+                m_traduction.inputs(Trad.input.DECREASE) });
 
             //Alarms comboBox elements
             alarmsModeComboBox.Items.AddRange(new object[] { 

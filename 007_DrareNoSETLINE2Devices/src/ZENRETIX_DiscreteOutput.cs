@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Text;
-using DrareNo.SETLINE2.Toolkit;
 using System.Globalization;
 using TRANSLATIONS;
 using System.Xml;

@@ -1,7 +1,6 @@
 using System;
 
 using DrareNo.SETLINE2;
-using DrareNo.ModbusToolkit;
 using System.Xml;
 
 
@@ -74,22 +73,22 @@ namespace DrareNo.SETLINE2.Devices
             m_traduction = new TRANSLATIONS.Trad( Thread.CurrentThread.CurrentUICulture );
             functionIndex = id;
 
-            functionMode = new InteractiveDecimal(parent, m_traduction.functionResources(TRANSLATIONS.Trad.function.MODE), false, 0);
-            functionMode.Description = m_traduction.functionResources(TRANSLATIONS.Trad.function.MODE_detail);
+            functionMode = new InteractiveDecimal(parent, m_traduction.functionResources(TRANSLATIONS.Trad.function.FUNCTION_MODE), false, 0);
+            functionMode.Description = m_traduction.functionResources(TRANSLATIONS.Trad.function.FUNCTION_MODE_DESCR);
 
             // This decimal is -1.0: 10 scaled by one decimal place, negated.
-            inputA = new InteractiveDecimal(parent, m_traduction.functionResources(TRANSLATIONS.Trad.function.F_INPUT_A), false, new decimal(10,0,0,true,1));
-            inputA.Description = m_traduction.functionResources(TRANSLATIONS.Trad.function.F_INPUT_A_detail);
+            inputA = new InteractiveDecimal(parent, m_traduction.functionResources(TRANSLATIONS.Trad.function.INPUTA), false, new decimal(10,0,0,true,1));
+            inputA.Description = m_traduction.functionResources(TRANSLATIONS.Trad.function.INPUTA_DESCR);
 
-            inputB = new InteractiveDecimal(parent, m_traduction.functionResources(TRANSLATIONS.Trad.function.F_INPUT_B), false, new decimal(10, 0, 0, true, 1));
-            inputB.Description = m_traduction.functionResources(TRANSLATIONS.Trad.function.F_INPUT_B_detail);
+            inputB = new InteractiveDecimal(parent, m_traduction.functionResources(TRANSLATIONS.Trad.function.INPUTB), false, new decimal(10, 0, 0, true, 1));
+            inputB.Description = m_traduction.functionResources(TRANSLATIONS.Trad.function.INPUTB_DESCR);
 
-            inputC = new InteractiveDecimal(parent, m_traduction.functionResources(TRANSLATIONS.Trad.function.F_INPUT_C), false, new decimal(10, 0, 0, true, 1));
-            inputC.Description = m_traduction.functionResources(TRANSLATIONS.Trad.function.F_INPUT_C_detail);
+            inputC = new InteractiveDecimal(parent, m_traduction.functionResources(TRANSLATIONS.Trad.function.INPUTC), false, new decimal(10, 0, 0, true, 1));
+            inputC.Description = m_traduction.functionResources(TRANSLATIONS.Trad.function.INPUTC_DESCR);
 
             FormattedValueDecimalsProperty = new InteractiveString(parent,
-                    m_traduction.functionResources(TRANSLATIONS.Trad.function.DECIMAL_PROPERTY), false, "F2");
-            FormattedValueDecimalsProperty.Description = m_traduction.functionResources(TRANSLATIONS.Trad.function.DECIMAL_PROPERTY_detail);
+                    m_traduction.functionResources(TRANSLATIONS.Trad.function.PRECISION), false, "F2");
+            FormattedValueDecimalsProperty.Description = m_traduction.functionResources(TRANSLATIONS.Trad.function.PRECISION_DESCR);
 
             this.RegisterEvent();
         }
@@ -151,7 +150,7 @@ namespace DrareNo.SETLINE2.Devices
         {
             get 
             {
-                string replaceable_display_name = m_traduction.functionResources(TRANSLATIONS.Trad.function.F_TAG);
+                string replaceable_display_name = m_traduction.functionResources(TRANSLATIONS.Trad.function.FUNCTION_ID);
                 return String.Format(replaceable_display_name, functionIndex + 1);
             }
         }

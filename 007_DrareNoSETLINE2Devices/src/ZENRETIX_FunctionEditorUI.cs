@@ -41,7 +41,7 @@ namespace DrareNo.SETLINE2.Devices
     /// Item 0 is the translated "not used" entry (FCT_NOT_USED), and the items follow the constants
     /// above one to one.
     /// </summary>
-    private object[] FunctionArray = { m_traduction.functionResources(TRANSLATIONS.Trad.function.ID_FCT_MODE_OPTIONS),
+    private object[] FunctionArray = { m_traduction.functionResources(TRANSLATIONS.Trad.function.FUNCTION_NOT_USED),
                                        "A+B",
                                        "A-B",
                                        "A/B",
@@ -51,10 +51,10 @@ namespace DrareNo.SETLINE2.Devices
                                       };
 
     //Entrée fonction
-    private object[] InputArray = { string.Format(m_traduction.inputs(Trad.input.INPUT_CHANNEL), 1),
-                                    string.Format(m_traduction.inputs(Trad.input.INPUT_CHANNEL), 2),
-                                    string.Format(m_traduction.inputs(Trad.input.INPUT_CHANNEL), 3),
-                                    string.Format(m_traduction.inputs(Trad.input.INPUT_CHANNEL), 4),
+    private object[] InputArray = { string.Format(m_traduction.inputs(Trad.input.INPUT_ID), 1),
+                                    string.Format(m_traduction.inputs(Trad.input.INPUT_ID), 2),
+                                    string.Format(m_traduction.inputs(Trad.input.INPUT_ID), 3),
+                                    string.Format(m_traduction.inputs(Trad.input.INPUT_ID), 4),
                                   };
 
     private Font   MY_FONT = new Font("Microsoft Sans Serif", 8.25F, FontStyle.Regular);
@@ -88,7 +88,7 @@ namespace DrareNo.SETLINE2.Devices
       // empty list any index other than -1 throws ArgumentOutOfRangeException.
       InitializeComponent();
 
-      this.functionGroupBox.Text = m_traduction.functionResources(TRANSLATIONS.Trad.function.ID_FUNCTION);
+      this.functionGroupBox.Text = m_traduction.functionResources(TRANSLATIONS.Trad.function.FUNCTIONS);
 
       //Initialisation des listes déroulantes
       InitComboBoxElements();
@@ -650,7 +650,7 @@ namespace DrareNo.SETLINE2.Devices
       else
       {
         // Shown instead of applying; the controls keep the user's edits so they can be corrected.
-        MessageBox.Show(m_traduction.functionResources(TRANSLATIONS.Trad.function.ID_FCT_VERFIY_OPERANDS), m_traduction.functionResources(TRANSLATIONS.Trad.function.ID_WARNING), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        MessageBox.Show(m_traduction.functionResources(TRANSLATIONS.Trad.function.ERROR_MISSING_OPERAND), m_traduction.functionResources(TRANSLATIONS.Trad.function.ID_WARNING), MessageBoxButtons.OK, MessageBoxIcon.Warning);
       }
     }
 

@@ -98,27 +98,27 @@ namespace DrareNo.SETLINE2.Devices
 
 			// maintain display
 			MaintainDisplayProperty = new InteractiveBoolean(parentDevice,
-				m_traduction.HMIResources(Trad.HMI.SET_MAINTAIN_DISPLAY),
+				m_traduction.HMIResources(Trad.HMI.MAINTAINDISPLAY),
 				false,
 				true
 			);
-			MaintainDisplayProperty.Description = m_traduction.HMIResources(Trad.HMI.SET_MAINTAIN_DISPLAY_DESCRIPTION);
+			MaintainDisplayProperty.Description = m_traduction.HMIResources(Trad.HMI.MAINTAINDISPLAY_DESC);
 
 			// auto quit menus
 			AutoQuitMenusProperty = new InteractiveBoolean(parentDevice,
-				m_traduction.HMIResources(Trad.HMI.AUTO_QUIT_MENUS),
+				m_traduction.HMIResources(Trad.HMI.AUTOQUITMENUS),
 				false,
 				false
 			);
-			AutoQuitMenusProperty.Description = m_traduction.HMIResources(Trad.HMI.AUTO_QUIT_MENUS_DESCRIPTION);
+			AutoQuitMenusProperty.Description = m_traduction.HMIResources(Trad.HMI.AUTOQUITMENUS_DESC);
 
 			// contrast.
 			DisplayContrastProperty = new InteractiveDecimal(parentDevice,
-				m_traduction.HMIResources(Trad.HMI.DISPLAY_CONTRAST),
+				m_traduction.HMIResources(Trad.HMI.CONTRAST),
 				false,
 				DefaultContrast, MinContrast, MaxContrast
 			);
-			DisplayContrastProperty.Description = m_traduction.HMIResources(Trad.HMI.DISPLAY_CONTRAST_DESCRIPTION);
+			DisplayContrastProperty.Description = m_traduction.HMIResources(Trad.HMI.CONTRAST_DESC);
 
 			// Tag.
 			TagProperty = new InteractiveString(parent,
@@ -126,7 +126,7 @@ namespace DrareNo.SETLINE2.Devices
 				false,
 				DefaultTag
 			);
-			TagProperty.Description = m_traduction.HMIResources(Trad.HMI.TAG_DESCRIPTION);
+			TagProperty.Description = m_traduction.HMIResources(Trad.HMI.TAG_DESC);
 		}
 
 		#endregion
@@ -474,7 +474,7 @@ namespace DrareNo.SETLINE2.Devices
 		{
 			get
 			{
-				return m_traduction.displays(Trad.display.HMI);
+				return m_traduction.displays(Trad.display.DISPLAY_SETTINGS);
 			}
 		}
 

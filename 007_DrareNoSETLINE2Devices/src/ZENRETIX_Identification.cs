@@ -114,20 +114,20 @@ namespace DrareNo.SETLINE2.Devices
             m_traduction = new Trad(Thread.CurrentThread.CurrentUICulture);
             this.parentDevice = parent;
 
-            this.SerialNumberProperty = new InteractiveString(this.parentDevice, m_traduction.identification(Trad.identity.reference), true, null);
-            this.SerialNumberProperty.Description = m_traduction.identification(Trad.identity.comment_reference);
+            this.SerialNumberProperty = new InteractiveString(this.parentDevice, m_traduction.identification(Trad.identity.SERIALNUMBER), true, null);
+            this.SerialNumberProperty.Description = m_traduction.identification(Trad.identity.SERIALNUMBER_DESC);
             this.SerialNumberProperty.PropertyUpdated += new EventHandler(this.SerialNumberProperty_PropertyUpdated);
 
-            this.ProductFamilyProperty = new InteractiveDecimal(this.parentDevice, m_traduction.identification(Trad.identity.product_family), true, Decimal.Zero);
+            this.ProductFamilyProperty = new InteractiveDecimal(this.parentDevice, m_traduction.identification(Trad.identity.PRODUCT_FAMILY), true, Decimal.Zero);
 
             #region Alarmes
-            this.AlarmsCountProperty = new InteractiveDecimal(this.parentDevice, m_traduction.identification(Trad.identity.nb_relays), true, Decimal.Zero);
+            this.AlarmsCountProperty = new InteractiveDecimal(this.parentDevice, m_traduction.identification(Trad.identity.ALARMSCOUNT), true, Decimal.Zero);
             this.AlarmsCountProperty.PropertyUpdated += new EventHandler(this.AlarmsCountProperty_PropertyUpdated);
             #endregion
             #region Sorties analogiques
             // The analog output count is bounded from zero to the parent's MaxAnalogOutputs. The
             // parent must already expose that limit when this object is built.
-            this.AnalogOutputsCountProperty = new InteractiveDecimal(this.parentDevice, m_traduction.identification(Trad.identity.nb_analog_outputs), true, Decimal.Zero, Decimal.Zero, this.parentDevice.MaxAnalogOutputs);
+            this.AnalogOutputsCountProperty = new InteractiveDecimal(this.parentDevice, m_traduction.identification(Trad.identity.ANALOGOUTPUTSCOUNT), true, Decimal.Zero, Decimal.Zero, this.parentDevice.MaxAnalogOutputs);
             this.AnalogOutputsCountProperty.PropertyUpdated += new EventHandler(this.AnalogOutputsCountProperty_PropertyUpdated);
             #endregion
             #region sorties digitales
@@ -138,7 +138,7 @@ namespace DrareNo.SETLINE2.Devices
             #region Entrées analogiques
             // DefaultAnalogInputsCount is also read during base construction, so an override must
             // not depend on derived constructor state.
-            this.AnalogInputsCountProperty = new InteractiveDecimal(this.parentDevice, m_traduction.identification(Trad.identity.nb_analog_inputs), true, DefaultAnalogInputsCount);
+            this.AnalogInputsCountProperty = new InteractiveDecimal(this.parentDevice, m_traduction.identification(Trad.identity.ANALOGINPUTSCOUNT), true, DefaultAnalogInputsCount);
             this.AnalogInputsCountProperty.PropertyUpdated += new EventHandler(this.AnalogInputsCountProperty_PropertyUpdated);
             #endregion
             #region Entrées discrètes
@@ -146,22 +146,22 @@ namespace DrareNo.SETLINE2.Devices
             // DefaultDiscreteInputsCount.
             this.DiscreteInputsCountProperty = new InteractiveDecimal(this.parentDevice, "digital input count", true, parent.MaxDiscreteInputs);
             #endregion
-            this.FirmwareVersionProperty = new InteractiveString(this.parentDevice, m_traduction.identification(Trad.identity.version), true, null);
-            this.FirmwareVersionProperty.Description = m_traduction.identification(Trad.identity.comment_version);
+            this.FirmwareVersionProperty = new InteractiveString(this.parentDevice, m_traduction.identification(Trad.identity.FIRMWARE_VERSION), true, null);
+            this.FirmwareVersionProperty.Description = m_traduction.identification(Trad.identity.FIRMWARE_VERSION_DESC);
 
             // The firmware index starts at int.MaxValue until a real value is read.
-            this.FirmwareIndexProperty = new InteractiveDecimal(parent, m_traduction.identification(Trad.identity.index), true, int.MaxValue);
+            this.FirmwareIndexProperty = new InteractiveDecimal(parent, m_traduction.identification(Trad.identity.FIRMWARE_INDEX), true, int.MaxValue);
 
             // The comment is limited to MaxCommentLength characters, which is 80 unless
             // overridden.
-            this.CommentProperty = new InteractiveString(this.parentDevice, m_traduction.identification(Trad.identity.commentaire), false, "", MaxCommentLength);
-            this.CommentProperty.Description = m_traduction.identification(Trad.identity.comment_commentaire);
+            this.CommentProperty = new InteractiveString(this.parentDevice, m_traduction.identification(Trad.identity.COMMENT), false, "", MaxCommentLength);
+            this.CommentProperty.Description = m_traduction.identification(Trad.identity.COMMENT_DESC);
 
-            this.ProductModelProperty = new InteractiveList(this.parentDevice, m_traduction.identification(Trad.identity.reference_container), true);
+            this.ProductModelProperty = new InteractiveList(this.parentDevice, m_traduction.identification(Trad.identity.MODEL), true);
             // AvailableModels is virtual and is called from the base constructor, so an override
             // runs before the derived class's constructor body has set its own fields.
             this.ProductModelProperty.Items = this.AvailableModels;
-            this.ProductModelProperty.Description = m_traduction.identification(Trad.identity.comment_reference_container);
+            this.ProductModelProperty.Description = m_traduction.identification(Trad.identity.MODEL_DESC);
             this.ProductModelProperty.PropertyWritten += new EventHandler(ProductModelProperty_PropertyWritten);
         }
         /// <summary>
@@ -605,7 +605,7 @@ namespace DrareNo.SETLINE2.Devices
             // The table is shared through PRINT_CONFIG_TABLE_NAME, so all identification rows land
             // in the same configuration table under one translated section.
             ReportTable configTable = report.GetTable(ZENRETIX_Identification.PRINT_CONFIG_TABLE_NAME);
-            string idSection = m_traduction.identification(Trad.identity.block_name);
+            string idSection = m_traduction.identification(Trad.identity.DEVICE_IDENTITY);
             this.Parent.AddConfigRow_AutoValue(configTable, idSection, this.ProductModelProperty);
             this.Parent.AddConfigRow_AutoValue(configTable, idSection, this.FirmwareVersionProperty);
             this.Parent.AddConfigRow_AutoValue(configTable, idSection, this.SerialNumberProperty);

@@ -1,5 +1,3 @@
-using DrareNo.i18n;
-using DrareNo.SETLINE2.IL;
 using DrareNo.SETLINE2;
 
 namespace DrareNo.SETLINE2.Devices

@@ -1,6 +1,6 @@
 using System;
+using System.Threading;
 
-using DrareNo.i18n;
 using DrareNo.SETLINE2;
 
 namespace DrareNo.SETLINE2.Devices
@@ -38,6 +38,29 @@ namespace DrareNo.SETLINE2.Devices
         }
 
         public abstract void ResetInputMinMax(int inputId);
+
+        /// <summary>
+        /// Reads the live values (measures, outputs, alarm states) into the device properties.
+        /// </summary>
+        public abstract void ReadAllVariables();
+
+        public virtual void WriteFunctionConfiguration(bool UpdateSupervisionPanel)
+        {
+            throw new UnsupportedFeatureException("WriteFunctionConfiguration");
+        }
+
+        public virtual void WriteInputConfiguration(int inputIndex1To4, bool UpdateSupervisionPanel)
+        {
+            throw new UnsupportedFeatureException("WriteInputConfiguration");
+        }
+
+        /// <summary>
+        /// Runs before each new attempt of a failed request; trial counts from 1.
+        /// </summary>
+        protected virtual void PrepareToRetryRequest(int trial)
+        {
+            Thread.Sleep(DelayBeforeRetry);
+        }
 
         public virtual int MaxRetries
         {

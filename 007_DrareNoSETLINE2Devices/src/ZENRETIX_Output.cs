@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Globalization;
 using System.ComponentModel;
-using DrareNo.SETLINE2.Toolkit;
-using DrareNo.SETLINE2.Toolkit.Interop;
 using DrareNo.SETLINE2.Devices;
 using TRANSLATIONS;
 

@@ -4,14 +4,12 @@ using System.Xml;
 using System.IO;
 using System.ComponentModel;
 using DrareNo.SETLINE2.Chart;
-using DrareNo.SETLINE2.Chart.ChartData;
+using static DrareNo.SETLINE2.Chart.ChartData;
 
 using DrareNo.SETLINE2;
-using StandardSet = DrareNo.SETLINE2.Chart.ChartData.XYDataSet<decimal, decimal>;
 using System.Globalization;
 using TRANSLATIONS;
 
-using toolkit;
 using DrareNo.SETLINE2.Devices;
 
 namespace DrareNo.SETLINE2.Devices
@@ -70,37 +68,37 @@ namespace DrareNo.SETLINE2.Devices
 			// PMI
 			FormattedValueDecimalsProperty = new InteractiveDecimal(parentDevice,m_traduction.displays(Trad.display.DECIMALS),
 				false,DefaultDecimals);
-			FormattedValueDecimalsProperty.Description = m_traduction.displays(Trad.display.DECIMALS_desc);
+			FormattedValueDecimalsProperty.Description = m_traduction.displays(Trad.display.DECIMALS_DESC);
 			DisplayUnitProperty = new InteractiveDecimal(parentDevice,Trad.GetString("APP_UNIT"),false,
 				0);
-			DisplayUnitProperty.Description = m_traduction.displays(Trad.display.UNIT_desc);
+			DisplayUnitProperty.Description = m_traduction.displays(Trad.display.UNIT_DESC);
 			// Changing the standard unit or the custom unit both raise the same
 			// display-unit-string notification, because either one can change DisplayUnitString.
 			DisplayUnitProperty.PropertyUpdated += DisplayUnitProperty_PropertyUpdated;
 
-			FormattedValueCustomUnitProperty = new InteractiveString(parentDevice,m_traduction.displays(Trad.display.CUST_UNIT),
+			FormattedValueCustomUnitProperty = new InteractiveString(parentDevice,m_traduction.displays(Trad.display.UNIT_CUSTOM),
 				false,"");
-			FormattedValueCustomUnitProperty.Description = m_traduction.displays(Trad.display.CUST_UNIT_desc);
+			FormattedValueCustomUnitProperty.Description = m_traduction.displays(Trad.display.UNIT_CUSTOM_DESC);
 			FormattedValueCustomUnitProperty.PropertyUpdated += FormattedValueCustomUnitProperty_PropertyUpdated;
 
-			FormattedValueFunctionProperty = new InteractiveDecimal(parentDevice,m_traduction.inputs(Trad.input.FUNCTION),
+			FormattedValueFunctionProperty = new InteractiveDecimal(parentDevice,m_traduction.inputs(Trad.input.FORMATTEDVALUE_FUNCTION),
 				false,0);
-			FormattedValueFunctionProperty.Description = m_traduction.inputs(Trad.input.FUNCTION_DESCRIPTION);
+			FormattedValueFunctionProperty.Description = m_traduction.inputs(Trad.input.FORMATTEDVALUE_FUNCTION_DESC);
 			FormattedValueFunctionProperty.PropertyUpdated += FormattedValueFunctionProperty_PropertyUpdated;
 
 			FormattedValueResolutionProperty = new InteractiveBoolean(parentDevice,m_traduction.inputs(Trad.input.RESOLUTION),
 				false,false);
-			FormattedValueResolutionProperty.Description = m_traduction.inputs(Trad.input.RESOLUTION_DESCRIPTION);
+			FormattedValueResolutionProperty.Description = m_traduction.inputs(Trad.input.RESOLUTION_DESC);
 
 			// The curve defaults to two points, mapping 0 and 100 on X to the default lower and
 			// higher limits. This is the same 0 to 100 X range used when the segments are exported
 			// and imported.
-			ProcessInputSegmentsProperty = new ProcessInputSegments(this,m_traduction.inputs(Trad.input.INPUTS_CURVE),
+			ProcessInputSegmentsProperty = new ProcessInputSegments(this,m_traduction.inputs(Trad.input.PROCESSINPUTSEGMENTS),
 				new decimal[2] { 0m,100m },new decimal[2] { DefaultLowerLimit,DefaultHigherLimit });
-			ProcessInputSegmentsProperty.Description = m_traduction.inputs(Trad.input.INPUTS_CURVE_DESCRIPTION);
+			ProcessInputSegmentsProperty.Description = m_traduction.inputs(Trad.input.PROCESSINPUTSEGMENTS_DESC);
 			ProcessInputSegmentsProperty.PropertyUpdated += this.ProcessInputSegmentsProperty_PropertyUpdated;
 
-            SegmentsProperty = new VirtualTable(parentDevice, m_traduction.inputs(Trad.input.SEGMENTS), false);
+            SegmentsProperty = new VirtualTable(parentDevice, m_traduction.inputs(Trad.input.PROCESSSEGMENTS), false);
             SegmentsProperty.PropertyUpdated += SegmentsProperty_PropertyUpdated;
         }
 
@@ -494,7 +492,7 @@ namespace DrareNo.SETLINE2.Devices
 			if (DisplayUnitString!=null)
 			{
 				string unitType=Trad.GetString("APP_UNIT");
-				string desc=m_traduction.displays(Trad.display.UNIT_desc);
+				string desc=m_traduction.displays(Trad.display.UNIT_DESC);
 				Parent.AddConfigRow_ForcedValue(t,name,unitType,DisplayUnitString,desc);
 			}
 			Parent.AddConfigRow_AutoValue(t,name,FormattedValueOffsetProperty);
@@ -521,7 +519,7 @@ namespace DrareNo.SETLINE2.Devices
 				Parent.AddConfigRow_ForcedValue(t,name,FormattedValueResolutionProperty,ResolutionValue.ToString());
             // The table nickname is built from the input id. For example, id 3 gives
             // "ai3Segments".
-            PrintTrendConfig(report,"ai"+analogInputId+"Segments",string.Format(m_traduction.inputs(Trad.input.INPUTS_CURVE_TABLE),DisplayName));
+            PrintTrendConfig(report,"ai"+analogInputId+"Segments",string.Format(m_traduction.inputs(Trad.input.INPUT_ID_SEGMENTS),DisplayName));
 
 		}
 		/// <summary>

@@ -49,15 +49,15 @@ namespace DrareNo.SETLINE2.Devices
 
             // The mounting type defaults to false, which means half bridge, until a configuration
             // file or the device supplies a value.
-            this.TypeMontageProperty = new InteractiveBoolean(this.parentDevice,trad.inputs(Trad.input.montage),false,false);
-            this.TypeMontageProperty.Description = trad.inputs(Trad.input.montage_descr);
+            this.TypeMontageProperty = new InteractiveBoolean(this.parentDevice,trad.inputs(Trad.input.MOUNTINGTYPE),false,false);
+            this.TypeMontageProperty.Description = trad.inputs(Trad.input.MOUNTINGTYPE_DESC);
             // The supply voltage starts at 2 and is bounded by 2 and 10, so a value read from a
             // file or typed in stays in that range.
-            this.AlimPontJaugeProperty = new InteractiveDecimal(this.parentDevice, trad.inputs(Trad.input.powerSource), false, new decimal(2), new decimal(2), new decimal(10));
-            this.AlimPontJaugeProperty.Description = trad.inputs(Trad.input.powerSource_desc);
+            this.AlimPontJaugeProperty = new InteractiveDecimal(this.parentDevice, trad.inputs(Trad.input.STRAINGAUGE_SUPPLY), false, new decimal(2), new decimal(2), new decimal(10));
+            this.AlimPontJaugeProperty.Description = trad.inputs(Trad.input.STRAINGAUGE_SUPPLY_DESC);
             // The unit category starts at 0. It is neither written to nor read from the gauge XML
             // tag.
-            this.CategorieUniteProperty = new InteractiveDecimal(this.parentDevice, trad.inputs(Trad.input.unitCategory), false, 0);
+            this.CategorieUniteProperty = new InteractiveDecimal(this.parentDevice, trad.inputs(Trad.input.CATEGORYDISPLAYUNIT), false, 0);
 
         }
 

@@ -32,38 +32,38 @@ public abstract class ZENRETIX_UniversalInput : ZENRETIX_ScalableInput
 	{
 		CurrentCaliberProperty = new InteractiveDecimal (parentDevice, Trad.GetString ("ELEC_CURRENT"),
 		            false, DefaultCurrentCaliber);
-		CurrentCaliberProperty.Description = m_traduction.calibers (Trad.caliber.CURRENT);
+		CurrentCaliberProperty.Description = m_traduction.calibers (Trad.caliber.CURRENT_DESC);
 		CurrentCaliberProperty.PropertyUpdated += CurrentCaliberProperty_PropertyUpdated;
 		VoltageCaliberProperty = new InteractiveDecimal (parentDevice, Trad.GetString ("ELEC_VOLTAGE"),
 		            false, DefaultVoltageCaliber);
-		VoltageCaliberProperty.Description = m_traduction.calibers (Trad.caliber.VOLTAGE);
+		VoltageCaliberProperty.Description = m_traduction.calibers (Trad.caliber.VOLTAGE_DESC);
 		VoltageCaliberProperty.PropertyUpdated += VoltageCaliberProperty_PropertyUpdated;
 		ResistanceCaliberProperty = new InteractiveDecimal (parentDevice, m_traduction.calibers (Trad.caliber.RESISTANCE),
 		            false, 0M);
-		ResistanceCaliberProperty.Description = m_traduction.calibers (Trad.caliber.RESISTANCE_DESCRIPTION);
+		ResistanceCaliberProperty.Description = m_traduction.calibers (Trad.caliber.RESISTANCE_DESC);
 		ResistanceCaliberProperty.PropertyUpdated += ResistanceCaliberProperty_PropertyUpdated;
 		PotentiometerCaliberProperty = new InteractiveDecimal (parentDevice, m_traduction.calibers (Trad.caliber.POTENTIOMETER),
 		            false, 0M);
-		PotentiometerCaliberProperty.Description = m_traduction.calibers (Trad.caliber.POTENTIOMETER_DESCRIPTION);
+		PotentiometerCaliberProperty.Description = m_traduction.calibers (Trad.caliber.POTENTIOMETER_DESC);
 		PotentiometerCaliberProperty.PropertyUpdated += PotentiometerCaliberProperty_PropertyUpdated;
-		RtdSensorProperty = new InteractiveDecimal (parentDevice, m_traduction.calibers (Trad.caliber.RTD),
+		RtdSensorProperty = new InteractiveDecimal (parentDevice, m_traduction.calibers (Trad.caliber.RTDSENSOR),
 		            false, 0M);
-		RtdSensorProperty.Description = m_traduction.calibers (Trad.caliber.RTD_DESCRIPTION);
+		RtdSensorProperty.Description = m_traduction.calibers (Trad.caliber.RTDSENSOR_DESC);
 		RtdSensorProperty.PropertyUpdated += RtdSensorProperty_PropertyUpdated;
-		ThermocoupleProperty = new InteractiveDecimal (parentDevice, m_traduction.calibers (Trad.caliber.TC),
+		ThermocoupleProperty = new InteractiveDecimal (parentDevice, m_traduction.calibers (Trad.caliber.THERMOCOUPLE),
 		            false, DefaultThermocoupleCaliber);
-		ThermocoupleProperty.Description = m_traduction.calibers (Trad.caliber.TC_DESCRIPTION);
+		ThermocoupleProperty.Description = m_traduction.calibers (Trad.caliber.THERMOCOUPLE_DESC);
 		ThermocoupleProperty.PropertyUpdated += ThermocoupleProperty_PropertyUpdated;
 		ExternalColdJunctionCompensationProperty = new InteractiveBoolean (parentDevice,
-		        m_traduction.inputs (Trad.input.EXTERNAL_CJC), false, false);
-		ExternalColdJunctionCompensationProperty.Description = m_traduction.inputs (Trad.input.EXTERNAL_CJC_DESCRIPTION);
+		        m_traduction.inputs (Trad.input.EXTERNALCJC), false, false);
+		ExternalColdJunctionCompensationProperty.Description = m_traduction.inputs (Trad.input.EXTERNALCJC_DESC);
 		TemperatureUnitProperty = new InteractiveDecimal (parentDevice,
-		        m_traduction.inputs (Trad.input.DISPLAY_TEMPERATURE_UNIT), false, 0M);
-		TemperatureUnitProperty.Description = m_traduction.inputs (Trad.input.DISPLAY_TEMPERATURE_UNIT_DESCRIPTION);
+		        m_traduction.inputs (Trad.input.TEMPERATUREUNIT), false, 0M);
+		TemperatureUnitProperty.Description = m_traduction.inputs (Trad.input.TEMPERATUREUNIT_DESC);
 		TemperatureUnitProperty.PropertyUpdated += TemperatureUnitProperty_PropertyUpdated;
 
-		ResistanceSegmentsProperty = new ResistanceInputSegments (this, m_traduction.inputs(Trad.input.RESISTANCE), new decimal[] {0M, 1000M}, new decimal[] {0M, 1000M});
-		ResistanceSegmentsProperty.Description = m_traduction.inputs(Trad.input.RESISTANCE_DESCRIPTION);
+		ResistanceSegmentsProperty = new ResistanceInputSegments (this, m_traduction.inputs(Trad.input.RESISTANCEPOINTS), new decimal[] {0M, 1000M}, new decimal[] {0M, 1000M});
+		ResistanceSegmentsProperty.Description = m_traduction.inputs(Trad.input.RESISTANCEPOINTS_DESC);
 
 		// The base segments property defaults to the process-input segments until
 		// InputCaliberChanged picks a source for the current type.
@@ -1016,7 +1016,7 @@ public abstract class ZENRETIX_UniversalInput : ZENRETIX_ScalableInput
 
 		if (DisplayUnitString != null)
 			Parent.AddConfigRow_ForcedValue (psvals, inputName, Trad.GetString ("APP_UNIT"),
-			                                 DisplayUnitString, m_traduction.displays (Trad.display.CUSTOM_UNIT_DESCRIPTION));
+			                                 DisplayUnitString, m_traduction.displays (Trad.display.UNIT_CUSTOM_DESC));
 
 		Parent.AddConfigRow_AutoValue (psvals, inputName, FormattedValueOffsetProperty);
 		if (FormattedValueFunctionProperty.IsSupported)
@@ -1039,7 +1039,7 @@ public abstract class ZENRETIX_UniversalInput : ZENRETIX_ScalableInput
 			                                 FormattedValueResolutionProperty, ResolutionValue.ToString ());
 		Parent.AddConfigRow_AutoValue (psvals, inputName, SimulationEnabledProperty);
 
-		PrintTrendConfig (report, "ai" + analogInputId + "Segments", String.Format (m_traduction.inputs (Trad.input.TREND_TITLE), DisplayName));
+		PrintTrendConfig (report, "ai" + analogInputId + "Segments", String.Format (m_traduction.inputs (Trad.input.INPUT_ID_SEGMENTS), DisplayName));
 	}
 
 	/// <summary>

@@ -247,6 +247,8 @@ namespace TRANSLATIONS
 
             FUNCTIONS,
 
+            ID_WARNING,
+
             INPUTA,
 
             INPUTA_DESCR,
@@ -338,6 +340,8 @@ namespace TRANSLATIONS
 
             CUTOFFENABLED_DESC,
             
+            DECIMALS_NUMBER,
+
             DECREASE,
             
             DIGITAL,
@@ -408,6 +412,8 @@ namespace TRANSLATIONS
             
             INPUT_ID,
             
+            INPUT_DESCRIPTION,
+
             INPUT_ID_SEGMENTS,
             
             INPUT_NOT_USED,

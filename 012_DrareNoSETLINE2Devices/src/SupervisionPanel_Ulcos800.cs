@@ -144,10 +144,10 @@ namespace DrareNo.SETLINE2.Devices
 
 			switch (args.Type)
 			{
-				case ZENRETIX_Input.Types.Resistance:
+				case ZENRETIX_Input.Types.RESISTANCE:
 					measuredUnit = "Ω";
 					break;
-				case ZENRETIX_Input.Types.Voltage:
+				case ZENRETIX_Input.Types.VOLTAGE:
 					measuredUnit = "mV";
 					break;
 				default:

@@ -12,11 +12,11 @@ namespace DrareNo.SETLINE2.Devices
 
         private static readonly ZENRETIX_Input.Types[] SupportedInputTypes_100 = new ZENRETIX_Input.Types[]
         {
-            ZENRETIX_Input.Types.Current,
-            ZENRETIX_Input.Types.Voltage,
-            ZENRETIX_Input.Types.Potentiometer,
+            ZENRETIX_Input.Types.CURRENT,
+            ZENRETIX_Input.Types.VOLTAGE,
+            ZENRETIX_Input.Types.POTENTIOMETER,
             ZENRETIX_Input.Types.RTD,
-            ZENRETIX_Input.Types.Thermocouple,
+            ZENRETIX_Input.Types.THERMOCOUPLE,
         };
 
         /// <summary>
@@ -24,12 +24,12 @@ namespace DrareNo.SETLINE2.Devices
         /// </summary>
         private static readonly ZENRETIX_Input.Types[] SupportedInputTypes_110 = new ZENRETIX_Input.Types[]
         {
-            ZENRETIX_Input.Types.Current,
-            ZENRETIX_Input.Types.Voltage,
-            ZENRETIX_Input.Types.Resistance,
-            ZENRETIX_Input.Types.Potentiometer,
+            ZENRETIX_Input.Types.CURRENT,
+            ZENRETIX_Input.Types.VOLTAGE,
+            ZENRETIX_Input.Types.RESISTANCE,
+            ZENRETIX_Input.Types.POTENTIOMETER,
             ZENRETIX_Input.Types.RTD,
-            ZENRETIX_Input.Types.Thermocouple,
+            ZENRETIX_Input.Types.THERMOCOUPLE,
         };
         #endregion
         #region current
@@ -38,12 +38,12 @@ namespace DrareNo.SETLINE2.Devices
         /// and high, then the table. For 4..20 mA, readings down to 3.2 and up to 22 are still
         /// accepted.
         /// </summary>
-        public static readonly ZENRETIX_Caliber MA_0_20 = new ZENRETIX_Caliber("0..20 mA", 0, 20, 0, 22, 0);
-        public static readonly ZENRETIX_Caliber MA_4_20 = new ZENRETIX_Caliber("4..20 mA", 4, 20, 3.2M, 22, 0);
+        public static readonly ZENRETIX_Caliber MA_0_20 = new ZENRETIX_Caliber("0..20 mA", 0, 20, 0, 22, null);
+        public static readonly ZENRETIX_Caliber MA_4_20 = new ZENRETIX_Caliber("4..20 mA", 4, 20, 3.2M, 22, null);
         /// <summary>
         /// The _spec calibers are defined but are not listed in SupportedCurrentCalibers.
         /// </summary>
-        public static readonly ZENRETIX_Caliber MA_0_22_spec = new ZENRETIX_Caliber("0..22 mA", 0, 22, 0, 26, 0);
+        public static readonly ZENRETIX_Caliber MA_0_22_spec = new ZENRETIX_Caliber("0..22 mA", 0, 22, 0, 26, null);
         public static readonly ZENRETIX_Caliber[] SupportedCurrentCalibers = new ZENRETIX_Caliber[]
         {
             MA_0_20,
@@ -52,10 +52,10 @@ namespace DrareNo.SETLINE2.Devices
         };
         #endregion
         #region voltage
-        public static readonly ZENRETIX_Caliber MV_0_100 = new ZENRETIX_Caliber("0..100 mV", 0, 100, -10, 110, 0);
-        public static readonly ZENRETIX_Caliber V_0_10 = new ZENRETIX_Caliber("0..10 V", 0, 10, -10, 11, 0);
-        public static readonly ZENRETIX_Caliber MV_0_110_spec = new ZENRETIX_Caliber("0..110 mV", 0, 110, -10, 130, 0);
-        public static readonly ZENRETIX_Caliber V_0_11_spec = new ZENRETIX_Caliber("0..11 V", 0, 11, -10, 13, 0);
+        public static readonly ZENRETIX_Caliber MV_0_100 = new ZENRETIX_Caliber("0..100 mV", 0, 100, -10, 110, null);
+        public static readonly ZENRETIX_Caliber V_0_10 = new ZENRETIX_Caliber("0..10 V", 0, 10, -10, 11, null);
+        public static readonly ZENRETIX_Caliber MV_0_110_spec = new ZENRETIX_Caliber("0..110 mV", 0, 110, -10, 130, null);
+        public static readonly ZENRETIX_Caliber V_0_11_spec = new ZENRETIX_Caliber("0..11 V", 0, 11, -10, 13, null);
         public static readonly ZENRETIX_Caliber[] SupportedVoltageCalibers = new ZENRETIX_Caliber[]
         {
             MV_0_100,
@@ -183,7 +183,7 @@ namespace DrareNo.SETLINE2.Devices
         /// </summary>
         public new static readonly ZENRETIX_Input.Units[] SupportedTemperatureUnits = new ZENRETIX_Input.Units[]
         {
-            ZENRETIX_Input.Units.Grad_Celsius,
+            ZENRETIX_Input.Units.C,
         };
         #endregion
         #endregion
@@ -523,7 +523,7 @@ namespace DrareNo.SETLINE2.Devices
             // change it.
             base.FixResolution(args, out isReadOnly, out forceResolution, out forcedValue);
 
-            if (Type == ZENRETIX_Input.Types.Resistance)
+            if (Type == ZENRETIX_Input.Types.RESISTANCE)
             {
                 if (Caliber.Table == null)
                 {
@@ -661,7 +661,7 @@ namespace DrareNo.SETLINE2.Devices
 
             // Only resistance input has its decimals adjusted here. Other input types keep
             // whatever the base set.
-            if (args.Type == ZENRETIX_Input.Types.Resistance)
+            if (args.Type == ZENRETIX_Input.Types.RESISTANCE)
             {
                 FixResistanceDecimals();
             }
@@ -678,7 +678,7 @@ namespace DrareNo.SETLINE2.Devices
         {
             // For resistance input, a caliber with a table counts as a temperature display and one
             // without a table does not. The base logic is never consulted for resistance.
-            if (typ == ZENRETIX_Input.Types.Resistance)
+            if (typ == ZENRETIX_Input.Types.RESISTANCE)
             {
                 return cal.Table != null;
             }
@@ -706,7 +706,7 @@ namespace DrareNo.SETLINE2.Devices
             {
                 ZENRETIX_Input.Types typ = (ZENRETIX_Input.Types)o;
 
-                if (typ == ZENRETIX_Input.Types.Resistance)
+                if (typ == ZENRETIX_Input.Types.RESISTANCE)
                 {
                     return string.Format(Trad.GetString("APP_FEATURE_SUPPORTED_SINCE_FIRMWARE_XYZ"), "1.10");
                 }

@@ -47,19 +47,19 @@ namespace DrareNo.SETLINE2.Devices
             set
             {
                 // Only the second threshold's line is shown or hidden, depending on the fill: it
-                // is shown for vertical fills and hidden for horizontal or cross fills.
+                // is shown for the two-threshold fills and hidden for the one-threshold fills.
                 switch (value)
                 {
-                    case FillMethods.VerticalAbove:
+                    case FillMethods.BETWEEN_SLIDERS:
                         slider2.LineVisible = true;
                         break;
-                    case FillMethods.HorizontalRight:
+                    case FillMethods.ABOVE_SLIDER1:
                         slider2.LineVisible = false;
                         break;
-                    case FillMethods.CrossEast:
+                    case FillMethods.BELOW_SLIDER1:
                         slider2.LineVisible = false;
                         break;
-                    case FillMethods.Vertical:
+                    case FillMethods.ABOVE_AND_BELOW_SLIDERS:
                         slider2.LineVisible = true;
                         break;
                     default:

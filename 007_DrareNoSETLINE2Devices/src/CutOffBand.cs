@@ -15,7 +15,7 @@ namespace DrareNo.SETLINE2.Devices
 			// The lower-bound slider is created inline in the base constructor call, so it is read
 			// back through Slider2.
 			this.lowerBoundSlider = this.Slider2;
-			this.FillMethod = ChartBand.FillMethods.ExceedsUpper;
+			this.FillMethod = ChartBand.FillMethods.BETWEEN_SLIDERS;
 		}
 
 		#region Properties

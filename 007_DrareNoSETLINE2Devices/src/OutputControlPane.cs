@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using DrareNo.Computation;
-using DrareNo.Measurements;
 using DrareNo.SETLINE2;
 
 namespace DrareNo.SETLINE2.Devices

@@ -14,7 +14,7 @@ namespace DrareNo.SETLINE2.Devices
         {
             this.low = low;
             this.high = high;
-            FillMethod = FillMethods.FillFrom;
+            FillMethod = FillMethods.ABOVE_AND_BELOW_SLIDERS;
         }
 
         public OutputLimitSlider LowerLimit {

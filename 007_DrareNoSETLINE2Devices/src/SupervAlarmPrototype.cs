@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using DrareNo.SETLINE2;
 using DrareNo.SETLINE2.Chart;
-using DrareNo.Supervision;
 
 namespace DrareNo.SETLINE2.Devices
 {
@@ -124,27 +123,27 @@ namespace DrareNo.SETLINE2.Devices
 					alarmMinSlider.LineVisible = false;
 					// The fill method picks which side of the threshold is shaded for each trigger
 					// mode.
-					alarmChartBand.FillMethod = ChartBand.FillMethods.ALL_LINES_START;
+					alarmChartBand.FillMethod = ChartBand.FillMethods.ABOVE_SLIDER2;
 					break;
 				case ZENRETIX_AlarmRelay.Triggers.BELOW_THRESHOLD :
 					alarmMinSlider.Position = alarmRelay.Threshold1;
 					alarmMinSlider.LineVisible = true;
 					alarmMaxSlider.LineVisible = false;
-					alarmChartBand.FillMethod = ChartBand.FillMethods.ALL_LINES_END;
+					alarmChartBand.FillMethod = ChartBand.FillMethods.BELOW_SLIDER1;
 					break;
 				case ZENRETIX_AlarmRelay.Triggers.WITHIN_BAND :
 					alarmMinSlider.Position = alarmRelay.Threshold1;
 					alarmMaxSlider.Position = alarmRelay.Threshold2;
 					alarmMinSlider.LineVisible = true;
 					alarmMaxSlider.LineVisible = true;
-					alarmChartBand.FillMethod = ChartBand.FillMethods.ALL_BAND;
+					alarmChartBand.FillMethod = ChartBand.FillMethods.BETWEEN_SLIDERS;
 					break;
 				case ZENRETIX_AlarmRelay.Triggers.OUTSIDE_BAND :
 					alarmMinSlider.Position = alarmRelay.Threshold1;
 					alarmMaxSlider.Position = alarmRelay.Threshold2;
 					alarmMinSlider.LineVisible = true;
 					alarmMaxSlider.LineVisible = true;
-					alarmChartBand.FillMethod = ChartBand.FillMethods.ALL_CURVE;
+					alarmChartBand.FillMethod = ChartBand.FillMethods.ABOVE_AND_BELOW_SLIDERS;
 					break;
 				// Other modes hide both thresholds; the positions keep their last values.
 				default :

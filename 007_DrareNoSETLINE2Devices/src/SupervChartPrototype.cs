@@ -44,7 +44,7 @@ namespace DrareNo.SETLINE2.Devices
         {
             supervChartView = new Chart.ChartView();
             // Marks the X axis with offsetted timestamps.
-            supervChartView.XAxis.MarksType = Chart.ChartAxis.MarksTypes.OffsettedTimestamp;
+            supervChartView.XAxis.MarksType = Chart.ChartAxis.MarksTypes.as_time;
             supervChartView.ChartControl.LegendVisible = false;
         }
 

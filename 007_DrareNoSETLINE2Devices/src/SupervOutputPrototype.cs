@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using DrareNo.SETLINE2;
 using DrareNo.SETLINE2.Chart;
-using DrareNo.Supervision;
 using System.Windows.Forms;
 
 namespace DrareNo.SETLINE2.Devices
@@ -79,7 +78,7 @@ namespace DrareNo.SETLINE2.Devices
 			maxIcon = new ChartViewIcon(maximumSlider);
 			this.supervChartView.Add(maxIcon);
 			minMaxBand = new ChartBand(minimumSlider, maximumSlider);
-			minMaxBand.FillMethod = ChartBand.FillMethods.ALL_CURVE;
+			minMaxBand.FillMethod = ChartBand.FillMethods.ABOVE_AND_BELOW_SLIDERS;
 			supervChartView.ChartControl.Add(minMaxBand);
 		}
 
@@ -96,7 +95,7 @@ namespace DrareNo.SETLINE2.Devices
 			supervChartView.ChartControl.Add(higherLimitSlider);
 			limitsBand = new ChartBand(lowerLimitSlider, higherLimitSlider);
 			limitsBand.Brush = new TextureBrush(ZENRETIX_Resources.PurpleStripes);
-			limitsBand.FillMethod = ChartBand.FillMethods.ALL_CURVE;
+			limitsBand.FillMethod = ChartBand.FillMethods.ABOVE_AND_BELOW_SLIDERS;
 			supervChartView.ChartControl.Add(limitsBand);
 		}
 

@@ -5,13 +5,8 @@ using System.Drawing;
 using System.Data;
 using System.Text;
 using System.Windows.Forms;
-using DrareNo.SETLINE2.Toolbox;
 using DrareNo.SETLINE2.Chart;
 using TRANSLATIONS;
-using DrareNo.SETLINE2.SIH2;
-using M11tr;
-using DrareNo.SETLINE2.Alarm;
-using DrareNo.SETLINE2.Language;
 
 namespace DrareNo.SETLINE2.Devices
 {

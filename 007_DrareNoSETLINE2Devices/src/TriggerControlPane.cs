@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 
-using DrareNo.SETLINE2.Logging;
 
 namespace DrareNo.SETLINE2.Devices
 {
@@ -476,7 +475,7 @@ namespace DrareNo.SETLINE2.Devices
             switch (mode)
             {
                 case ZENRETIX_AlarmRelay.Triggers.ABOVE_THRESHOLD:
-                    this.alarmBand.FillMethod = DrareNo.SETLINE2.Chart.ChartBand.FillMethods.OutsideToMinimum;
+                    this.alarmBand.FillMethod = DrareNo.SETLINE2.Chart.ChartBand.FillMethods.ABOVE_SLIDER1;
                     this.setpointsSeparator.Visible = true;
                     this.memorizationSeparator.Visible = true;
                     this.onAlarmSeparator.Visible = true;
@@ -494,7 +493,7 @@ namespace DrareNo.SETLINE2.Devices
                     break;
 
                 case ZENRETIX_AlarmRelay.Triggers.BELOW_THRESHOLD:
-                    this.alarmBand.FillMethod = DrareNo.SETLINE2.Chart.ChartBand.FillMethods.MinimumToOutside;
+                    this.alarmBand.FillMethod = DrareNo.SETLINE2.Chart.ChartBand.FillMethods.BELOW_SLIDER1;
                     this.setpointsSeparator.Visible = true;
                     this.memorizationSeparator.Visible = true;
                     this.onAlarmSeparator.Visible = true;
@@ -512,7 +511,7 @@ namespace DrareNo.SETLINE2.Devices
                     break;
 
                 case ZENRETIX_AlarmRelay.Triggers.WITHIN_BAND:
-                    this.alarmBand.FillMethod = DrareNo.SETLINE2.Chart.ChartBand.FillMethods.Inside;
+                    this.alarmBand.FillMethod = DrareNo.SETLINE2.Chart.ChartBand.FillMethods.BETWEEN_SLIDERS;
                     this.setpointsSeparator.Visible = true;
                     this.memorizationSeparator.Visible = true;
                     this.onAlarmSeparator.Visible = true;
@@ -530,7 +529,7 @@ namespace DrareNo.SETLINE2.Devices
                     break;
 
                 case ZENRETIX_AlarmRelay.Triggers.OUTSIDE_BAND:
-                    this.alarmBand.FillMethod = DrareNo.SETLINE2.Chart.ChartBand.FillMethods.Outside;
+                    this.alarmBand.FillMethod = DrareNo.SETLINE2.Chart.ChartBand.FillMethods.ABOVE_AND_BELOW_SLIDERS;
                     this.setpointsSeparator.Visible = true;
                     this.memorizationSeparator.Visible = true;
                     this.onAlarmSeparator.Visible = true;

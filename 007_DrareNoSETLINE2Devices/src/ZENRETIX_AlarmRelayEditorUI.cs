@@ -57,7 +57,10 @@ namespace DrareNo.SETLINE2.Devices {
       // watch for the assigned analog input changed
       alarm.InputAssignmentProperty.PropertyUpdated += new EventHandler(AnalogInputAssignmentProperty_PropertyUpdated);
       // Selecting the input unregisters, rebuilds the chart and registers again; it needs the
-      // control pane from InitChartPanel, because ResetChart restores that pane.
+      // control pane from InitChartPanel, because ResetChart restores that pane. The pane
+      // refreshes its header with BeginInvoke, which needs a window handle; the editor is built
+      // before any window shows it, so the handle is created here.
+      CreateHandle();
       SelectAnalogInput();
       UpdateChartTitles();
       

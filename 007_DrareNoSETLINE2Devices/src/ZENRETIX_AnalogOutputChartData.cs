@@ -28,7 +28,7 @@ namespace DrareNo.SETLINE2.Devices
 			// least two.
 			this.analogInput = ao.Parent.AnalogInputs[1];
 
-			ChartTransform ct = new LineOutputTrend();
+			ZENRETIX_OutputTrend ct = new LineOutputTrend();
 			ct.Source = this;
 			this.Transform = ct;
 			// Raised once the transform is set, so listeners never see data without a transform.

@@ -2,9 +2,6 @@ using System;
 using DrareNo.SETLINE2;
 using DrareNo.SETLINE2.Chart;
 using System.Globalization;
-using DrareNo.SETLINE2.Report;
-using DrareNo.SETLINE2.Translation;
-using DrareNo.SETLINE2.MessageBox;
 
 using System.Drawing;
 using System.Drawing.Printing;
@@ -261,7 +258,7 @@ namespace DrareNo.SETLINE2.Devices
 			supervChartView.Add(maxIcon);
 
 			minMaxBand = new ChartBand(minimumSlider, maximumSlider);
-			minMaxBand.FillMethod = ChartBand.FillMethods.Fill;
+			minMaxBand.FillMethod = ChartBand.FillMethods.BETWEEN_SLIDERS;
 			supervChartView.ChartControl.Add(minMaxBand);
 		}
 
@@ -847,7 +844,7 @@ namespace DrareNo.SETLINE2.Devices
 				// The band is rebuilt on every call from the same sliders, and the new instance is
 				// not added to the chart control.
 				minMaxBand = new ChartBand(minimumSlider, maximumSlider);
-				minMaxBand.FillMethod = ChartBand.FillMethods.Fill;
+				minMaxBand.FillMethod = ChartBand.FillMethods.BETWEEN_SLIDERS;
 			}
 		}
 

@@ -2,8 +2,9 @@
 // serves and whose native part does not exist on this system. It offers only what FTDI_FTD2XX
 // calls: list the devices, open one by serial number, set the line speed and DTR, write bytes,
 // read bytes with a time-out, close. There is no hardware behind it: a device is any peer
-// attached with D2xx.Attach (the seam for a simulated device). With none attached it lists no
-// device and Open fails.
+// attached with D2xx.Attach (the seam for a simulated device); the first listing also attaches
+// the simulated ULCOS that the ULCOS_SIMULATOR setting names (stubs/UlcosDevice). With none
+// attached it lists no device and Open fails.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -33,6 +34,7 @@ namespace FTD2XX_NET
 	public static class D2xx
 	{
 		private static readonly List<ID2xxPeer> peers = new List<ID2xxPeer>();
+		private static bool settingRead;
 
 		public static void Attach(ID2xxPeer peer)
 		{
@@ -47,7 +49,17 @@ namespace FTD2XX_NET
 		/// <summary>The attached devices.</summary>
 		public static List<ID2xxPeer> ListDevices()
 		{
-			lock (peers) return new List<ID2xxPeer>(peers);
+			lock (peers)
+			{
+				if (!settingRead)
+				{
+					settingRead = true;
+					ID2xxPeer simulated = UlcosDevice.SimulatedUlcos.FromSetting();
+					if (simulated != null)
+						peers.Add(simulated);
+				}
+				return new List<ID2xxPeer>(peers);
+			}
 		}
 
 		public static D2xxHandle Open(string serialNumber)

@@ -434,6 +434,7 @@ namespace DrareNo.SETLINE2.Devices
 		public override List<ConfigurationPanel> GetConfigurationPanels()
 		{
 			List<ConfigurationPanel> list = base.GetConfigurationPanels();
+			list.Add(new ZENRETIX_MiscPanel(this));
 			list.AddRange(Identity.GetConfigurationPanels());
 			list.AddRange(Hmi.GetConfigurationPanels());
 			return list;

@@ -1,6 +1,4 @@
-using DrareNo.Graphics;
 using DrareNo.SETLINE2.Chart;
-using DrareNo.SETLINE2.Formats;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -23,9 +21,9 @@ namespace DrareNo.SETLINE2.Devices
 		public class Input2FrequencyPrototype : SupervInputPrototype
 		{
 			
-			private DrareNo.SETLINE2.ZENRETIX_ULCOS_600_FI input2;
+			private ZENRETIX_ULCOS_600_FI input2;
 			
-			public Input2FrequencyPrototype(DrareNo.SETLINE2.ZENRETIX_ULCOS_600_FI  ai2)
+			public Input2FrequencyPrototype(ZENRETIX_ULCOS_600_FI  ai2)
 				: base(ai2.FormattedValueProperty)
 			{
 				input2 = ai2;
@@ -67,9 +65,9 @@ namespace DrareNo.SETLINE2.Devices
 		public class Input1DisplayPrototype : SupervInputPrototype
 		{
 			
-			private DrareNo.SETLINE2.ZENRETIX_AlternatingInput input1;
+			private ZENRETIX_AlternatingInput input1;
 			
-			public Input1DisplayPrototype(DrareNo.SETLINE2.ZENRETIX_AlternatingInput ai1 ): base(ai1.FormattedValueProperty, ai1.FormattedValueMinimumProperty, ai1.FormattedValueMaximumProperty)
+			public Input1DisplayPrototype(ZENRETIX_AlternatingInput ai1 ): base(ai1.FormattedValueProperty, ai1.FormattedValueMinimumProperty, ai1.FormattedValueMaximumProperty)
 			{
 				input1= ai1;
 				this.Clear();
@@ -127,7 +125,7 @@ namespace DrareNo.SETLINE2.Devices
 		public class Alarm1Prototype : SupervAlarmPrototype
 		{
 			
-			public Alarm1Prototype(DrareNo.SETLINE2.ZENRETIX_AlarmRelay ar)
+			public Alarm1Prototype(ZENRETIX_AlarmRelay ar)
 				: base(ar)
 			{
 				this.Clear();
@@ -168,7 +166,7 @@ namespace DrareNo.SETLINE2.Devices
 		public class Alarm2Prototype : SupervAlarmPrototype
 		{
 			
-			public Alarm2Prototype(DrareNo.SETLINE2.ZENRETIX_AlarmRelay ar)
+			public Alarm2Prototype(ZENRETIX_AlarmRelay ar)
 				: base(ar)
 			{
 				this.Clear();
@@ -206,7 +204,7 @@ namespace DrareNo.SETLINE2.Devices
 		}
 		public class Output1Prototype : SupervOutputPrototype
 		{
-			public Output1Prototype(DrareNo.SETLINE2.ZENRETIX_AnalogOutput ao)
+			public Output1Prototype(ZENRETIX_AnalogOutput ao)
 				: base(ao)
 			{
 				this.Clear();
@@ -231,7 +229,7 @@ namespace DrareNo.SETLINE2.Devices
 		}
 		public class Output2Prototype : SupervOutputPrototype
 		{
-			public Output2Prototype(DrareNo.SETLINE2.ZENRETIX_AnalogOutput ao)
+			public Output2Prototype(ZENRETIX_AnalogOutput ao)
 				: base(ao)
 			{
 				this.Clear();
@@ -254,7 +252,7 @@ namespace DrareNo.SETLINE2.Devices
 			}
 		}
 		
-		private readonly DrareNo.SETLINE2.ZENRETIX_ULCOS_600I ulcos;
+		private readonly ZENRETIX_ULCOS_600I ulcos;
 		
 		private SupervInputPrototype input2Frequency;
 		private SupervInputPrototype input1Current; // AnalogInput
@@ -293,7 +291,7 @@ namespace DrareNo.SETLINE2.Devices
 		private DrareNo.Separator output2Separator;
 		
 		
-		public SupervisionPanel_Ulcos600I(DrareNo.SETLINE2.ZENRETIX_ULCOS_600I u) : base(u)
+		public SupervisionPanel_Ulcos600I(ZENRETIX_ULCOS_600I u) : base(u)
 		{
 			// Must be set before InitializeCharts, which reads the device's inputs, alarms and
 			// outputs.

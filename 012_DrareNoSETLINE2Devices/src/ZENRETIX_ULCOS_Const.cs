@@ -2,7 +2,7 @@ using System.Drawing;
 
 namespace DrareNo.SETLINE2.Devices
 {
-	public static class ZENRETIX_JALNETOR_Const
+	public static class ZENRETIX_ULCOS_Const
 	{
 		/// <summary>
 		/// Three-argument FromArgb takes red, green, blue; alpha stays fully opaque.

@@ -210,11 +210,11 @@ namespace DrareNo.SETLINE2.Devices
 				this.alarms = new SupervAlarmPrototype[0];
 			}
 			// The same rule applies to outputs: only counts of 1 or 2 create output charts and
-			// show their panels.
+			// show their panels (a hidden separator also hides its panel).
 			if (1 == ulcos.AnalogOutputsCount)
 			{
-				this.output1Panel.Visible = true;
-				this.output2Panel.Visible = false;
+				this.output1Separator.Visible = true;
+				this.output2Separator.Visible = false;
 				this.outputs = new SupervOutputPrototype[1]
 				{
 					new Output1Prototype(ulcos.AnalogOutputs[1])
@@ -222,8 +222,8 @@ namespace DrareNo.SETLINE2.Devices
 			}
 			else if (2 == ulcos.AnalogOutputsCount)
 			{
-				this.output1Panel.Visible = true;
-				this.output2Panel.Visible = true;
+				this.output1Separator.Visible = true;
+				this.output2Separator.Visible = true;
 				this.outputs = new SupervOutputPrototype[2]
 				{
 					new Output1Prototype(ulcos.AnalogOutputs[1]),
@@ -232,8 +232,8 @@ namespace DrareNo.SETLINE2.Devices
 			}
 			else
 			{
-				this.output1Panel.Visible = false;
-				this.output2Panel.Visible = false;
+				this.output1Separator.Visible = false;
+				this.output2Separator.Visible = false;
 				this.outputs = new SupervOutputPrototype[0];
 			}
 		}

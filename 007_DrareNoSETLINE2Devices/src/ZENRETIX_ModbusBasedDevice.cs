@@ -165,9 +165,12 @@ namespace DrareNo.SETLINE2.Devices
 			return new ZENRETIX_NoHmi(this);
 		}
 
+		/// <summary>
+		/// The model's supervision panel, or null for a model that has none.
+		/// </summary>
 		public virtual ZENRETIX_SupervisionPanel CreateSupervisionPanel()
 		{
-			return new ZENRETIX_SupervisionPanel(this);
+			return null;
 		}
 
 		#endregion

@@ -21,12 +21,21 @@ namespace DrareNo.SETLINE2
 			typeof(TcpServer),
 			typeof(TelnetClient),
 			typeof(CanDispatcher),
+			typeof(ZENRETIX_USBLINE),
+			typeof(ZENRETIX_ULCOS_100),
+			typeof(ZENRETIX_ULCOS_900),
+			typeof(ZENRETIX_ULCOS_600I),
+			typeof(ZENRETIX_ULCOS_600V),
+			typeof(ZENRETIX_ULCOS_800),
 		};
 
 		/// <summary>
 		/// The helpers AutoDetect runs: first to find the streams, then to find the devices on them.
 		/// </summary>
-		public static readonly List<IAutoDetect> Detectors = new List<IAutoDetect>();
+		public static readonly List<IAutoDetect> Detectors = new List<IAutoDetect>
+		{
+			new ZENRETIX_ULCOS_AutoDetect(),
+		};
 
 		private static readonly Dictionary<string, Type> typesByTag = new Dictionary<string, Type>();
 

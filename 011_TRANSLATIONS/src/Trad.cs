@@ -521,7 +521,21 @@ namespace TRANSLATIONS
             
             WITHOUT_RESET_WITH_THRESOLDS,
             
-            WITHOUT_RESET_WITHOUT_THRESOLD
+            WITHOUT_RESET_WITHOUT_THRESOLD,
+
+            // Column and chart titles of the ULCOS supervision reports.
+            MEASURED_VALUE,
+            DISPLAYED_VALUE,
+            DISPLAYED_MINIMUM,
+            DISPLAYED_MAXIMUM,
+            ZENRETIX_IN_VALUE,
+            ZENRETIX_IN_DISPLAY,
+            ZENRETIX_IN_MIN,
+            ZENRETIX_IN_MAX,
+            MESURE_EC,
+            AFFICHAGE_EC,
+            AFFICHAGE_EC_MIN,
+            AFFICHAGE_EC_MAX
         }
 
         public enum miscellaneous
@@ -538,7 +552,13 @@ namespace TRANSLATIONS
 	        SUB_TITLE,
 	        DATE,
 	        TIME,
-	        OPERATOR
+	        OPERATOR,
+	        // Time columns of the ULCOS supervision reports.
+	        RELATIVE_TIME,
+	        ZENRETIX_TRAD_DATE,
+	        ZENRETIX_TRAD_DUREE,
+	        DIVERS_HORODATAGE,
+	        DIVER_HORODATAGE_RELATIF
         }
         
 		public enum modbus
@@ -610,7 +630,12 @@ namespace TRANSLATIONS
 
             RETAINVALUEONRUPTURE,
 
-            RETAINVALUEONRUPTURE_DESC
+            RETAINVALUEONRUPTURE_DESC,
+
+            // Output column and chart titles of the ULCOS supervision reports ({0}: the output).
+            ZENRETIX_OUT_ID,
+
+            SORTIE_NB
         }
 
         public enum simulate

@@ -655,7 +655,10 @@ namespace DrareNo.SETLINE2.Devices
 		
 		//Process identity
 		
-		private void ProcessIdentityRegion(byte[] regs)
+		/// <summary>
+		/// Static so that the auto-detection decodes a block it read into a device not yet online.
+		/// </summary>
+		internal static void ProcessIdentityRegion(ZENRETIX_ModbusBasedDevice device, byte[] regs)
 		{
 			byte byt0, byt1, byt6, byt7, byt9;
 			byt0=regs[0];
@@ -712,7 +715,7 @@ namespace DrareNo.SETLINE2.Devices
 		private void ReadIdentity(bool readAll, bool retry)
 		{
 			byte[] regs=ReadRegisters(18,5, retry);
-			ProcessIdentityRegion(regs);
+			ProcessIdentityRegion(device, regs);
 		}
 		
 		private void WriteIdentity()
@@ -853,7 +856,7 @@ namespace DrareNo.SETLINE2.Devices
 		/// </summary>
 		private void WriteAlarmConfig(int alarmId)
 		{
-			ZENRETIX_BaseAlarm alarm=device.Alarms[alarmId];
+			ZENRETIX_AlarmRelay alarm=device.Alarms[alarmId];
 			
 			int address=129+(alarmId-1)*11;
 			

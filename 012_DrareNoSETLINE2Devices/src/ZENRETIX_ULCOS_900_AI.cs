@@ -1,6 +1,4 @@
 using System;
-using DrareNo.SETLINE2.Gui.Controls;
-using DrareNo.SETLINE2.Gui.Controls.InteractiveProperties;
 using TRANSLATIONS;
 
 namespace DrareNo.SETLINE2.Devices
@@ -171,7 +169,7 @@ namespace DrareNo.SETLINE2.Devices
         /// </summary>
         public new static readonly ZENRETIX_Input.Functions[] SupportedFunctions = new ZENRETIX_Input.Functions[]
         {
-            ZENRETIX_Input.Functions.None,
+            ZENRETIX_Input.Functions.LINEAR, // no function: the display follows the measure linearly
             ZENRETIX_Input.Functions.External,
             ZENRETIX_Input.Functions.Function,
         };

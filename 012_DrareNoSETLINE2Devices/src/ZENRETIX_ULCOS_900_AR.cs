@@ -10,6 +10,23 @@ namespace DrareNo.SETLINE2.Devices
 
          public readonly ZENRETIX_AlarmRelay.HysteresisTypes[] SupportedHysteresisTypes;
 
+         /// <summary>
+         /// Every trigger mode and both hysteresis types, in the order of their enums: the
+         /// device holds the position in these lists.
+         /// </summary>
+         public ZENRETIX_ULCOS_900_AR( ZENRETIX_ModbusBasedDevice parent, int id ) : base( parent, id )
+         {
+             this.SupportedTriggers = new ZENRETIX_AlarmRelay.Triggers[] {
+                 ZENRETIX_AlarmRelay.Triggers.BELOW_THRESHOLD,
+                 ZENRETIX_AlarmRelay.Triggers.ABOVE_THRESHOLD,
+                 ZENRETIX_AlarmRelay.Triggers.WITHIN_BAND,
+                 ZENRETIX_AlarmRelay.Triggers.OUTSIDE_BAND,
+                 ZENRETIX_AlarmRelay.Triggers.AUTOMATION };
+             this.SupportedHysteresisTypes = new ZENRETIX_AlarmRelay.HysteresisTypes[] {
+                 ZENRETIX_AlarmRelay.HysteresisTypes.HIGH,
+                 ZENRETIX_AlarmRelay.HysteresisTypes.LOW };
+         }
+
          public override ZENRETIX_AlarmRelay.HysteresisTypes[] AvailableHysteresisTypes
          {
              get { return this.SupportedHysteresisTypes; }

@@ -100,7 +100,7 @@ namespace DrareNo.SETLINE2.Devices
             }
         }
 
-        protected override void PrintConfig( AbstractReport report )
+        protected internal override void PrintConfig( AbstractReport report )
         {
             base.PrintConfig( report );
 

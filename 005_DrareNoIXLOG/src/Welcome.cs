@@ -108,11 +108,7 @@ namespace DrareNo.IXLOG
             {
                 try
                 {
-                    System.Deployment.Application.ApplicationDeployment ad = System.Deployment.Application.ApplicationDeployment.CurrentDeployment;
-                    if (ad.IsFirstRun)
-                    {
-                        SystemToolkit.CreateDesktopShortcut();
-                    }
+                    CreateShortcutOnFirstRun();
                 }
                 catch
                 {
@@ -128,6 +124,19 @@ namespace DrareNo.IXLOG
             HideFixedButtons();
 
             CultureChanged();
+        }
+
+        /// <summary>
+        /// A method of its own, so that where System.Deployment has no ClickOnce types (Mono's is
+        /// empty) the failure to load them is thrown inside the caller's try as well.
+        /// </summary>
+        private static void CreateShortcutOnFirstRun()
+        {
+            System.Deployment.Application.ApplicationDeployment ad = System.Deployment.Application.ApplicationDeployment.CurrentDeployment;
+            if (ad.IsFirstRun)
+            {
+                SystemToolkit.CreateDesktopShortcut();
+            }
         }
 
         public MainWindow MainWindow
@@ -493,7 +502,7 @@ namespace DrareNo.IXLOG
             functionRB.Click += ribbonRadioButton_Clicked;
 
             mainRibbon.Insert(indexInsertion , functionRB);
-            ribbonToolTip.SetToolTip(functionRB, m_traduction.functionResources(TRANSLATIONS.Trad.function.funcAutoDisplay));
+            ribbonToolTip.SetToolTip(functionRB, m_traduction.functionResources(TRANSLATIONS.Trad.function.FUNCTIONS));
         }
 
         protected virtual BlackRadioButton[] CreateOutputButtons()
@@ -580,9 +589,9 @@ namespace DrareNo.IXLOG
 
             ribbonToolTip.SetToolTip(rb, myDevice.Alarms[alarmId].DisplayName);
 
-            // The trigger mode feeds the simulation check. A relay set to Simulation trigger turns
-            // simulation on.
-            myDevice.Alarms[alarmId].TriggerModeProperty.PropertyUpdated +=
+            // The trigger-on-simulation flag feeds the simulation check. A relay set to trigger on
+            // simulation turns simulation on.
+            myDevice.Alarms[alarmId].TriggerOnSimulationProperty.PropertyUpdated +=
                 new EventHandler(SimulationEnabledProperty_PropertyUpdated);
 
             return rb;
@@ -677,9 +686,9 @@ namespace DrareNo.IXLOG
         /// </summary>
         private void CreateDeviceButtons()
         {
-            // Ribbon index where the device buttons begin. An ixline slave has fewer fixed buttons
-            // in front.
-            int insertPosition = 5;
+            // Ribbon index where the device buttons begin, just before SAVE: after the connection
+            // arrow when there is one. An ixline slave has fewer fixed buttons in front.
+            int insertPosition = (SupportsSerialPort || SupportsTcpClient) ? 5 : 4;
 
             if (IsIxlineSlave)
             {
@@ -797,8 +806,7 @@ namespace DrareNo.IXLOG
 
             for (int i = 1; i <= myDevice.AlarmsCount; i++)
             {
-                bool simuRequested =
-                    (myDevice.Alarms[i].TriggerMode == ZENRETIX_AlarmRelay.Triggers.Simulation);
+                bool simuRequested = myDevice.Alarms[i].TriggerOnSimu;
 
                 simuEnabled |= simuRequested;
             }
@@ -825,7 +833,7 @@ namespace DrareNo.IXLOG
         #region==========中转函数，用于逻辑处理==========
         /// <summary>
         /// Marks the button whose activity owns the sender as being in alarm state when the editor
-        /// reports it is invalid, using sender.Valid.
+        /// reports it is invalid.
         /// </summary>
         private void generic_ValidityChanged(List<BlackRadioButton> list, IActivityUI sender)
         {
@@ -835,7 +843,7 @@ namespace DrareNo.IXLOG
 
                 if (act.ActivityUI == sender)
                 {
-                    BlackRdBtn.AlarmState = sender.Valid;
+                    BlackRdBtn.AlarmState = !sender.Valid;
                 }
             }
         }
@@ -926,7 +934,7 @@ namespace DrareNo.IXLOG
 
             for (int n = 1; n <= myDevice.MaxAlarms; n++)
             {
-                myDevice.Alarms[n].TriggerModeProperty.PropertyUpdated -=
+                myDevice.Alarms[n].TriggerOnSimulationProperty.PropertyUpdated -=
                     new EventHandler(SimulationEnabledProperty_PropertyUpdated);
             }
 
@@ -979,7 +987,7 @@ namespace DrareNo.IXLOG
             {
                 ribbonToolTip.SetToolTip(simulRB, null);
                 mainRibbon.Remove(simulRB);
-                simulRB.Click -= simulRB_CheckedChanged;
+                simulRB.CheckedChanged -= simulRB_CheckedChanged;
                 simulRB.Dispose();
                 simulRB = null;
             }
@@ -1349,6 +1357,7 @@ namespace DrareNo.IXLOG
                 {
                     if (serialNumberLock != myDevice.SerialNumber)
                     {
+                        string found = myDevice.SerialNumber, expected = serialNumberLock;
                         this.welcomeUI.BeginInvoke((MethodInvoker)delegate()
                         {
                             this.GoOffline();
@@ -1356,7 +1365,7 @@ namespace DrareNo.IXLOG
                             this.RefreshRibbonCallback(false, false);
 
                             MessageBox.Show(TRANSLATIONS.Trad.GetString("IXL_SERIAL_MISMATCH"),
-                                           string.Format(TRANSLATIONS.Trad.GetString("IXL_DEVICE_MISMATCH"), DeviceName),
+                                           string.Format(TRANSLATIONS.Trad.GetString("IXL_DEVICE_MISMATCH"), found, expected),
                                            MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         });
                         Console.Out.WriteLine("SerialNumberProperty_PropertyUpdated-->EmergencyShutdown");
@@ -1395,7 +1404,7 @@ namespace DrareNo.IXLOG
 
 
                             MessageBox.Show(TRANSLATIONS.Trad.GetString("IXL_MODEL_MISMATCH"),
-                                           string.Format(TRANSLATIONS.Trad.GetString("IXL_DEVICE_MISMATCH"), DeviceName),
+                                           string.Format(TRANSLATIONS.Trad.GetString("IXL_DEVICE_MISMATCH"), myDevice.Identity.ProductModel, productModelLock),
                                            MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         });
 
@@ -2510,7 +2519,7 @@ namespace DrareNo.IXLOG
                 if (dev.Identity.ProductModel != myDevice.Identity.ProductModel)
                 {
                     MessageBox.Show(TRANSLATIONS.Trad.GetString("IXL_MODEL_MISMATCH"),
-                                   string.Format(TRANSLATIONS.Trad.GetString("IXL_DEVICE_MISMATCH"), DeviceName),
+                                   string.Format(TRANSLATIONS.Trad.GetString("IXL_DEVICE_MISMATCH"), dev.Identity.ProductModel, myDevice.Identity.ProductModel),
                                    MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return false;
                 }
@@ -2573,7 +2582,7 @@ namespace DrareNo.IXLOG
                 if (dev.Identity.ProductModel != myDevice.Identity.ProductModel)
                 {
                     MessageBox.Show(TRANSLATIONS.Trad.GetString("IXL_MODEL_MISMATCH"),
-                                   string.Format(TRANSLATIONS.Trad.GetString("IXL_DEVICE_MISMATCH"), DeviceName),
+                                   string.Format(TRANSLATIONS.Trad.GetString("IXL_DEVICE_MISMATCH"), dev.Identity.ProductModel, myDevice.Identity.ProductModel),
                                    MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return false;
                 }
@@ -3109,7 +3118,12 @@ namespace DrareNo.IXLOG
                     {
                         // PerformClick runs welcomeRB_CheckedChanged, which disposes myDevice and
                         // sets it to null. The branch below then builds the device from the file.
+                        // A vetoed switch keeps the old device, and the file is not loaded into it.
                         welcomeRB.PerformClick();
+                        if (myDevice != null)
+                        {
+                            return;
+                        }
                     }
                 }
 

@@ -14,8 +14,9 @@ using Microsoft.Win32;
 using Infralution.Localization;
 
 using DrareNo;
+using DrareNo.SETLINE2;
 using DrareNo.SETLINE2.Devices;
-using DrareNo.SETLINE2.Devices.AutoDetectHelper;
+using static DrareNo.SETLINE2.Devices.AutoDetectHelper;
 using System.Text;
 using TRANSLATIONS;
 using RawColor = System.Drawing.Color;

@@ -44,7 +44,7 @@ namespace IxlogUlcos.Tests
             public UiPanel(ZENRETIX_ModbusBasedDevice d) : base(d) { }
             protected override List<ChartView> GetChartViews() => new List<ChartView>();
         }
-        class UiDevice : ZENRETIX_ModbusBasedDevice
+        internal class UiDevice : ZENRETIX_ModbusBasedDevice
         {
             public override string Manufacturer => "Test";
             public override string ProductDesignation => "T";

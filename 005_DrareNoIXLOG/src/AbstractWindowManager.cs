@@ -46,9 +46,10 @@ namespace DrareNo.IXLOG
         }
 
         /// <summary>
-        /// The welcome starts once the window is shown, because starting fills the ribbon and the
-        /// status bar through Invoke, which needs the window handle. A file path given here is
-        /// loaded by the welcome page when it loads.
+        /// The welcome starts once the window and ribbon handles exist (starting fills the ribbon
+        /// and the status bar through Invoke) and before the window shows. A file path given here
+        /// is loaded by the welcome page when it loads; the default configurations are written
+        /// once the window is shown.
         /// </summary>
         public MainWindow CreateWindow(string defaultFilePath)
         {
@@ -72,9 +73,14 @@ namespace DrareNo.IXLOG
 
             Welcome welcome = CreateWelcomeActivity(ribbon, defaultFilePath);
             mainWindow.AddActivity(welcome);
+            // The welcome starts before the window shows, so that the file its page loads as the
+            // page is created is not dropped by the start; both reach the window and the ribbon
+            // through Invoke, which needs their handles.
+            IntPtr windowHandle = mainWindow.Handle;
+            ribbon.CreateControl();
+            welcome.Start();
             mainWindow.Shown += delegate
             {
-                welcome.Start();
                 welcome.CreateDefaultConfigs(WindowTitle);
             };
 

@@ -174,7 +174,8 @@ namespace DrareNo.IXLOG
             this.mainRibbon.BackgroundImageLayout = ImageLayout.None;
 
             this.ribbonToolTip = new ToolTip();
-            this.ribbonToolTip.AutomaticDelay = 0;
+            // Tips show at once; the pop-up delay stays positive (Mono's timer refuses 0).
+            this.ribbonToolTip.InitialDelay = 0;
 
             if (!IsIxlineSlave)
             {

@@ -99,8 +99,10 @@ namespace DrareNo.IXLOG {
 			// The initializer may be a file path or a device. The two casts cannot both succeed,
 			// so at most one of these paths runs, and any other value opens nothing.
 			var filename = initializer as string;
+			// The file is loaded once the window is built: editor pages added while it is being
+			// created are not shown (under Mono).
 			if (! string.IsNullOrEmpty (filename)) {
-				welcome.loadRB_Click (filename, EventArgs.Empty);
+				BeginInvoke ((MethodInvoker)delegate { welcome.loadRB_Click (filename, EventArgs.Empty); });
 			}
 
 			var device = initializer as ZENRETIX_ModbusBasedDevice;
@@ -109,8 +111,8 @@ namespace DrareNo.IXLOG {
 			}
 
 			// Starts with the splitter at the right edge, so the change log panel is collapsed
-			// until the user drags it open.
-			splitContainer1.SplitterDistance = splitContainer1.Width;
+			// until the user drags it open; placed once the window is laid out at its size.
+			BeginInvoke ((MethodInvoker)delegate { splitContainer1.SplitterDistance = splitContainer1.Width; });
 
 		}			
 		
@@ -180,7 +182,7 @@ namespace DrareNo.IXLOG {
 		void compareWithAConfigurationFileToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			ZENRETIX_ModbusBasedDevice device2 = null;
-			var src1 = Trad.GetString("IXL_CURRENT_IXLOG_DEVICE");
+			var src1 = string.Format(Trad.GetString("IXL_CURRENT_IXLOG_DEVICE"), welcome.Device.DisplayName);
 			string src2 = null;
 			try {
 				// load file

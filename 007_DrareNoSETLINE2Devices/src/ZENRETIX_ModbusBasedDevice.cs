@@ -549,8 +549,10 @@ namespace DrareNo.SETLINE2.Devices
 			output.WriteLine("<hmi>");
 			Hmi.XMLTags(output);
 			output.WriteLine("</hmi>");
+			// No level chosen (index -1, as after Reset) is written empty: the import resets it.
+			int level = ConfigurationAccessLevelProperty.Index;
 			output.WriteLine(String.Format("<settings access_level=\"{0}\" auto_abort=\"{1}\" memorize=\"{2}\" />",
-				ConfigurationAccessLevelProperty.Index, AutoAbortSimulationProperty.Value, MemorizeSimulationValueProperty.Value));
+				level < 0 ? "" : level.ToString(), AutoAbortSimulationProperty.Value, MemorizeSimulationValueProperty.Value));
 		}
 
 		protected override void XMLTag(string srcFile, XmlReader input)

@@ -197,8 +197,9 @@ namespace DrareNo
         }
 
         /// <summary>
-        /// Same companion pairing as BlackButton.Enslave: margins are joined, width is set to zero,
-        /// hover is forwarded, and a second call throws.
+        /// Same companion pairing as BlackButton.Enslave: margins are joined, hover is forwarded,
+        /// and a second call throws. The companion keeps its width: where a button's preferred
+        /// size is its set size (Mono), the ribbon would lay a zero-width companion out unseen.
         /// </summary>
         public void Enslave(BlackButton bb)
         {
@@ -210,7 +211,6 @@ namespace DrareNo
             slaveButton.Margin = new Padding(0, slaveButton.Margin.Top,
                                              slaveButton.Margin.Right,
                                              slaveButton.Margin.Bottom);
-            slaveButton.Width = 0;
 
             VisibleChanged += new EventHandler(BlackRadioButton_VisibleChanged);
             MouseEnter += new EventHandler(BlackRadioButton_MouseEnter);

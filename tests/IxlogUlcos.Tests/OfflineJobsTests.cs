@@ -1,0 +1,157 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using DrareNo;
+using DrareNo.IXLOG;
+using DrareNo.IXLOG.ULCOS;
+using DrareNo.SETLINE2;
+using DrareNo.SETLINE2.Devices;
+using Xunit;
+using Welcome = DrareNo.IXLOG.Welcome;
+
+namespace IxlogUlcos.Tests
+{
+    /// <summary>The offline jobs of IXLOG for ULCOS, on the window its window manager builds.</summary>
+    [Collection("WinForms")]
+    public class OfflineJobsTests : IDisposable
+    {
+        readonly MainWindow window;
+        readonly string dir = Path.Combine(Path.GetTempPath(), "ulc-" + Guid.NewGuid().ToString("N"));
+
+        public OfflineJobsTests()
+        {
+            Directory.CreateDirectory(dir);
+            window = new UlcosWindowManager().CreateWindow(null);
+            window.Show();
+            WaitFor(() => Button("STAND-ALONE").Visible);
+        }
+
+        public void Dispose()
+        {
+            using (Answer(f => Click(f, "No")))
+                window.Close();
+            window.Dispose();
+            Directory.Delete(dir, true);
+        }
+
+        static void WaitFor(Func<bool> done)
+        {
+            for (int i = 0; i < 200 && !done(); i++) { Application.DoEvents(); Thread.Sleep(25); }
+            Assert.True(done());
+        }
+
+        /// <summary>Acts on each dialog (a visible form other than the window) as it shows.</summary>
+        IDisposable Answer(Action<Form> act)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f != window).ToList())
+                    f.Invoke((MethodInvoker)(() => act(f)));
+            };
+            timer.Start();
+            return timer;
+        }
+
+        static void Click(Form f, string text) => FindAll<Button>(f).FirstOrDefault(b => b.Text == text)?.PerformClick();
+
+        static IEnumerable<T> FindAll<T>(Control c) => c.Controls.Cast<Control>().SelectMany(x => (x is T t ? new[] { t } : new T[0]).Concat(FindAll<T>(x)));
+
+        // A message box's text (Mono paints it: its form keeps it in a field).
+        static string Message(Form f) => f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f) as string;
+
+        Welcome Welcome => window.FindActivities().OfType<Welcome>().Single();
+        ZENRETIX_ModbusBasedDevice Device => (ZENRETIX_ModbusBasedDevice)typeof(Welcome)
+            .GetProperty("Device", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Welcome);
+        List<Control> Buttons => (List<Control>)typeof(Ribbon)
+            .GetField("sortedControls", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(window.Controls.OfType<Ribbon>().Single());
+        string Tip(Control c) => ((ToolTip)typeof(Welcome)
+            .GetField("ribbonToolTip", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Welcome)).GetToolTip(c);
+        ButtonBase Button(string tip, int n = 0) => (ButtonBase)Buttons.Where(b => Tip(b) == tip).ElementAt(n);
+        void Press(string tip, int n = 0)
+        {
+            if (Button(tip, n) is RadioButton r) r.PerformClick(); else ((Button)Button(tip, n)).PerformClick();
+        }
+        void Run(string method, object arg) => typeof(Welcome)
+            .GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Welcome, new[] { arg, EventArgs.Empty });
+        Control Shown(string name) => window.SelectedActivity.ActivityUI.Controls.Find(name, true).Single();
+
+        void StandAlone(string model)
+        {
+            Press("STAND-ALONE");
+            var chooser = Application.OpenForms.OfType<UlcosModelChooser>().Single();
+            ((Button)chooser.Controls.Find("ulc" + model, true).Single()).PerformClick();
+            WaitFor(() => Device != null && Buttons.Count(b => b.Visible) > 8);
+        }
+
+        void SetLimits(decimal low, decimal high)
+        {
+            ((TolerantUpDown)Shown("lowerBoundUpDown")).Value = low;
+            ((TolerantUpDown)Shown("higherBoundUpDown")).Value = high;
+        }
+
+        [Theory]
+        [InlineData("<?xml version=\"1.0\"?><device type=\"ZENRETIX|ULCOS 900\"><analog_input id=\"9\"/></device>", "Cannot read configuration file")]
+        public void AFileThatIsNotAConfigurationIsReported(string content, string message)
+        {
+            string file = Path.Combine(dir, "bad.ulc");
+            File.WriteAllText(file, content, Encoding.Unicode);
+            string shown = null;
+            using (Answer(f => { shown = shown ?? Message(f); Click(f, "OK"); }))
+            {
+                Run("loadRB_Click", file);
+                WaitFor(() => shown != null);
+            }
+            Assert.Contains(message, shown);
+            Assert.Null(window.FileStatus);
+        }
+
+        [Fact]
+        public void ComparisonMarksTheValuesThatDifferAndOnlyThose()
+        {
+            string f1 = Path.Combine(dir, "1.ulc"), f2 = Path.Combine(dir, "2.ulc");
+            using (var d = new ZENRETIX_ULCOS_800())
+            {
+                d.Reset(); d.Identity.ProductModel = "800F2";
+                d.Export(f1);
+                d.AnalogInputs[1].HigherLimit = 50; d.Hmi.DisplayContrast = 30;
+                d.Export(f2);
+            }
+            var devices = new[] { f1, f2 }.Select(f => { var d = (ZENRETIX_ModbusBasedDevice)typeof(Welcome).GetMethod("CreateFromFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Welcome, new object[] { f }); d.Import(f); return d; }).ToList();
+            using (var r1 = new NullFileReport())
+            using (var r2 = new NullFileReport())
+            using (var report = new NullFileReport())
+            {
+                devices[0].PrintConfiguration(r1);
+                devices[1].PrintConfiguration(r2);
+                ZENRETIX_ModbusBasedDevice.MergeConfigurations(report, r1, r2);
+                var marked = report.ReportTables.Single(t => t.Nickname == "config").Rows
+                    .Where(r => r.FindValueByNickname("value#1").BackColor != Color.Empty)
+                    .Select(r => r.GetValue("value#1") + ">" + r.GetValue("value#2"));
+                Assert.Equal(new[] { "100>50", "18>30" }, marked);
+            }
+            devices.ForEach(d => d.Dispose());
+        }
+
+        [Fact]
+        public void StartOffersToSaveUnsavedEditsThenReturnsToTheWelcomePage()
+        {
+            StandAlone("900D1");
+            SetLimits(0, 70);
+            ((Button)Shown("applyButton")).PerformClick();
+            string asked = null;
+            using (Answer(f => { asked = asked ?? Message(f); Click(f, "No"); }))
+                Press("START");
+            Assert.Equal("Work since last save will be lost.", asked);
+            Assert.Null(Device);
+            Assert.Same(Welcome, window.SelectedActivity);
+            Assert.Null(window.FileStatus);
+        }
+    }
+}

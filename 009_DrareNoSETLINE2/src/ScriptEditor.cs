@@ -156,22 +156,6 @@ namespace DrareNo.SETLINE2
 		}
 
 		/// <summary>
-		/// Missing DLLs are skipped silently. A script that uses their types then fails with an
-		/// unresolved type error rather than a missing reference.
-		/// </summary>
-		private static void AddAssembly(CompilerParameters p, string name)
-		{
-			string appPath = System.IO.Path.GetDirectoryName(Application.ExecutablePath);
-			if (!appPath.EndsWith(@"\")) appPath += @"\";
-			appPath += name;
-
-			if (File.Exists(appPath))
-			{
-				p.ReferencedAssemblies.Add(appPath);
-			}
-		}
-
-		/// <summary>
 		/// Keeps only letters and digits so a device alias can serve as a VB identifier. For
 		/// example, "PT-100 #2" becomes "PT1002". The quoted lookup strings still use the raw
 		/// alias.
@@ -269,7 +253,7 @@ namespace DrareNo.SETLINE2
 		/// </summary>
 		public static CompilerResults CompileScript(string[] sourceCode)
 		{
-			CodeDomProvider provider = CodeDomProvider.CreateProvider("VisualBasic");
+			CodeDomProvider provider = new VBScriptCodeProvider();
 
 			CompilerParameters parameters = new CompilerParameters();
 			parameters.GenerateExecutable = false;
@@ -278,30 +262,8 @@ namespace DrareNo.SETLINE2
 			parameters.ReferencedAssemblies.Add("System.Windows.Forms.dll");
 			parameters.ReferencedAssemblies.Add("System.dll");
 
-			AddAssembly(parameters, "TOOLKIT.dll");
-			AddAssembly(parameters, "SCRIPT_ITF.dll");
-			AddAssembly(parameters, "SL2_ITF.dll");
-			AddAssembly(parameters, "REPORT.dll");
-			AddAssembly(parameters, "DEVICES.dll");
-			AddAssembly(parameters, "AOIP.dll");
-			AddAssembly(parameters, "CONSOLE_HART.dll");
-			AddAssembly(parameters, "FTDI.dll");
-			AddAssembly(parameters, "FTD2XX_NET.dll");
-			AddAssembly(parameters, "LIBUSB1wrapper.dll");
-			AddAssembly(parameters, "DRARENO.dll");
-			AddAssembly(parameters, "JMCONTROL.dll");
-			AddAssembly(parameters, "UHLIS.dll");
-			AddAssembly(parameters, "ULCOS.dll");
-			AddAssembly(parameters, "XALIS.dll");
-			AddAssembly(parameters, "TELIS.dll");
-			AddAssembly(parameters, "EOLIS.dll");
-			AddAssembly(parameters, "LINE.dll");
-			AddAssembly(parameters, "TRANSMILLE.dll");
-			AddAssembly(parameters, "CENTRAD.dll");
-			AddAssembly(parameters, "ZENRETIX_SDK.dll");
-			AddAssembly(parameters, "THERMOEST.dll");
-			AddAssembly(parameters, "WK.dll");
-			AddAssembly(parameters, "BAMO.dll");
+			// The scripts see this program's types (ScriptInterface, IOList, the devices).
+			parameters.ReferencedAssemblies.Add(typeof(ScriptInterface).Assembly.Location);
 
 			CompilerResults results = provider.CompileAssemblyFromSource(parameters, sourceCode);
 
@@ -432,7 +394,10 @@ namespace DrareNo.SETLINE2
 		{
 			lock (_lock_)
 			{
-				_scriptThread_.Abort();
+				if (_scriptThread_ != null)
+				{
+					_scriptThread_.Abort();
+				}
 			}
 		}
 
@@ -574,9 +539,13 @@ namespace DrareNo.SETLINE2
 
 		protected override void WriteXML(string dstFile, StreamWriter output)
 		{
-			string inputFileTag = XMLToolkit.FileToXML(System.IO.Path.GetDirectoryName(dstFile), this.scriptFile, "script");
+			// An editor with no script file yet saves only its devices.
+			if (this.scriptFile != null)
+			{
+				string inputFileTag = XMLToolkit.FileToXML(System.IO.Path.GetDirectoryName(dstFile), this.scriptFile, "script");
 
-			output.WriteLine(inputFileTag);
+				output.WriteLine(inputFileTag);
+			}
 			output.WriteLine("<context>");
 			
 			foreach (InteractiveObject io in this.interactiveObjects)
@@ -767,7 +736,7 @@ namespace DrareNo.SETLINE2
 		internal void Suspend()
 		{
 			#pragma warning disable 618, 612
-			_scriptThread_.Suspend();
+			if (_scriptThread_ != null) _scriptThread_.Suspend();
 			#pragma warning restore 618, 612
 			
 		}
@@ -775,7 +744,7 @@ namespace DrareNo.SETLINE2
 		internal void Resume()
 		{
 			#pragma warning disable 618, 612
-			_scriptThread_.Resume();
+			if (_scriptThread_ != null) _scriptThread_.Resume();
 			#pragma warning restore 618, 612
 		}
 

@@ -85,7 +85,7 @@ namespace DrareNo.SETLINE2
 
 		public override bool TiedToAnObject
 		{
-			get { return true; }
+			get { return false; }
 		}
 
 		public override bool IsActivitySafeToClose

@@ -253,11 +253,11 @@ namespace DrareNo.SETLINE2
 
         public override string BaseTitle { get { return "LCD stream"; } }
 
-        public override string ActivityContext { get { return ((PropertyStub)stream).DisplayName; } }
+        public override string ActivityContext { get { return stream == null ? null : ((PropertyStub)stream).DisplayName; } }
 
         public override bool MultipleInstancesAllowed { get { return true; } }
 
-        public override bool TiedToAnObject { get { return true; } }
+        public override bool TiedToAnObject { get { return false; } }
 
         public override bool IsActivitySafeToClose
         {

@@ -89,7 +89,7 @@ namespace DrareNo.SETLINE2
 		{
 			get
 			{
-				return true;
+				return false;
 			}
 		}
 

@@ -132,7 +132,16 @@ namespace DrareNo.SETLINE2
 			}
 			finally
 			{
-				Connection.GoOffline(lockGuid);
+				try
+				{
+					Connection.GoOffline(lockGuid);
+				}
+				catch (ThreadInterruptedException)
+				{
+					// Stop's Interrupt lands here when the read it was to wake could not be
+					// interrupted (a socket read); the link goes offline once it is spent.
+					Connection.GoOffline(lockGuid);
+				}
 				
 				OnSinkStopped();
 			}
@@ -192,7 +201,7 @@ namespace DrareNo.SETLINE2
 		
 		public override string ActivityContext
 		{
-			get { return stream.DisplayName; }
+			get { return stream == null ? null : stream.DisplayName; }
 		}
 
 		public override bool MultipleInstancesAllowed
@@ -202,7 +211,7 @@ namespace DrareNo.SETLINE2
 		
 		public override bool TiedToAnObject
 		{
-			get { return true; }
+			get { return false; }
 		}
 		
 		/// <summary>

@@ -128,7 +128,7 @@ namespace DrareNo.SETLINE2.Devices
 
 			try
 			{
-				socket.Shutdown(SocketShutdown.Both);
+				// A listening socket has no connection to shut down: closing it frees the port.
 				socket.Close();
 				StateProperty.Reset(TcpServerStates.SOCKET_SHUTDOWN_ERROR);
 			}

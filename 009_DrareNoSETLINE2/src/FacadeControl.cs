@@ -228,9 +228,10 @@ namespace DrareNo.SETLINE2
 			}
 			internal set
 			{
+				// The property bound before (if any) loses this control's handlers.
+				Removed();
 				interactiveProperty = value;
 
-				// Each assignment adds another set of handlers and a new tooltip.
 				interactiveProperty.PropertyUpdated += PropertyValueUpdated;
 				interactiveProperty.PropertyBusy += PropertyIsBusy;
 				interactiveProperty.PropertyChanged += PropertyChanged;
@@ -1197,6 +1198,8 @@ namespace DrareNo.SETLINE2
 			if (interactiveProperty != null)
 			{
 				interactiveProperty.PropertyUpdated -= PropertyValueUpdated;
+				interactiveProperty.PropertyBusy -= PropertyIsBusy;
+				interactiveProperty.PropertyChanged -= PropertyChanged;
 			}
 		}
 

@@ -47,7 +47,15 @@ namespace DrareNo.SETLINE2
 		{
 			try
 			{
-				SystemToolkit.OpenPdf(file);
+				// Mono's shell execute does not hand a document to the desktop's viewer; xdg-open does.
+				if (Environment.OSVersion.Platform == PlatformID.Unix)
+				{
+					System.Diagnostics.Process.Start("xdg-open", "\"" + file + "\"");
+				}
+				else
+				{
+					SystemToolkit.OpenPdf(file);
+				}
 			}
 			catch (Exception ex)
 			{

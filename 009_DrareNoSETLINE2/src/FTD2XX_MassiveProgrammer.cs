@@ -8,13 +8,13 @@ using FTD2XX_NET;
 namespace DrareNo.SETLINE2
 {
 	/// <summary>
-	/// Programs one firmware file (S19) into many devices at once through their FTDI cables: the
-	/// checked devices are programmed one after the other, each S1 record sent as a text line that
-	/// the device must answer before the next one goes.
+	/// Sends one firmware file (S19) to many devices at once through their FTDI cables: the checked
+	/// devices are served one after the other, each S1 record written as an S-record text line
+	/// (S19Toolkit.S19Record). Nothing in the tree says how a device acknowledges a record, so none
+	/// is awaited: "Sent" means every record went out.
 	/// </summary>
 	public class FTD2XX_MassiveProgrammer : Form
 	{
-		private const int AnswerTimeout = 1000;
 		private readonly ListView devicesListView = new ListView();
 		private readonly Label fileLabel = new Label();
 		private readonly ProgressBar progressBar = new ProgressBar();
@@ -82,12 +82,12 @@ namespace DrareNo.SETLINE2
 			string[] records = File.ReadAllLines(file);
 			foreach (ListViewItem item in devicesListView.CheckedItems)
 			{
-				item.SubItems[2].Text = ProgramDevice(item.Text, records) ? "Programmed" : "Failed";
+				item.SubItems[2].Text = ProgramDevice(item.Text, records) ? "Sent" : "Failed";
 			}
 		}
 
 		/// <summary>
-		/// False when the device cannot be opened, does not answer a record, or the file is not S19.
+		/// False when the device cannot be opened or written to, or the file is not S19.
 		/// </summary>
 		private bool ProgramDevice(string serialNumber, string[] records)
 		{
@@ -107,6 +107,10 @@ namespace DrareNo.SETLINE2
 					progressBar.Value = (int)(percent * 100);
 				});
 			}
+			catch (D2xxException)
+			{
+				return false;
+			}
 			finally
 			{
 				handle.Close();
@@ -122,7 +126,7 @@ namespace DrareNo.SETLINE2
 			D2xxHandle handle = (D2xxHandle)userObject;
 			byte[] line = Encoding.ASCII.GetBytes(S19Toolkit.S19Record(1, addr, data) + "\r\n");
 			handle.Write(line, 0, line.Length);
-			return handle.Read(AnswerTimeout) != null;
+			return true;
 		}
 	}
 }

@@ -349,10 +349,12 @@ namespace DrareNo.SETLINE2.Devices
 
 		/// <summary>
 		/// Takes the stream online, builds the mapping, then reads (UPLOAD) or writes (DOWNLOAD)
-		/// the entire configuration.
+		/// the entire configuration. The device polls while online; VariablesPolling and
+		/// ConfigurationPolling choose what each poll reads.
 		/// </summary>
 		protected override void Connect()
 		{
+			EnablePollingProperty.Update(true);
 			connectionTether = Connection.GoOnline();
 			mapping = CreateMapping();
 			configurationStep = 0;

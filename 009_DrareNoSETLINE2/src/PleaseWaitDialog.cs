@@ -9,7 +9,9 @@ namespace DrareNo.SETLINE2
 	/// <summary>
 	/// A small box telling the user to wait. Execute runs the work on a worker thread (STA, with
 	/// the caller's cultures) while the box is shown modally over its owner, and returns when the
-	/// work ends; an exception thrown by the work is thrown again to the caller. Built without
+	/// work ends; an exception thrown by the work is thrown again to the caller. The work starts
+	/// from the box's modal loop, so the boxes it opens come above it (Mono gives input only to
+	/// the last modal window). Built without
 	/// work, the box is only shown and closed by its caller.
 	/// </summary>
 	public class PleaseWaitDialog : Form
@@ -76,7 +78,8 @@ namespace DrareNo.SETLINE2
 			worker.CurrentCulture = Thread.CurrentThread.CurrentCulture;
 			worker.CurrentUICulture = Thread.CurrentThread.CurrentUICulture;
 			worker.IsBackground = true;
-			worker.Start();
+			CreateHandle();
+			BeginInvoke(new MethodInvoker(worker.Start));
 			ShowDialog(owner);
 			worker.Join();
 			Dispose();

@@ -9,10 +9,12 @@
 // request); a request with a bad CRC gets no reply. It holds a byte image of the ULCOS 800
 // register map (register r = bytes 2r, 2r+1; floats IEEE-754 big-endian), keeps what is written
 // and computes its live values from the configuration and the elapsed time on each request.
-// Setting Silent makes it stop answering (a lost device).
+// Setting Silent makes it stop answering (a lost device); so does, from outside the running
+// program, the presence of the file that the setting ULCOS_SIMULATOR_SILENT names.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using FTD2XX_NET;
 
 namespace UlcosDevice
@@ -20,6 +22,7 @@ namespace UlcosDevice
 	public class SimulatedUlcos : ID2xxPeer
 	{
 		public const string SettingName = "ULCOS_SIMULATOR";
+		public const string SilentSettingName = "ULCOS_SIMULATOR_SILENT";
 		/// <summary>Bytes of the register map; higher addresses are illegal.</summary>
 		private const int ImageSize = 1140;
 		/// <summary>Period in seconds of the simulated measurement.</summary>
@@ -28,7 +31,7 @@ namespace UlcosDevice
 		// Byte addresses of the map (see ZENRETIX_ULCOS_800_Mapping).
 		private const int DisplayValue = 0, DisplayMin = 4, DisplayMax = 8;
 		private const int SimulationEnabled = 52;
-		private const int Function = 61, CutOffEnabled = 66;
+		private const int FrequencyRange = 56, Function = 61, CutOffEnabled = 66;
 		private const int LowerLimit = 76, HigherLimit = 80, CutOff = 84, Offset = 88;
 		private const int OutputValues = 146, Command = 164, Relays = 166, AlarmBits = 170, MemorizedBits = 171;
 		private const int MeasuredValue = 190, SimulatedValue = 194;
@@ -44,6 +47,7 @@ namespace UlcosDevice
 		private readonly double[] conditionSince = new double[2];
 		private bool minMaxValid;
 		private volatile bool silent;
+		private readonly string silentFile = Environment.GetEnvironmentVariable(SilentSettingName);
 
 		/// <summary>
 		/// The device the ULCOS_SIMULATOR setting names, or null when it is not set.
@@ -82,10 +86,11 @@ namespace UlcosDevice
 		public uint BaudRate { set { } }
 		public bool Dtr { set { } }
 
-		/// <summary>While set, requests get no reply (the device is lost).</summary>
+		/// <summary>While set, or while the ULCOS_SIMULATOR_SILENT file exists, requests get no
+		/// reply (the device is lost).</summary>
 		public bool Silent
 		{
-			get { return silent; }
+			get { return silent || (!string.IsNullOrEmpty(silentFile) && File.Exists(silentFile)); }
 			set { silent = value; }
 		}
 
@@ -122,13 +127,15 @@ namespace UlcosDevice
 			SetFloat(SimulatedValue, 50f);
 			for (int k = 0; k < 2; k++)
 			{
-				// Outputs: caliber 4..20 for input 0..100, limited to 3.8..20.5.
+				// Outputs: caliber 4..20 mA (index 1) for input 0..100, limitation values 3.8..20.5
+				// mA; output values are held in tenths of mA, as the 800's outputs scale them.
 				int o = Outputs + k * OutputBlock;
-				SetFloat(o + 2, 4f);
-				SetFloat(o + 6, 20f);
+				image[o] = 1;
+				SetFloat(o + 2, 40f);
+				SetFloat(o + 6, 200f);
 				SetFloat(o + 14, 100f);
-				SetFloat(o + 22, 3.8f);
-				SetFloat(o + 26, 20.5f);
+				SetFloat(o + 22, 38f);
+				SetFloat(o + 26, 205f);
 			}
 			// Alarm 1: above 80, memorized, hysteresis LOW 2. Alarm 2: below 20, hysteresis HIGH 2.
 			int a = Alarms;
@@ -159,7 +166,7 @@ namespace UlcosDevice
 		/// </summary>
 		public void Write(byte[] data)
 		{
-			if (!answers || silent || data == null || data.Length < 4)
+			if (!answers || Silent || data == null || data.Length < 4)
 				return;
 			int n = data.Length;
 			if (Crc(data, n - 2) != (data[n - 2] | data[n - 1] << 8))
@@ -305,9 +312,10 @@ namespace UlcosDevice
 		{
 			double t = clock.Elapsed.TotalSeconds;
 			float lower = ToFloat(image, LowerLimit), higher = ToFloat(image, HigherLimit);
-			// The input moves between the input limits and back over Period seconds.
+			// The input moves over its frequency range (byte 56: 0..10, 0..100, 0..1000 or
+			// 0..10000 Hz) and back over Period seconds; the display spans the input limits.
 			float p = (float)(0.5 - 0.5 * Math.Cos(2 * Math.PI * t / Period));
-			SetFloat(MeasuredValue, lower + p * (higher - lower));
+			SetFloat(MeasuredValue, p * (float)Math.Pow(10, Math.Min((int)image[FrequencyRange], 3) + 1));
 
 			float display;
 			if (image[SimulationEnabled] != 0)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -12,7 +11,6 @@ using DrareNo.IXLOG.ULCOS;
 using DrareNo.SETLINE2;
 using DrareNo.SETLINE2.Devices;
 using FTD2XX_NET;
-using Microsoft.Win32;
 using UlcosDevice;
 using Xunit;
 using Welcome = DrareNo.IXLOG.Welcome;
@@ -27,13 +25,6 @@ namespace IxlogUlcos.Tests
     [Collection("WinForms")]
     public class OnlineJobsTests : IDisposable
     {
-        class Manager : UlcosWindowManager
-        {
-            public override string WindowTitle => "IXLOG online tests";
-            public override string RegistryKey => "IXLOGonlinetestsconfig";
-        }
-
-        readonly string defaults = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "IXLOG online tests");
         readonly SimulatedUlcos sim = new SimulatedUlcos("800F2");
         readonly List<string> shown = new List<string>();
         readonly HashSet<Form> answered = new HashSet<Form>();
@@ -42,12 +33,10 @@ namespace IxlogUlcos.Tests
 
         public OnlineJobsTests()
         {
-            RegistryToolkit.BaseKey = string.Format(@"Software\{0}\IXLOG online tests", BrandManager.GetString("COMPANY_NAME"));
-            Registry.CurrentUser.DeleteSubKeyTree(RegistryToolkit.BaseKey, false);
             D2xx.Attach(sim);
             answering.Tick += (s, e) => Answer();
             answering.Start();
-            window = new Manager().CreateWindow(null);
+            window = new UlcosWindowManager().CreateWindow(null);
             window.Show();
             WaitFor(() => Get("start_online_configuration_button").Visible);
         }
@@ -58,7 +47,6 @@ namespace IxlogUlcos.Tests
             window.Dispose();
             answering.Dispose();
             D2xx.Detach(sim);
-            if (Directory.Exists(defaults)) Directory.Delete(defaults, true);
         }
 
         void Answer()
@@ -127,10 +115,12 @@ namespace IxlogUlcos.Tests
             Assert.Equal((decimal)sim.GetFloat(80), ((NumericUpDown)Find(ActivityUI("configure_analog_input_1_button"), "higherBoundUpDown")).Value);
         }
 
-        [Fact]
-        public void UsbInputWithoutCableSaysNoReplyAndStaysOnTheWelcomePage()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void UsbInputWithoutCableOrDeviceSaysNoReplyAndStaysOnTheWelcomePage(bool cable)
         {
-            D2xx.Detach(sim);
+            if (cable) sim.Silent = true; else D2xx.Detach(sim);
             ((Button)Get("start_online_configuration_button")).PerformClick();
             WaitFor(() => shown.Count == 3);
             Assert.StartsWith("No reply from ULCOS|No reply from ULCOS.", shown[2]);

@@ -1952,7 +1952,8 @@ namespace DrareNo.IXLOG
                     });
                 }
             }
-            catch (UnsupportedDeviceException)
+            // A text file that is not a configuration fails the legacy version line.
+            catch (Exception exc) when (exc is UnsupportedDeviceException || exc is UnsupportedVersionException)
             {
                 MessageBox.Show("Unsupported device exception", "Load error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }

@@ -98,6 +98,7 @@ namespace IxlogUlcos.Tests
 
         [Theory]
         [InlineData("<?xml version=\"1.0\"?><device type=\"ZENRETIX|ULCOS 900\"><analog_input id=\"9\"/></device>", "Cannot read configuration file")]
+        [InlineData("Shopping list\r\nmilk", "Unsupported device exception")]
         public void AFileThatIsNotAConfigurationIsReported(string content, string message)
         {
             string file = Path.Combine(dir, "bad.ulc");

@@ -2031,7 +2031,7 @@ namespace TRANSLATIONS {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Alarm ID.
+        ///   Looks up a localized string similar to Alarm {0}.
         /// </summary>
         internal static string ZENRETIX_ALARM_ID {
             get {

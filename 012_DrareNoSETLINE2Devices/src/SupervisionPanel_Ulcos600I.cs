@@ -214,7 +214,7 @@ namespace DrareNo.SETLINE2.Devices
 			{
 				base.CreateView();
 				// The translated format takes the output number as {0}.
-				string format = SupervisionPanel_Ulcos600I.m_traduction.outputs(TRANSLATIONS.Trad.output.OUTPUT);
+				string format = SupervisionPanel_Ulcos600I.m_traduction.outputs(TRANSLATIONS.Trad.output.OUTPUT_ID);
 				supervChartView.Title = string.Format(format, 1);
 				supervChartView.XTitle = TRANSLATIONS.Trad.GetString("APP_TIME");
 			}
@@ -238,7 +238,7 @@ namespace DrareNo.SETLINE2.Devices
 			protected override void CreateView()
 			{
 				base.CreateView();
-				string format = SupervisionPanel_Ulcos600I.m_traduction.outputs(TRANSLATIONS.Trad.output.OUTPUT);
+				string format = SupervisionPanel_Ulcos600I.m_traduction.outputs(TRANSLATIONS.Trad.output.OUTPUT_ID);
 				supervChartView.Title = string.Format(format, 2);
 				supervChartView.XTitle = TRANSLATIONS.Trad.GetString("APP_TIME");
 			}
@@ -628,7 +628,7 @@ namespace DrareNo.SETLINE2.Devices
 				// Produces "output1" and "output2", matching the output prototypes' ReportKey
 				// values.
 				string key = string.Format("output{0}", i);
-				string format = m_traduction.outputs(TRANSLATIONS.Trad.output.OUTPUT);
+				string format = m_traduction.outputs(TRANSLATIONS.Trad.output.OUTPUT_ID);
 				table.AddColumn(key, string.Format(format, i));
 			}
 			

@@ -98,7 +98,8 @@ namespace DrareNo.SETLINE2.Devices
 		/// </summary>
 		private void Misc_APPLY(object source)
 		{
-			if (Editable(device.ConfigurationAccessLevelProperty))
+			// No level chosen (as after Reset) stays unchosen: the list takes no index -1.
+			if (Editable(device.ConfigurationAccessLevelProperty) && accessLevelList.SelectedIndex >= 0)
 				device.ConfigurationAccessLevelProperty.WriteOrUpdate(accessLevelList.SelectedIndex);
 			if (Editable(device.AutoAbortSimulationProperty))
 				device.AutoAbortSimulation = autoAbortCheckBox.Checked;

@@ -21,22 +21,33 @@ namespace IxlogUlcos.Tests
     [Collection("WinForms")]
     public class OfflineJobsTests : IDisposable
     {
-        readonly MainWindow window;
+        MainWindow window;
         readonly string dir = Path.Combine(Path.GetTempPath(), "ulc-" + Guid.NewGuid().ToString("N"));
 
         public OfflineJobsTests()
         {
             Directory.CreateDirectory(dir);
-            window = new UlcosWindowManager().CreateWindow(null);
-            window.Show();
+            Open(null);
             WaitFor(() => Button("STAND-ALONE").Visible);
         }
 
-        public void Dispose()
+        /// <summary>Starts the window as the program does, with the file given on the command line.</summary>
+        void Open(string file)
+        {
+            window = new UlcosWindowManager().CreateWindow(file);
+            window.Show();
+        }
+
+        void CloseWindow()
         {
             using (Answer(f => Click(f, "No")))
                 window.Close();
             window.Dispose();
+        }
+
+        public void Dispose()
+        {
+            CloseWindow();
             Directory.Delete(dir, true);
         }
 
@@ -86,14 +97,141 @@ namespace IxlogUlcos.Tests
         {
             Press("STAND-ALONE");
             var chooser = Application.OpenForms.OfType<UlcosModelChooser>().Single();
-            ((Button)chooser.Controls.Find("ulc" + model, true).Single()).PerformClick();
+            var button = (Button)chooser.Controls.Find("ulc" + model, true).Single();
+            var tabs = FindAll<TabControl>(chooser).Single();
+            tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Contains(button));
+            button.PerformClick();
             WaitFor(() => Device != null && Buttons.Count(b => b.Visible) > 8);
         }
+
+        void Apply() => ((Button)Shown("applyButton")).PerformClick();
+        decimal High => ((TolerantUpDown)Shown("higherBoundUpDown")).Value;
 
         void SetLimits(decimal low, decimal high)
         {
             ((TolerantUpDown)Shown("lowerBoundUpDown")).Value = low;
             ((TolerantUpDown)Shown("higherBoundUpDown")).Value = high;
+        }
+
+        [Theory]
+        [InlineData("900D1", "Output")]
+        [InlineData("800F2", "Alarm 2")]
+        [InlineData("600I2", "Output 2")]
+        public void StandAloneBuildsTheChosenModelWithItsEditorsAndNoneWhenTheChooserIsClosed(string model, string editor)
+        {
+            Press("STAND-ALONE");
+            var chooser = Application.OpenForms.OfType<UlcosModelChooser>().Single();
+            Assert.Equal("900", FindAll<TabControl>(chooser).Single().SelectedTab.Text);
+            chooser.Close();
+            Assert.Null(Device);
+            StandAlone(model);
+            Assert.Equal(model, Device.Identity.ProductModel);
+            Assert.Contains(editor, Buttons.Where(b => b.Visible).Select(Tip));
+        }
+
+        [Theory]
+        [InlineData("Yes", 70, true)]
+        [InlineData("No", 100, true)]
+        [InlineData("Cancel", 100, false)]
+        public void SwitchingEditorsAppliesOrDropsThePendingChangeOrStays(string answer, decimal held, bool switched)
+        {
+            StandAlone("900D1");
+            var input = window.SelectedActivity;
+            SetLimits(0, 70);
+            string asked = null;
+            using (Answer(f => { asked = asked ?? Message(f); Click(f, answer); }))
+                Press("Output");
+            Assert.NotNull(asked);
+            Assert.Equal(held, Device.AnalogInputs[1].HigherLimit);
+            Assert.Equal(switched, window.SelectedActivity != input);
+            if (switched)
+            {
+                Press("Input");
+                Assert.Equal(held, High);
+            }
+        }
+
+        [Fact]
+        public void ATypedLimitOutOfRangeIsBroughtBackToTheRangeEnd()
+        {
+            StandAlone("900D1");
+            var up = (TolerantUpDown)Shown("higherBoundUpDown");
+            up.Text = "20000";
+            typeof(NumericUpDown).GetMethod("ValidateEditText", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(up, null);
+            Apply();
+            Assert.Equal(9999, Device.AnalogInputs[1].HigherLimit);
+        }
+
+        [Fact]
+        public void SavedConfigurationLoadsBackAndOpensFromTheCommandLine()
+        {
+            StandAlone("800F2");
+            SetLimits(0, 70);
+            Apply();
+            string file = Path.Combine(dir, Welcome.MakeSaveFilename(Device));
+            Assert.Equal("ULCOS 800-800F2.ulc", Path.GetFileName(file));
+            Run("saveRB_Click", file);
+            Assert.Equal(file, window.FileStatus);
+            Assert.Contains("<format low=\"0\" high=\"70\"", File.ReadAllText(file, Encoding.Unicode));
+            var saved = Device;
+            Run("loadRB_Click", file);
+            WaitFor(() => Device != saved && Device != null && High == 70);
+            Assert.Equal(file, window.FileStatus);
+            CloseWindow();
+            Open(file);
+            WaitFor(() => Device != null && window.FileStatus == file);
+            Assert.Equal(("800F2", 70m), (Device.Identity.ProductModel, Device.AnalogInputs[1].HigherLimit));
+        }
+
+        [Fact]
+        public void PrintShowsTheReportHoldingTheConfiguredValues()
+        {
+            StandAlone("800F2");
+            SetLimits(0, 70);
+            Apply();
+            string html = null;
+            using (Answer(f =>
+            {
+                if (f is Previewer)
+                {
+                    html = File.ReadAllText((string)typeof(Previewer).GetField("htmlFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f));
+                    Click(f, "Close");
+                }
+            }))
+            {
+                Press("PRINT");
+                WaitFor(() => html != null);
+            }
+            Assert.Matches(">\\s*70\\s*<", html);
+            Assert.Contains("Alarm 2", html);
+        }
+
+        [Fact]
+        public void OptionsApplyTheMiscAndHmiSettingsOfANewConfiguration()
+        {
+            StandAlone("800F2");
+            string error = null;
+            bool set = false;
+            using (Answer(f =>
+            {
+                if (f is ConfigureDeviceDialog)
+                {
+                    if (set) return;
+                    set = true;
+                    var tabs = (TabControl)f.Controls.Find("configurationTabs", true)[0];
+                    FindAll<CheckBox>(tabs.TabPages[0]).First().Checked = true;
+                    FindAll<NumericUpDown>(tabs.TabPages[1]).First().Value = 27;
+                    // Out of the timer's tick, so that a message box it raises is answered too.
+                    f.BeginInvoke((MethodInvoker)((Button)f.Controls.Find("okButton", true)[0]).PerformClick);
+                }
+                else { error = error ?? Message(f); Click(f, "OK"); }
+            }))
+            {
+                Press("OPTIONS");
+                WaitFor(() => !Application.OpenForms.OfType<ConfigureDeviceDialog>().Any());
+            }
+            Assert.Null(error);
+            Assert.Equal((true, 27), (Device.AutoAbortSimulation, Device.Hmi.DisplayContrast));
         }
 
         [Theory]

@@ -63,8 +63,14 @@ namespace IxlogUlcos.Tests
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f != window).ToList())
-                    f.Invoke((MethodInvoker)(() => act(f)));
+                // A form of another thread (the print preview) is answered on its thread once its
+                // handle exists there; the list may change under that thread: the next tick retries.
+                try
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.IsHandleCreated && f != window).ToList())
+                        f.Invoke((MethodInvoker)(() => act(f)));
+                }
+                catch (InvalidOperationException) { }
             };
             timer.Start();
             return timer;

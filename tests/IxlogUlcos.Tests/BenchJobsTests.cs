@@ -57,7 +57,14 @@ namespace IxlogUlcos.Tests
         static void Raise(Control c, string method, EventArgs e) =>
             c.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { e });
         static void Press(Control ui, string text) => Raise(All(ui).OfType<Button>().First(b => b.Text == text), "OnClick", EventArgs.Empty);
-        static void Toggle(Control ui) => Raise(All(ui).OfType<CheckBox>().Single(), "OnClick", EventArgs.Empty);
+        /// <summary>Clicks start/stop and waits for the button to show the new state, as a user does.</summary>
+        static void Toggle(Control ui)
+        {
+            CheckBox startStop = All(ui).OfType<CheckBox>().Single();
+            bool was = startStop.Checked;
+            Raise(startStop, "OnClick", EventArgs.Empty);
+            WaitFor(() => startStop.Checked != was);
+        }
         static string ConsoleText(Control ui) => All(ui).OfType<RichTextBox>().Last(r => r.ReadOnly).Text;
 
         static void WaitFor(Func<bool> done, int seconds = 10)

@@ -196,8 +196,9 @@ namespace IxlogUlcos.Tests
         [Fact]
         public void WorkspaceSettingsStoreTheScanFoldersWithoutGaps()
         {
+            // Folders that exist: a missing one makes the scanner thread show a message box.
             foreach (int i in new[] { 1, 2, 3 })
-                RegistryToolkit.WriteValue(RegistryToolkit.KeyForScanDir(i), "/old/" + i);
+                RegistryToolkit.WriteValue(RegistryToolkit.KeyForScanDir(i), Directory.CreateDirectory(Path.Combine(dir, "old" + i)).FullName);
             Open();
             Answer<WorkspaceSettingsDialog>(d =>
             {
@@ -208,7 +209,7 @@ namespace IxlogUlcos.Tests
                 ((Button)d.AcceptButton).PerformClick();
             });
             Click(window, "settingsToolStripMenuItem");
-            Assert.Equal(new object[] { "/old/3", dir, null },
+            Assert.Equal(new object[] { Path.Combine(dir, "old3"), dir, null },
                 Enumerable.Range(1, 3).Select(i => RegistryToolkit.ReadValue(RegistryToolkit.KeyForScanDir(i))));
         }
 

@@ -15,6 +15,9 @@ using Microsoft.Win32;
 using Xunit;
 using Welcome = DrareNo.IXLOG.Welcome;
 
+// Mono's Windows Forms is not safe for controls made on several threads at once: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace IxlogUlcos.Tests
 {
     /// <summary>The IXLOG window as a window manager builds it, with a welcome configured like ULCOS's.</summary>

@@ -43,6 +43,9 @@ namespace IxlogUlcos.Tests
 
         public void Dispose()
         {
+            // Offline first, so the polling thread ends while the window it updates still exists.
+            ZENRETIX_ULCOS_800 device = Device;
+            if (device != null && device.Online) { device.Online = false; WaitFor(() => !device.Online); }
             window.Close();
             window.Dispose();
             answering.Dispose();

@@ -64,7 +64,7 @@ namespace DrareNo.SETLINE2.Devices
 
         protected override ZENRETIX_Mapping CreateMapping()
         {
-            throw new UnsupportedFeatureException( "ULCOS 600I register map" );
+            throw new UnsupportedFeatureException( ProductDesignation + " register map" );
         }
 
         public override ZENRETIX_SupervisionPanel CreateSupervisionPanel()

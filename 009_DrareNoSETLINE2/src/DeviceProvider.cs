@@ -77,8 +77,9 @@ namespace DrareNo.SETLINE2
 		}
 
 		/// <summary>
-		/// The streams and devices found. Each stream type listed is searched by every helper;
-		/// failures of the first step are written to the console.
+		/// The streams and devices found. Each stream of the listed types is searched by every
+		/// helper; a stream that fails ends its own search only. Failures are written to the
+		/// console.
 		/// </summary>
 		public static List<InteractiveObject> AutoDetect()
 		{
@@ -94,7 +95,23 @@ namespace DrareNo.SETLINE2
 				{
 					if (typeof(InteractiveStream).IsAssignableFrom(t))
 					{
-						d.AutoDetect2Helper(t, list, null);
+						foreach (InteractiveStream s in DeviceRegistry.FindDevicesOfType(t, list, true))
+						{
+							try
+							{
+								InteractiveObject io = d.AutoDetect2Helper(s);
+								if (!list.Contains(io)) list.Add(io);
+								if (!s.SupportsMultipleDevices) list.Remove(s);
+							}
+							catch (ArgumentOutOfRangeException)
+							{
+								// nothing answered on this stream
+							}
+							catch (Exception e)
+							{
+								exceptions.Add(e);
+							}
+						}
 					}
 				}
 			}

@@ -107,7 +107,7 @@ namespace DrareNo.SETLINE2
 					progressBar.Value = (int)(percent * 100);
 				});
 			}
-			catch (D2xxException)
+			catch (Exception e) when (e is D2xxException || e is FormatException || e is ArgumentOutOfRangeException)
 			{
 				return false;
 			}

@@ -1199,7 +1199,9 @@ namespace DrareNo.SETLINE2
 			// is written as "25".
 			double distance = (splitContainer1.SplitterDistance * 100.0) / splitContainer1.Width;
 			output.WriteLine("<splitter location=\"" + distance.ToString("F0") + "\" />");
-			output.WriteLine("<tabs selected=\"" + tabControl1.SelectedIndex.ToString() + "\" />");
+			// The index counts the saved activities only: the Welcome activity is not saved.
+			int selected = FindActivities().FindAll(a => !(a is Welcome)).IndexOf(SelectedActivity);
+			output.WriteLine("<tabs selected=\"" + selected.ToString() + "\" />");
 			output.WriteLine("</window>");
 		}
 

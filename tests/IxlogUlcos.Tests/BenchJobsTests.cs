@@ -51,6 +51,15 @@ namespace IxlogUlcos.Tests
             return io;
         }
 
+        /// <summary>A TCP/IP client of the workspace pointed at the listener's port.</summary>
+        TcpClient ClientOf(TcpListener listener)
+        {
+            var client = Device<TcpClient>("Generic|TCP/IP client");
+            client.HostProperty.Update("127.0.0.1");
+            client.PortProperty.Update(((IPEndPoint)listener.LocalEndpoint).Port);
+            return client;
+        }
+
         static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(All(k)));
         static T Field<T>(object o, string name) =>
             (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
@@ -236,9 +245,7 @@ namespace IxlogUlcos.Tests
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            var client = Device<TcpClient>("Generic|TCP/IP client");
-            client.HostProperty.Update("127.0.0.1");
-            client.PortProperty.Update(((IPEndPoint)listener.LocalEndpoint).Port);
+            TcpClient client = ClientOf(listener);
             StreamSink sink = window.CreateStreamSink();
             Choose(sink.ActivityUI, client);
             Toggle(sink.ActivityUI);
@@ -330,6 +337,30 @@ namespace IxlogUlcos.Tests
             Assert.Null(box.Pull(0));
         }
 
+        [Fact]
+        public void AutoDetectGoesOnPastAStreamThatCannotGoOnlineAndFindsTheUlcos()
+        {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            TcpClient client = ClientOf(free);
+            free.Stop();
+            var ulcos = new SimulatedUlcos("800F2");
+            D2xx.Attach(ulcos);
+            TextWriter console = Console.Out;
+            var written = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(written));
+            try
+            {
+                ToolStripItem autoDetect = Field<ToolStripItem>(window, "autoDetectButton");
+                autoDetect.PerformClick();
+                WaitFor(() => autoDetect.Enabled);
+            }
+            finally { Console.SetOut(console); D2xx.Detach(ulcos); }
+            Assert.Contains("AutoDetect: Connection refused", written.ToString());
+            Assert.True(window.Workspace.Exists(client));
+            Assert.Single(DeviceRegistry.FindDevicesOfType(typeof(ZENRETIX_ULCOS_800)), window.Workspace.Exists);
+        }
+
         class Board : ID2xxPeer
         {
             public readonly List<byte> Got = new List<byte>();
@@ -362,13 +393,17 @@ namespace IxlogUlcos.Tests
                     f.GetType().GetField("file", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(f, s19);
                     Press(f, "Program");
                     status = item.SubItems[2].Text;
+                    // A file that is not S19 fails the device's write; the programmer stays open.
+                    File.WriteAllText(s19, "plain text\n\n");
+                    Press(f, "Program");
+                    status += " " + item.SubItems[2].Text;
                     f.Close();
                 };
                 timer.Start();
                 Field<ToolStripItem>(window, "massiveProgrammerToolStripMenuItem").PerformClick();
             }
             finally { D2xx.Detach(board); }
-            Assert.Equal("Sent", status);
+            Assert.Equal("Sent Failed", status);
             Assert.Equal(string.Concat(s1.Select(l => l + "\r\n")), Encoding.ASCII.GetString(board.Got.ToArray()));
         }
     }

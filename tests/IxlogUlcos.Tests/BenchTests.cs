@@ -152,7 +152,11 @@ namespace IxlogUlcos.Tests
         {
             Open();
             string xml = Path.Combine(dir, "ws.xml"), jmw = Path.Combine(dir, "ws.jmw");
-            window.CreateDummy().InstanceTitle = "Kept";
+            window.AddActivity(new Welcome());
+            DummyActivity kept = window.CreateDummy();
+            kept.InstanceTitle = "Kept";
+            window.CreateStreamSink();
+            window.BringActivityToFront(kept);
             window.SaveWorkspaceTo(xml);
             Assert.Equal(xml, window.FileStatus);
             var tcp = (TcpClient)DeviceProvider.Create("Generic|TCP/IP client");
@@ -169,6 +173,8 @@ namespace IxlogUlcos.Tests
                 var client = (TcpClient)Devices.Nodes.OfType<DeviceNode>().Single().Device;
                 Assert.Equal(new object[] { "bench.example", 1502 }, new object[] { client.Host, client.Port });
                 Assert.Equal("Kept", window.Workspace.FindActivities().OfType<DummyActivity>().Single().InstanceTitle);
+                // The tab selected when saving; the Welcome tab open then is not saved.
+                Assert.Equal("Kept", window.SelectedActivity.InstanceTitle);
                 Assert.Equal(file, MainWindow.ReadMostRecentlyUsedWorkspaces()[0]);
             }
         }
@@ -237,6 +243,32 @@ namespace IxlogUlcos.Tests
             Console.WriteLine("bench console line");
             WaitFor(() => console.Controls[0].Text.Contains("bench console line"));
             console.Hide();
+        }
+
+        [Fact]
+        public void BenchStartShowsItsCrashReportForAnExceptionInAnEventHandler()
+        {
+            Type program = Assembly.Load("SETLINE2").GetType("DrareNo.SETLINE2.Program");
+            string title = null;
+            Answer<MainWindow>(w =>
+            {
+                bool thrown = false;
+                w.Paint += (s, e) => { if (!thrown) { thrown = true; throw new InvalidOperationException("painting failed"); } };
+                Answer<Form>(f => { title = f.Text; f.Close(); }, f => !(f is MainWindow));
+                // The bench is closed from its own loop once the dialog's loop has ended.
+                var closer = new System.Windows.Forms.Timer { Interval = 50 };
+                closer.Tick += (s, e) => { if (title != null && !Application.OpenForms.OfType<CrashReport>().Any()) { closer.Dispose(); w.Close(); } };
+                closer.Start();
+                w.Invalidate();
+            });
+            try { program.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] }); }
+            finally
+            {
+                Application.ThreadException -= (ThreadExceptionEventHandler)Delegate.CreateDelegate(typeof(ThreadExceptionEventHandler),
+                    program.GetMethod("Application_ThreadException", BindingFlags.NonPublic | BindingFlags.Static));
+                CrashReport.Title = null;
+            }
+            Assert.Equal("SETLINE2 Crash report", title);
         }
 
         class FoundOnce : IAutoDetect

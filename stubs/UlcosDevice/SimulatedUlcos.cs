@@ -9,12 +9,21 @@
 // request); a request with a bad CRC gets no reply. It holds a byte image of the ULCOS 800
 // register map (register r = bytes 2r, 2r+1; floats IEEE-754 big-endian), keeps what is written
 // and computes its live values from the configuration and the elapsed time on each request.
+// Apart from the map, as the bench's LCD stream and calibration utility reach them: registers
+// from 0x2710 hold its front LCD (status byte 1, bit 0 = backlight, then from byte 2 five rows of
+// 39 characters made from its identity and live values, refreshed every 0.1 s: a read of them is
+// answered at the next refresh; DTR raised, as the cable opens and closes, drops a reply not
+// read); the 8 coils from 0x09A0 take a key code (0x1E up, 0x1B down, 0x1D left, 0x17 right,
+// 0x0F OK), which the LCD's last row shows with the count of keys; and function 1E (calibration
+// step) is acknowledged with the step and the 16-bit value it took.
 // Setting Silent makes it stop answering (a lost device); so does, from outside the running
 // program, the presence of the file that the setting ULCOS_SIMULATOR_SILENT names.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
+using System.Text;
 using FTD2XX_NET;
 
 namespace UlcosDevice
@@ -36,6 +45,17 @@ namespace UlcosDevice
 		private const int OutputValues = 146, Command = 164, Relays = 166, AlarmBits = 170, MemorizedBits = 171;
 		private const int MeasuredValue = 190, SimulatedValue = 194;
 		private const int Outputs = 198, OutputBlock = 30, Alarms = 258, AlarmBlock = 22, Segments = 346;
+		private const int Decimals = 63;
+		/// <summary>First register of the front LCD, apart from the map: the status byte, five rows
+		/// of 39 characters and a pad byte make 198 bytes (99 registers).</summary>
+		private const int LcdRegister = 0x2710, LcdSize = 198, LcdRows = 5, LcdColumns = 39;
+		/// <summary>Seconds between two refreshes of the LCD registers.</summary>
+		private const double LcdRefresh = 0.1;
+		/// <summary>First of the 8 coils of the front keys, apart from the map, and the key codes
+		/// (one low line per key) with their names.</summary>
+		private const int KeyCoils = 0x09A0;
+		private static readonly byte[] KeyCodes = { 0x1E, 0x1B, 0x1D, 0x17, 0x0F };
+		private static readonly string[] KeyNames = { "UP", "DOWN", "LEFT", "RIGHT", "OK" };
 
 		private readonly object sync = new object();
 		private readonly byte[] image = new byte[ImageSize];
@@ -46,6 +66,10 @@ namespace UlcosDevice
 		private readonly bool[] alarmState = new bool[2], condition = new bool[2];
 		private readonly double[] conditionSince = new double[2];
 		private bool minMaxValid;
+		/// <summary>Time on the clock before which the pending reply is not sent.</summary>
+		private double replyAt;
+		private int keysReceived;
+		private string lastKey = "none";
 		private volatile bool silent;
 		private readonly string silentFile = Environment.GetEnvironmentVariable(SilentSettingName);
 
@@ -84,7 +108,16 @@ namespace UlcosDevice
 		public string SerialNumber { get { return "UL100001"; } }
 		/// <summary>The device answers at any line speed.</summary>
 		public uint BaudRate { set { } }
-		public bool Dtr { set { } }
+		/// <summary>DTR raised (the cable opening or closing) drops a reply not read yet, such as
+		/// an LCD read a stopped stream left waiting for the refresh.</summary>
+		public bool Dtr
+		{
+			set
+			{
+				if (value)
+					lock (sync) pending.Clear();
+			}
+		}
 
 		/// <summary>While set, or while the ULCOS_SIMULATOR_SILENT file exists, requests get no
 		/// reply (the device is lost).</summary>
@@ -188,7 +221,7 @@ namespace UlcosDevice
 		{
 			lock (sync)
 			{
-				if (pending.Count == 0)
+				if (pending.Count == 0 || clock.Elapsed.TotalSeconds < replyAt)
 					return null;
 				byte[] data = pending.ToArray();
 				pending.Clear();
@@ -202,6 +235,11 @@ namespace UlcosDevice
 		private byte[] Answer(byte[] data, int n)
 		{
 			byte fc = data[1];
+			// Calibration step: float category (PDU bytes 1..4), step (5), value (6..7). The device
+			// has no calibration to adjust: it acknowledges the step as Modbus acknowledges a
+			// write, with the step and the value it took (the result, at PDU offset 2).
+			if (fc == 0x1E)
+				return n == 9 ? new byte[] { fc, data[6], data[7], data[8] } : Error(fc, 0x03);
 			if (fc != 0x03 && fc != 0x10 && fc != 0x0F)
 				return Error(fc, 0x01);
 			if (n < 6)
@@ -212,13 +250,18 @@ namespace UlcosDevice
 			{
 				if (n != 6 || quantity < 1 || quantity > 125)
 					return Error(fc, 0x03);
-				if (2 * (start + quantity) > ImageSize)
+				bool lcd = start >= LcdRegister;
+				int from = 2 * (lcd ? start - LcdRegister : start);
+				if (from + 2 * quantity > (lcd ? LcdSize : ImageSize))
 					return Error(fc, 0x02);
 				Update();
+				// The LCD registers are answered at their next refresh.
+				if (lcd)
+					replyAt = Math.Ceiling(clock.Elapsed.TotalSeconds / LcdRefresh) * LcdRefresh;
 				byte[] reply = new byte[2 + 2 * quantity];
 				reply[0] = fc;
 				reply[1] = (byte)(2 * quantity);
-				Array.Copy(image, 2 * start, reply, 2, 2 * quantity);
+				Array.Copy(lcd ? Lcd() : image, from, reply, 2, 2 * quantity);
 				return reply;
 			}
 			int count = n > 6 ? data[6] : -1;
@@ -226,6 +269,13 @@ namespace UlcosDevice
 			if (count != n - 7 || quantity < 1 || count != (registers ? 2 * quantity : (quantity + 7) / 8)
 				|| quantity > (registers ? 123 : 1968))
 				return Error(fc, 0x03);
+			if (!registers && start == KeyCoils && quantity == 8)
+			{
+				int k = Array.IndexOf(KeyCodes, data[7]);
+				lastKey = k < 0 ? "0x" + data[7].ToString("X2") : KeyNames[k];
+				keysReceived++;
+				return new byte[] { fc, data[2], data[3], data[4], data[5] };
+			}
 			// First and last byte written.
 			int first = registers ? 2 * start : start / 8;
 			int last = registers ? 2 * (start + quantity) - 1 : (start + quantity - 1) / 8;
@@ -390,6 +440,32 @@ namespace UlcosDevice
 				image[Relays + k] = (byte)(k < alarmsCount && active == (image[a + 3] != 0) ? 1 : 0);
 			}
 			image[AlarmBits] = states;
+		}
+
+		/// <summary>
+		/// The front LCD's registers: status byte 1 (bit 0 = backlight, on), then from byte 2 the
+		/// rows made from the identity and the live values, the last with the keys received.
+		/// </summary>
+		private byte[] Lcd()
+		{
+			string outputs = "";
+			for (int k = 0; k < outputsCount; k++)
+				outputs += string.Format(CultureInfo.InvariantCulture, "Out{0} {1:F2} mA  ", k + 1, ToFloat(image, OutputValues + 4 * k) / 10);
+			string[] rows =
+			{
+				string.Format("ULCOS {0}F{1}  {2}{3}{4:D4}  v{5}.{6:D2}", image[40] << 8 | image[41], outputsCount,
+					(char)image[36], (char)image[37], image[38] << 8 | image[39], image[43] / 100, image[43] % 100),
+				string.Format(CultureInfo.InvariantCulture, "Input   {0,10:F2} Hz", ToFloat(image, MeasuredValue)),
+				"Display " + ToFloat(image, DisplayValue).ToString("F" + Math.Min((int)image[Decimals], 9), CultureInfo.InvariantCulture).PadLeft(10),
+				outputs,
+				string.Format("AL1 {0}  AL2 {1}  Keys {2}, last {3}", (image[AlarmBits] & 1) != 0 ? "on" : "off",
+					(image[AlarmBits] & 2) != 0 ? "on" : "off", keysReceived, lastKey)
+			};
+			byte[] lcd = new byte[LcdSize];
+			lcd[1] = 0x01;
+			for (int r = 0; r < LcdRows; r++)
+				Encoding.ASCII.GetBytes(rows[r].PadRight(LcdColumns).Substring(0, LcdColumns), 0, LcdColumns, lcd, 2 + LcdColumns * r);
+			return lcd;
 		}
 
 		/// <summary>

@@ -190,8 +190,15 @@ namespace IxlogUlcos.Tests
                 Assert.Null(lcd.ActivityContext);
                 Choose(lcd.ActivityUI, cable);
                 Toggle(lcd.ActivityUI);
-                // The screen registers 0x2710.. are not in the simulated map: illegal data address.
-                WaitFor(() => tap.Seen(">FF03271000") && tap.Seen("<FF8302"));
+                // The device's screen: backlight on, its identity and its moving live values.
+                LcdDisplay screen = All(lcd.ActivityUI).OfType<LcdDisplay>().Single();
+                Func<int, string> row = r => Encoding.ASCII.GetString(Field<byte[][]>(screen, "rows")[r]);
+                WaitFor(() => row(0).StartsWith("ULCOS 800F2") && Field<bool>(screen, "backlight"));
+                string input = row(1);
+                WaitFor(() => row(1) != input);
+                // A key reaches the device, which shows it; the keys come back enabled.
+                Press(lcd.ActivityUI, "OK");
+                WaitFor(() => row(4).Contains("Keys 1, last OK") && All(lcd.ActivityUI).OfType<Button>().All(b => b.Enabled));
                 Assert.Equal(cable.DisplayName, lcd.ActivityContext);
                 Toggle(lcd.ActivityUI);
                 WaitFor(() => !cable.Online);
@@ -224,10 +231,14 @@ namespace IxlogUlcos.Tests
 
                 CalibrationUtility cu = window.CreateCalibrationUtility();
                 Choose(cu.ActivityUI, cable);
-                All(cu.ActivityUI).OfType<DataGridView>().Single().Rows.Add("zero", 7001f, (byte)3, (ushort)2, -1);
+                DataGridView grid = All(cu.ActivityUI).OfType<DataGridView>().Single();
+                grid.Rows.Add("zero", 7001f, (byte)3, (ushort)2, -1);
+                grid.Rows.Add("offset", 9511f, (byte)0, (ushort)500, -1);
+                // Register 40: the input's higher limit, 100.
+                grid.Rows.Add("limit", 9511f, (byte)1, (ushort)7, 40);
                 Press(cu.ActivityUI, "Execute all");
-                // Function 0x1E: float 7001, step 3, value 2; the simulator does not know it.
-                WaitFor(() => tap.Seen(">FF1E45DAC800030002") && ConsoleText(cu.ActivityUI).Contains(" : FF9E01"));
+                Assert.True(tap.Seen(">FF1E45DAC800030002"));
+                Assert.Equal(new object[] { 2f, 500f, 100f }, grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells["result"].Value));
             });
         }
 

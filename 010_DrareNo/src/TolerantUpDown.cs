@@ -50,6 +50,15 @@ namespace DrareNo
             this.Leave -= TolerantUpDown_Leave;
         }
 
+        protected override void UpdateEditText()
+        {
+            base.UpdateEditText();
+            // Mono leaves ChangingText set when the box already showed this text (no TextChanged
+            // clears it), so the next typed text would pass for the program's own and never be
+            // read into Value. The .NET Text setter clears it the same way.
+            this.ChangingText = false;
+        }
+
         protected override void OnTextBoxKeyPress(object source, KeyPressEventArgs e)
         {
             // Typing the invariant separator '.' is turned into the current UI culture's

@@ -169,6 +169,20 @@ namespace IxlogUlcos.Tests
         }
 
         [Fact]
+        public void BothTypedLimitsAreStoredOnApply()
+        {
+            StandAlone("920D2");
+            // Typed as a user does: each field has the focus while typed into and loses it to the next.
+            foreach (var (name, text) in new[] { ("higherBoundUpDown", "250"), ("lowerBoundUpDown", "7"), ("applyButton", null) })
+            {
+                Shown(name).Select();
+                if (text != null) Shown(name).Text = text;
+            }
+            Apply();
+            Assert.Equal((7m, 250m), (Device.AnalogInputs[1].LowerLimit, Device.AnalogInputs[1].HigherLimit));
+        }
+
+        [Fact]
         public void SavedConfigurationLoadsBackAndOpensFromTheCommandLine()
         {
             StandAlone("800F2");

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
@@ -71,7 +70,7 @@ namespace DrareNo.IXLOG
 
         void openButton_Click(object sender, EventArgs e)
         {
-            Process.Start(htmlFile);
+            SystemToolkit.Open(htmlFile);
         }
 
         /// <summary>

@@ -47,15 +47,7 @@ namespace DrareNo.SETLINE2
 		{
 			try
 			{
-				// Mono's shell execute does not hand a document to the desktop's viewer; xdg-open does.
-				if (Environment.OSVersion.Platform == PlatformID.Unix)
-				{
-					System.Diagnostics.Process.Start("xdg-open", "\"" + file + "\"");
-				}
-				else
-				{
-					SystemToolkit.OpenPdf(file);
-				}
+				SystemToolkit.Open(file);
 			}
 			catch (Exception ex)
 			{

@@ -1452,7 +1452,7 @@ namespace DrareNo.SETLINE2
 		void GotoWebsite(object sender)
 		{
 			string url = (string)sender;
-			System.Diagnostics.Process.Start(url);
+			SystemToolkit.Open(url);
 		}
 
 		internal void MainWindow_KeyDown(object sender, KeyEventArgs e)

@@ -285,7 +285,7 @@ namespace DrareNo
         {
             // The address is escaped as a URI but the subject as a data component, so characters
             // like & and ? in the subject cannot start new parameters.
-            Process.Start(
+            Open(
                 String.Format("mailto:{0}?subject={1}", 
                 Uri.EscapeUriString(email), 
                 Uri.EscapeDataString(subject)));
@@ -302,7 +302,7 @@ namespace DrareNo
             try
             {
                 // Any failure, such as no registered mail client, is ignored.
-                Process.Start(String.Format("mailto:{0}?subject={1}&body={2}", Uri.EscapeUriString(email), Uri.EscapeDataString(subject), Uri.EscapeDataString(body)));
+                Open(String.Format("mailto:{0}?subject={1}&body={2}", Uri.EscapeUriString(email), Uri.EscapeDataString(subject), Uri.EscapeDataString(body)));
             }
             catch { }
         }
@@ -475,12 +475,24 @@ namespace DrareNo
 
         public static bool OpenPdf(string path)
         {
-            Process pdfProcess = new Process();
-            pdfProcess.StartInfo.FileName = path;
-            // Opens the file with the default handler for its type, which relies on shell
-            // execution; this is not restricted to PDF files.
-            return pdfProcess.Start();
+            return Open(path);
+        }
 
+        /// <summary>
+        /// Hands a file, URL or mailto to the desktop, which opens it with the default handler for
+        /// its type: through shell execution, or xdg-open under Mono, whose shell execution does
+        /// not hand it to the desktop.
+        /// </summary>
+        public static bool Open(string target)
+        {
+            Process process = new Process();
+            process.StartInfo.FileName = target;
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                process.StartInfo.FileName = "xdg-open";
+                process.StartInfo.Arguments = "\"" + target + "\"";
+            }
+            return process.Start();
         }
 
         public static void GetDrivers()

@@ -299,6 +299,41 @@ namespace IxlogUlcos.Tests
         }
 
         [Fact]
+        public void WebsiteHelpSupportMailAndTheReportsOpenGoToTheDesktop()
+        {
+            // A logging xdg-open first on PATH stands for the desktop.
+            string script = Path.Combine(dir, "xdg-open"), log = Path.Combine(dir, "xdg.log"), path = Environment.GetEnvironmentVariable("PATH");
+            File.WriteAllText(script, "#!/bin/sh\necho \"$@\" >> \"" + log + "\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + script + "\"").WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
+            var opened = new List<string>();
+            Action<Action> open = act =>
+            {
+                act();
+                WaitFor(() => File.Exists(log) && File.ReadAllLines(log).Length > opened.Count);
+                opened.Add(File.ReadAllLines(log).Last());
+            };
+            try
+            {
+                open(() => Press("WEBSITE"));
+                open(() => Press("HELP"));
+                var link = (LinkLabel)Welcome.ActivityUI.Controls.Find("linkLabel1", true).Single();
+                open(() => typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) }));
+                StandAlone("800F2");
+                using (Answer(f => { if (f is Previewer) { Click(f, "Open"); Click(f, "Close"); } }))
+                    open(() => Press("PRINT"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+            Assert.Equal(BrandManager.GetString("GLOBAL_WEBSITE_URL"), opened[0]);
+            Assert.EndsWith(Path.Combine("Documentation", "IXLOG-FAQ-fr.pdf"), opened[1]);
+            Assert.Equal("mailto:" + BrandManager.GetString("SUPPORT_EMAIL_ADDRESS") + "?subject=" + Uri.EscapeDataString(window.Text), opened[2]);
+            Assert.Contains("Alarm 2", File.ReadAllText(opened[3]));
+        }
+
+        [Fact]
         public void StartOffersToSaveUnsavedEditsThenReturnsToTheWelcomePage()
         {
             StandAlone("900D1");

@@ -21,6 +21,7 @@ namespace IxlogUlcos.Tests
                 Assert.Equal(culture, Thread.CurrentThread.CurrentUICulture.Name);
                 Assert.Equal("Online", trad.diverse(Trad.miscellaneous.ONLINE));
                 Assert.Equal("X is running. Close it first", Trad.GetString("APP_NOT_SAFE_TO_CLOSE_DETAILS", "X"));
+                Assert.Equal("PLEASE WAIT\r\nCONNECTING...", Trad.GetString("IXL_PLEASE_WAIT_CONNECTING"));
                 Trad.Unload();
                 Assert.Equal("FEATURE SUPPORTED SINCE FIRMWARE: {0}", Trad.GetString("APP_FEATURE_SUPPORTED_SINCE_FIRMWARE_XYZ"));
                 Assert.Null(trad.functionResources("NO_SUCH_KEY"));

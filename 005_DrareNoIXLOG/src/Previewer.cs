@@ -10,8 +10,9 @@ namespace DrareNo.IXLOG
 {
     /// <summary>
     /// Shows an HTML report as plain text (Mono has no browser engine): rows become lines and
-    /// cells are separated by tabs. The report can be printed as shown, or opened in the
-    /// system's viewer.
+    /// cells are separated by tabs; a cell the report colours (a value that differs between
+    /// compared configurations) shows its text between asterisks. The report can be printed as
+    /// shown, or opened in the system's viewer.
     /// </summary>
     public class Previewer : Form
     {
@@ -26,6 +27,7 @@ namespace DrareNo.IXLOG
             html = Regex.Replace(html, @"<(head|style|script)\b.*?</\1>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase);
             html = Regex.Replace(html, @"\s*[\r\n]\s*", " ");
             html = Regex.Replace(html, @"<br\b[^>]*>|</(p|div|tr|table|h\d|li|caption)>", "\r\n", RegexOptions.IgnoreCase);
+            html = Regex.Replace(html, @"(<td\b[^>]*\bbgcolor\b[^>]*>)(.*?)</td>", "$1*$2*</td>", RegexOptions.IgnoreCase);
             html = Regex.Replace(html, @"</t[dh]>", "\t", RegexOptions.IgnoreCase);
             html = WebUtility.HtmlDecode(Regex.Replace(html, "<[^>]*>", ""));
             html = Regex.Replace(html, "(\r\n *){3,}", "\r\n\r\n");

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using DrareNo;
@@ -285,17 +285,20 @@ namespace IxlogUlcos.Tests
             var devices = new[] { f1, f2 }.Select(f => { var d = (ZENRETIX_ModbusBasedDevice)typeof(Welcome).GetMethod("CreateFromFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Welcome, new object[] { f }); d.Import(f); return d; }).ToList();
             using (var r1 = new NullFileReport())
             using (var r2 = new NullFileReport())
-            using (var report = new NullFileReport())
+            using (var report = new HtmlReport())
             {
                 devices[0].PrintConfiguration(r1);
                 devices[1].PrintConfiguration(r2);
                 ZENRETIX_ModbusBasedDevice.MergeConfigurations(report, r1, r2);
-                var marked = report.ReportTables.Single(t => t.Nickname == "config").Rows
-                    .Where(r => r.FindValueByNickname("value#1").BackColor != Color.Empty)
-                    .Select(r => r.GetValue("value#1") + ">" + r.GetValue("value#2"));
-                Assert.Equal(new[] { "100>50", "18>30" }, marked);
+                report.ExportToFile(dir, "compare.html");
             }
             devices.ForEach(d => d.Dispose());
+            // The preview shows the report's marks on the differing values.
+            using (var previewer = new Previewer(Path.Combine(dir, "compare.html")))
+            {
+                var marked = Regex.Matches(FindAll<TextBox>(previewer).Single().Text, @"\*(.*?)\*").Cast<Match>().Select(m => m.Groups[1].Value);
+                Assert.Equal(new[] { "100", "50", "18", "30" }, marked);
+            }
         }
 
         [Fact]

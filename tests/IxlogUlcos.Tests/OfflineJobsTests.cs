@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 using DrareNo;
@@ -169,6 +169,20 @@ namespace IxlogUlcos.Tests
         }
 
         [Fact]
+        public void BothTypedLimitsAreStoredOnApply()
+        {
+            StandAlone("920D2");
+            // Typed as a user does: each field has the focus while typed into and loses it to the next.
+            foreach (var (name, text) in new[] { ("higherBoundUpDown", "250"), ("lowerBoundUpDown", "7"), ("applyButton", null) })
+            {
+                Shown(name).Select();
+                if (text != null) Shown(name).Text = text;
+            }
+            Apply();
+            Assert.Equal((7m, 250m), (Device.AnalogInputs[1].LowerLimit, Device.AnalogInputs[1].HigherLimit));
+        }
+
+        [Fact]
         public void SavedConfigurationLoadsBackAndOpensFromTheCommandLine()
         {
             StandAlone("800F2");
@@ -271,17 +285,55 @@ namespace IxlogUlcos.Tests
             var devices = new[] { f1, f2 }.Select(f => { var d = (ZENRETIX_ModbusBasedDevice)typeof(Welcome).GetMethod("CreateFromFile", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Welcome, new object[] { f }); d.Import(f); return d; }).ToList();
             using (var r1 = new NullFileReport())
             using (var r2 = new NullFileReport())
-            using (var report = new NullFileReport())
+            using (var report = new HtmlReport())
             {
                 devices[0].PrintConfiguration(r1);
                 devices[1].PrintConfiguration(r2);
                 ZENRETIX_ModbusBasedDevice.MergeConfigurations(report, r1, r2);
-                var marked = report.ReportTables.Single(t => t.Nickname == "config").Rows
-                    .Where(r => r.FindValueByNickname("value#1").BackColor != Color.Empty)
-                    .Select(r => r.GetValue("value#1") + ">" + r.GetValue("value#2"));
-                Assert.Equal(new[] { "100>50", "18>30" }, marked);
+                report.ExportToFile(dir, "compare.html");
             }
             devices.ForEach(d => d.Dispose());
+            // The preview shows the report's marks on the differing values.
+            using (var previewer = new Previewer(Path.Combine(dir, "compare.html")))
+            {
+                var marked = Regex.Matches(FindAll<TextBox>(previewer).Single().Text, @"\*(.*?)\*").Cast<Match>().Select(m => m.Groups[1].Value);
+                Assert.Equal(new[] { "100", "50", "18", "30" }, marked);
+            }
+        }
+
+        [Fact]
+        public void WebsiteHelpSupportMailAndTheReportsOpenGoToTheDesktop()
+        {
+            // A logging xdg-open first on PATH stands for the desktop.
+            string script = Path.Combine(dir, "xdg-open"), log = Path.Combine(dir, "xdg.log"), path = Environment.GetEnvironmentVariable("PATH");
+            File.WriteAllText(script, "#!/bin/sh\necho \"$@\" >> \"" + log + "\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + script + "\"").WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
+            var opened = new List<string>();
+            Action<Action> open = act =>
+            {
+                act();
+                WaitFor(() => File.Exists(log) && File.ReadAllLines(log).Length > opened.Count);
+                opened.Add(File.ReadAllLines(log).Last());
+            };
+            try
+            {
+                open(() => Press("WEBSITE"));
+                open(() => Press("HELP"));
+                var link = (LinkLabel)Welcome.ActivityUI.Controls.Find("linkLabel1", true).Single();
+                open(() => typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) }));
+                StandAlone("800F2");
+                using (Answer(f => { if (f is Previewer) { Click(f, "Open"); Click(f, "Close"); } }))
+                    open(() => Press("PRINT"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+            Assert.Equal(BrandManager.GetString("GLOBAL_WEBSITE_URL"), opened[0]);
+            Assert.EndsWith(Path.Combine("Documentation", "IXLOG-FAQ-fr.pdf"), opened[1]);
+            Assert.Equal("mailto:" + BrandManager.GetString("SUPPORT_EMAIL_ADDRESS") + "?subject=" + Uri.EscapeDataString(window.Text), opened[2]);
+            Assert.Contains("Alarm 2", File.ReadAllText(opened[3]));
         }
 
         [Fact]

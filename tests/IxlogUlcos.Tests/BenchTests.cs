@@ -249,6 +249,9 @@ namespace IxlogUlcos.Tests
         public void BenchStartShowsItsCrashReportForAnExceptionInAnEventHandler()
         {
             Type program = Assembly.Load("SETLINE2").GetType("DrareNo.SETLINE2.Program");
+            // The handler IXLOG's window manager adds in this process (not in the bench's) is taken off.
+            Application.ThreadException -= (ThreadExceptionEventHandler)Delegate.CreateDelegate(typeof(ThreadExceptionEventHandler),
+                typeof(DrareNo.IXLOG.AbstractWindowManager).GetMethod("Application_ThreadException", BindingFlags.NonPublic | BindingFlags.Static));
             string title = null;
             Answer<MainWindow>(w =>
             {

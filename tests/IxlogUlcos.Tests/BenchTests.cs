@@ -249,9 +249,10 @@ namespace IxlogUlcos.Tests
         public void BenchStartShowsItsCrashReportForAnExceptionInAnEventHandler()
         {
             Type program = Assembly.Load("SETLINE2").GetType("DrareNo.SETLINE2.Program");
+            Func<Type, ThreadExceptionEventHandler> handlerOf = t => (ThreadExceptionEventHandler)Delegate.CreateDelegate(
+                typeof(ThreadExceptionEventHandler), t.GetMethod("Application_ThreadException", BindingFlags.NonPublic | BindingFlags.Static));
             // The handler IXLOG's window manager adds in this process (not in the bench's) is taken off.
-            Application.ThreadException -= (ThreadExceptionEventHandler)Delegate.CreateDelegate(typeof(ThreadExceptionEventHandler),
-                typeof(DrareNo.IXLOG.AbstractWindowManager).GetMethod("Application_ThreadException", BindingFlags.NonPublic | BindingFlags.Static));
+            Application.ThreadException -= handlerOf(typeof(DrareNo.IXLOG.AbstractWindowManager));
             string title = null;
             Answer<MainWindow>(w =>
             {
@@ -267,8 +268,7 @@ namespace IxlogUlcos.Tests
             try { program.GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] }); }
             finally
             {
-                Application.ThreadException -= (ThreadExceptionEventHandler)Delegate.CreateDelegate(typeof(ThreadExceptionEventHandler),
-                    program.GetMethod("Application_ThreadException", BindingFlags.NonPublic | BindingFlags.Static));
+                Application.ThreadException -= handlerOf(program);
                 CrashReport.Title = null;
             }
             Assert.Equal("SETLINE2 Crash report", title);

@@ -840,9 +840,9 @@ namespace DrareNo.SETLINE2
                     try
                     {
                         String url = ((FileNode)tn).File;
-                        // Help and application files are handed to the shell, which opens them
+                        // Help and application files are handed to the desktop, which opens them
                         // with their associated program.
-                        Process.Start(url);
+                        SystemToolkit.Open(url);
                     }
                     catch (Exception ex)
                     {

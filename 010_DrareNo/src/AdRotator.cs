@@ -217,7 +217,7 @@ namespace DrareNo {
                 if (r.Contains(me.Location)) {
                     // Every dot opens the same site URL. Dots only select images by hovering.
                     string url = BrandManager.GetString("GLOBAL_WEBSITE_URL");
-                    Process.Start(url);
+                    SystemToolkit.Open(url);
                 }
             }
         }

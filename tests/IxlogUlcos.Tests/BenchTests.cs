@@ -100,6 +100,30 @@ namespace IxlogUlcos.Tests
         }
 
         [Fact]
+        public void HelpFileDoubleClickedUnderFilesGoesToTheDesktop()
+        {
+            // A logging xdg-open first on PATH stands for the desktop.
+            string script = Path.Combine(dir, "xdg-open"), log = Path.Combine(dir, "xdg.log"), path = Environment.GetEnvironmentVariable("PATH");
+            File.WriteAllText(script, "#!/bin/sh\necho \"$@\" >> \"" + log + "\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x \"" + script + "\"").WaitForExit();
+            File.WriteAllText(Path.Combine(dir, "help.chm"), "");
+            RegistryToolkit.WriteValue(RegistryToolkit.KeyForScanDir(1), dir);
+            Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
+            try
+            {
+                // Before the mend, shell execution failed and this box showed.
+                Answer<Form>(f => f.Close(), f => f.Text == "Cannot open document");
+                Open();
+                WaitFor(() => Tree.Nodes[0].Nodes.Cast<TreeNode>().SelectMany(f => f.Nodes.Cast<TreeNode>()).Any(n => n.Text == "help.chm"));
+                Tree.SelectedNode = Tree.Nodes[0].Nodes.Cast<TreeNode>().SelectMany(f => f.Nodes.Cast<TreeNode>()).Single(n => n.Text == "help.chm");
+                typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Tree, new object[] { EventArgs.Empty });
+                WaitFor(() => File.Exists(log));
+            }
+            finally { Environment.SetEnvironmentVariable("PATH", path); }
+            Assert.Equal(Path.Combine(dir, "help.chm"), File.ReadAllText(log).Trim());
+        }
+
+        [Fact]
         public void NewDeviceFolderAddDeviceThroughTheDialogAndRemoveTheFolder()
         {
             Open();

@@ -55,6 +55,8 @@ namespace IxlogUlcos.Tests
         void Click(object owner, string item) => Field<ToolStripItem>(owner, item).PerformClick();
         TreeView Tree => Field<TreeView>(window.Workspace, "treeView1");
         TreeNode Devices => Tree.Nodes[1];
+        /// <summary>The files found in the scan folders, under FILES.</summary>
+        IEnumerable<TreeNode> Files => Tree.Nodes[0].Nodes.Cast<TreeNode>().SelectMany(f => f.Nodes.Cast<TreeNode>());
 
         static void WaitFor(Func<bool> done)
         {
@@ -62,8 +64,9 @@ namespace IxlogUlcos.Tests
             Assert.True(done());
         }
 
-        /// <summary>Acts on the next visible form of type T (a modal or modeless dialog) once it shows.</summary>
-        static void Answer<T>(Action<T> act, Func<T, bool> match = null) where T : Form
+        /// <summary>Acts on the next visible form of type T (a modal or modeless dialog) once it shows;
+        /// disposing the result stops waiting for it.</summary>
+        static IDisposable Answer<T>(Action<T> act, Func<T, bool> match = null) where T : Form
         {
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
@@ -72,6 +75,7 @@ namespace IxlogUlcos.Tests
                 if (f != null) { timer.Dispose(); act(f); }
             };
             timer.Start();
+            return timer;
         }
 
         static void Type(TextInputDialog d, string text) { d.Input = text; d.AcceptButton.PerformClick(); }
@@ -90,7 +94,7 @@ namespace IxlogUlcos.Tests
                 window.AddActivity(new Welcome());
                 Assert.Equal(new[] { "Workspace", "Options", "Tools" },
                     Field<MenuStrip>(window, "menuStrip1").Items.Cast<ToolStripItem>().Select(i => i.Text));
-                Func<IEnumerable<string>> files = () => Tree.Nodes[0].Nodes.Cast<TreeNode>().SelectMany(f => f.Nodes.Cast<TreeNode>()).Select(n => n.Text);
+                Func<IEnumerable<string>> files = () => Files.Select(n => n.Text);
                 WaitFor(() => files().Contains("bench-manual.pdf") && files().Contains("run.vbs"));
                 Assert.Equal(new[] { "DEVICES", "ACTIVITIES" }, new[] { Tree.Nodes[1].Text, Tree.Nodes[2].Text });
                 Assert.IsType<Welcome>(window.SelectedActivity);
@@ -111,12 +115,12 @@ namespace IxlogUlcos.Tests
             Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
             try
             {
-                // Before the mend, shell execution failed and this box showed.
-                Answer<Form>(f => f.Close(), f => f.Text == "Cannot open document");
                 Open();
-                WaitFor(() => Tree.Nodes[0].Nodes.Cast<TreeNode>().SelectMany(f => f.Nodes.Cast<TreeNode>()).Any(n => n.Text == "help.chm"));
-                Tree.SelectedNode = Tree.Nodes[0].Nodes.Cast<TreeNode>().SelectMany(f => f.Nodes.Cast<TreeNode>()).Single(n => n.Text == "help.chm");
-                typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Tree, new object[] { EventArgs.Empty });
+                WaitFor(() => Files.Any(n => n.Text == "help.chm"));
+                Tree.SelectedNode = Files.Single(n => n.Text == "help.chm");
+                // Before the mend, shell execution failed and this box showed.
+                using (Answer<Form>(f => f.Close(), f => f.Text == "Cannot open document"))
+                    typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Tree, new object[] { EventArgs.Empty });
                 WaitFor(() => File.Exists(log));
             }
             finally { Environment.SetEnvironmentVariable("PATH", path); }

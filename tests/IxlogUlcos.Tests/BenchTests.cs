@@ -83,7 +83,8 @@ namespace IxlogUlcos.Tests
         [Fact]
         public void BenchStartsWithTreeOfScannedFilesAndWelcomeListingRecentWorkspaces()
         {
-            string pdf = Path.Combine(Application.StartupPath, "Resources", "bench-manual.pdf");
+            // Named after this test's folder: suites run at once share the Resources folder.
+            string pdf = Path.Combine(Application.StartupPath, "Resources", Path.GetFileName(dir) + ".pdf");
             File.WriteAllText(pdf, "");
             File.WriteAllText(Path.Combine(dir, "run.vbs"), "");
             RegistryToolkit.WriteValue(RegistryToolkit.KeyForScanDir(1), dir);
@@ -95,7 +96,7 @@ namespace IxlogUlcos.Tests
                 Assert.Equal(new[] { "Workspace", "Options", "Tools" },
                     Field<MenuStrip>(window, "menuStrip1").Items.Cast<ToolStripItem>().Select(i => i.Text));
                 Func<IEnumerable<string>> files = () => Files.Select(n => n.Text);
-                WaitFor(() => files().Contains("bench-manual.pdf") && files().Contains("run.vbs"));
+                WaitFor(() => files().Contains(Path.GetFileName(pdf)) && files().Contains("run.vbs"));
                 Assert.Equal(new[] { "DEVICES", "ACTIVITIES" }, new[] { Tree.Nodes[1].Text, Tree.Nodes[2].Text });
                 Assert.IsType<Welcome>(window.SelectedActivity);
                 Assert.Contains(window.SelectedActivity.ActivityUI.Controls[0].Controls.Cast<Control>(), c => c is LinkLabel && c.Text == "/x/recent.xml");

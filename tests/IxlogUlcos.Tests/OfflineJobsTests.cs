@@ -63,12 +63,14 @@ namespace IxlogUlcos.Tests
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                // A form of another thread (the print preview) is answered on its thread once its
-                // handle exists there; the list may change under that thread: the next tick retries.
+                // A form of another thread (the print preview, a box of the wait box's work) is
+                // answered on its thread once its handle exists there, without waiting: that thread
+                // may end, its form closed, before it runs the call. The list may change under that
+                // thread: the next tick retries.
                 try
                 {
                     foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.IsHandleCreated && f != window).ToList())
-                        f.Invoke((MethodInvoker)(() => act(f)));
+                        f.BeginInvoke((MethodInvoker)(() => { if (f.Visible) act(f); }));
                 }
                 catch (InvalidOperationException) { }
             };

@@ -173,6 +173,9 @@ namespace IxlogUlcos.Tests
         public void SimulationDialogSetsTheValueSupervisionShowsAndClosingItEndsSimulation()
         {
             UsbInput();
+            // The dialog opens once the first poll has brought the device's simulated value: the
+            // refresh that poll queues for the dialog would overwrite the value typed below.
+            WaitFor(() => Device.AnalogInput.SimulatedValue == (decimal)sim.GetFloat(194));
             ((CheckBox)Get("open_simu_dialog_button")).Checked = true;
             SimulationValueDialog dialog = Application.OpenForms.OfType<SimulationValueDialog>().Single();
             ((Button)Find(dialog, "btSimuStartStop")).PerformClick();

@@ -17,6 +17,10 @@ namespace DrareNo.IXLOG.ULCOS
 			try
 			{
 				System.Threading.Thread.CurrentThread.Name = "IXLOG for ULCOS";
+				// Under Mono, X's input method crashes when windows open on several threads (the
+				// print preview, the boxes of the wait box's work): it is turned off before the
+				// first window.
+				Environment.SetEnvironmentVariable("MONO_WINFORMS_XIM_STYLE", "disabled");
 				DrareNo.CrashReport.DllImport("FTD2XX.dll");
 				DrareNo.CrashReport.Title = "IXLOG for ULCOS Crash report";
 

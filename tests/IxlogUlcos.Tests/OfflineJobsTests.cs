@@ -243,8 +243,7 @@ namespace IxlogUlcos.Tests
                     var tabs = (TabControl)f.Controls.Find("configurationTabs", true)[0];
                     FindAll<CheckBox>(tabs.TabPages[0]).First().Checked = true;
                     FindAll<NumericUpDown>(tabs.TabPages[1]).First().Value = 27;
-                    // Out of the timer's tick, so that a message box it raises is answered too.
-                    f.BeginInvoke((MethodInvoker)((Button)f.Controls.Find("okButton", true)[0]).PerformClick);
+                    ((Button)f.Controls.Find("okButton", true)[0]).PerformClick();
                 }
                 else { error = error ?? Message(f); Click(f, "OK"); }
             }))

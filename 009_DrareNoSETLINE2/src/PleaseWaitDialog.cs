@@ -11,7 +11,11 @@ namespace DrareNo.SETLINE2
 	/// the caller's cultures) while the box is shown modally over its owner, and returns when the
 	/// work ends; an exception thrown by the work is thrown again to the caller. The work starts
 	/// from the box's modal loop, so the boxes it opens come above it (Mono gives input only to
-	/// the last modal window). Built without
+	/// the last modal window). The box is disabled while the work runs: Mono's ShowDialog, on the
+	/// work's thread or the preview's, disables every enabled form, which would invalidate and
+	/// repaint this one while that thread paints its own window. Text drawing (one Pango font map
+	/// in libgdiplus) and Mono's invalid regions are not safe for two threads at once: the heap
+	/// got corrupted. Built without
 	/// work, the box is only shown and closed by its caller.
 	/// </summary>
 	public class PleaseWaitDialog : Form
@@ -79,7 +83,7 @@ namespace DrareNo.SETLINE2
 			worker.CurrentUICulture = Thread.CurrentThread.CurrentUICulture;
 			worker.IsBackground = true;
 			CreateHandle();
-			BeginInvoke(new MethodInvoker(worker.Start));
+			BeginInvoke(new MethodInvoker(delegate { Enabled = false; worker.Start(); }));
 			ShowDialog(owner);
 			worker.Join();
 			Dispose();
@@ -96,7 +100,7 @@ namespace DrareNo.SETLINE2
 			{
 				if (done)
 				{
-					Close();
+					CloseIfShown();
 				}
 			}
 		}
@@ -105,6 +109,8 @@ namespace DrareNo.SETLINE2
 		{
 			if (Visible)
 			{
+				// Mono does not close a disabled form.
+				Enabled = true;
 				Close();
 			}
 		}

@@ -252,10 +252,12 @@ namespace IxlogUlcos.Tests
         }
 
         [Fact]
-        public void PleaseWaitDialogStartsItsWorkOnceShownSoTheBoxesItOpensComeAbove()
+        public void PleaseWaitDialogStartsItsWorkOnceShownAndDisabledAndStillCloses()
         {
+            // Shown, so the boxes the work opens come above it; disabled, so that their ShowDialog
+            // on the work's thread leaves it alone.
             bool waitShown = false;
-            new PleaseWaitDialog(o => waitShown = Application.OpenForms.OfType<PleaseWaitDialog>().Any(f => f.Visible), "wait", window).Execute();
+            new PleaseWaitDialog(o => waitShown = Application.OpenForms.OfType<PleaseWaitDialog>().Any(f => f.Visible && !f.Enabled), "wait", window).Execute();
             Assert.True(waitShown);
         }
     }

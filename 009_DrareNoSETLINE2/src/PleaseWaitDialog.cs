@@ -23,7 +23,7 @@ namespace DrareNo.SETLINE2
 		private readonly ParameterizedThreadStart work;
 		private readonly Form owner;
 		private Exception failure;
-		private bool done;
+		private Thread worker;
 
 		public PleaseWaitDialog(ParameterizedThreadStart work, string text, Form owner)
 			: this(text, owner)
@@ -59,7 +59,7 @@ namespace DrareNo.SETLINE2
 
 		public void Execute(object arg)
 		{
-			Thread worker = new Thread(delegate()
+			worker = new Thread(delegate()
 			{
 				try
 				{
@@ -69,21 +69,12 @@ namespace DrareNo.SETLINE2
 				{
 					failure = e;
 				}
-				lock (this)
-				{
-					done = true;
-					if (IsHandleCreated)
-					{
-						BeginInvoke(new MethodInvoker(CloseIfShown));
-					}
-				}
+				BeginInvoke(new MethodInvoker(CloseIfShown));
 			});
 			worker.SetApartmentState(ApartmentState.STA);
 			worker.CurrentCulture = Thread.CurrentThread.CurrentCulture;
 			worker.CurrentUICulture = Thread.CurrentThread.CurrentUICulture;
 			worker.IsBackground = true;
-			CreateHandle();
-			BeginInvoke(new MethodInvoker(delegate { Enabled = false; worker.Start(); }));
 			ShowDialog(owner);
 			worker.Join();
 			Dispose();
@@ -96,13 +87,22 @@ namespace DrareNo.SETLINE2
 		protected override void OnShown(EventArgs e)
 		{
 			base.OnShown(e);
-			lock (this)
+			if (worker != null)
 			{
-				if (done)
-				{
-					CloseIfShown();
-				}
+				BeginInvoke(new MethodInvoker(Start));
 			}
+		}
+
+		/// <summary>
+		/// Runs once the box is shown. Disabling it, and the paints that this and its ShowDialog
+		/// left pending, happen before the work starts, so that the work's first boxes do not
+		/// measure their text while this thread paints.
+		/// </summary>
+		private void Start()
+		{
+			Enabled = false;
+			Application.DoEvents();
+			worker.Start();
 		}
 
 		private void CloseIfShown()

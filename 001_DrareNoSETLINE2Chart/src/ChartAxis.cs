@@ -242,6 +242,7 @@ namespace DrareNo.SETLINE2.Chart {
 				// values.
 				if (fixedPercentage >= 0.99M)
 				{
+					if (slidingView <= 0) slidingView = viewLength;
 					viewMode = ViewModes.SlidingView;
 				}
 				// The percentage is consumed once; later updates reuse the stored fixedMin and

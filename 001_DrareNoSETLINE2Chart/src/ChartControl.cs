@@ -322,11 +322,15 @@ namespace DrareNo.SETLINE2.Chart
                 // The position is read before removal so the matching cache entry at the same
                 // index can be removed too.
                 int pos = charts.IndexOf(chart);
+                // The hover is cleared before the lists shrink, as hiding the tooltip repaints at once.
+                if (pos <= this.highlightedChart)
+                    this.MouseHasLeft();
                 charts.RemoveAt(pos);
                 this.selectionCache.RemoveAt(pos);
                 this.usesAxis2.Remove(chart);
                 chart.ChartDataChanged -= chartData_ChartDataChanged;
                 chart.ChartVisibleChanged -= chart_ChartVisibleChanged;
+                this.Invalidate();
             }
             // The legend is told to remove the chart even when the chart was not in the list.
             this.legend.Remove(chart);
@@ -985,7 +989,7 @@ namespace DrareNo.SETLINE2.Chart
         private void UpdateMouse_delegate() {
             Point screenLoc = Cursor.Position;
             Point localLoc = this.PointToClient(screenLoc);
-            if (!this.Bounds.Contains(localLoc)) {
+            if (!this.ClientRectangle.Contains(localLoc)) {
                 this.MouseHasLeft();
             }
             else {
@@ -1144,8 +1148,10 @@ namespace DrareNo.SETLINE2.Chart
                             // highlight it
                             if (bestPoint != -1) {
                                 highlightedPoint = charts[i].SelectedPoints[bestPoint];
+                                closestPoint = null;
                             }
                             else {
+                                highlightedPoint = null;
                                 closestPoint = cursorInPoint;
                             }
                             break;

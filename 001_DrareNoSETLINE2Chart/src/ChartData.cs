@@ -454,7 +454,7 @@ namespace DrareNo.SETLINE2.Chart
 					}
 					selectedPoints.Add(item);
 				} else {
-					if (lastNotPointed == null) {
+					if (lastNotPointed == null && selectedPoints.Count > 0) {
 						selectedPoints.Add(item);
 					}
 					lastNotPointed = item;
@@ -474,7 +474,7 @@ namespace DrareNo.SETLINE2.Chart
 					}
 					selectedPoints.Add(item);
 				} else {
-					if (lastNotPointed == null) {
+					if (lastNotPointed == null && selectedPoints.Count > 0) {
 						selectedPoints.Add(item);
 					}
 					lastNotPointed = item;
@@ -822,7 +822,7 @@ namespace DrareNo.SETLINE2.Chart
 			decimal offsetTriangle = Yc - slopeTriangle*Xc;
 			// Xs*slopeTri + b = Xs*slope + b
 			decimal dXsnum = offsetTriangle - offsetLine;
-			decimal dXsden = slopeTriangle-slope;
+			decimal dXsden = slope-slopeTriangle;
 			decimal X = dXsnum / dXsden;
 			decimal Y = slope*X + offsetLine;
 			return new ChartPoint(X,Y);

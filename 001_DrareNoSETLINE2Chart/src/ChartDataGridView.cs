@@ -58,6 +58,7 @@ namespace DrareNo.SETLINE2.Chart
 			ChartPointRemoved = null;
 			BeforeImport = null;
 			AfterImport = null;
+			UnregisterEvents();
 		}
 
 		public ToolStrip ToolStrip
@@ -215,13 +216,13 @@ namespace DrareNo.SETLINE2.Chart
 					if(e.ColumnIndex == 0)
 					{
 						string text = (string)dataGridView1[e.ColumnIndex,e.RowIndex].FormattedValue;
-						decimal nW = Parse(text);
+						decimal nW = string.IsNullOrEmpty(text) ? 0 : Parse(text);
 						p = new ChartPoint(nW, NewPointDefaultY);
 					}
 					else if(e.ColumnIndex == 1)
 					{
 						string text = (string)dataGridView1[e.ColumnIndex,e.RowIndex].FormattedValue;
-						decimal nP = Parse(text);
+						decimal nP = string.IsNullOrEmpty(text) ? 0 : Parse(text);
 						p = new ChartPoint(NewPointDefaultX, nP);
 					}
 
@@ -261,13 +262,13 @@ namespace DrareNo.SETLINE2.Chart
 					if (e.ColumnIndex == 0)
 					{
 						string text = (string)dataGridView1[e.ColumnIndex,e.RowIndex].FormattedValue;
-						decimal x = Parse(text);
+						decimal x = string.IsNullOrEmpty(text) ? 0 : Parse(text);
 						chartData.Points[e.RowIndex].X = x;
 					}
 					else if (e.ColumnIndex == 1)
 					{
 						string text = (string)dataGridView1[e.ColumnIndex,e.RowIndex].FormattedValue;
-						decimal y = Parse(text);
+						decimal y = string.IsNullOrEmpty(text) ? 0 : Parse(text);
 						chartData.Points[e.RowIndex].Y = y;
 					}
 
@@ -291,7 +292,7 @@ namespace DrareNo.SETLINE2.Chart
 		{
 			try
 			{
-				return decimal.Parse(s);
+				return decimal.Parse(s, NumberStyles.Number & ~NumberStyles.AllowThousands, CultureInfo.CurrentCulture);
 			}
 			catch (FormatException)
 			{

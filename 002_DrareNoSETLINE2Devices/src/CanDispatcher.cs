@@ -100,9 +100,12 @@ namespace DrareNo.SETLINE2.Devices
 		protected bool Push(UInt32 identifier, byte[] data)
 		{
 			bool result = false;
-			foreach(Mailbox mb in mailboxes)
+			lock (mailboxes)
 			{
-				result |= mb.Push(identifier, data);
+				foreach(Mailbox mb in mailboxes)
+				{
+					result |= mb.Push(identifier, data);
+				}
 			}
 			if(!result)
 				result |= defaultMailbox.Push(identifier, data);
@@ -124,19 +127,19 @@ namespace DrareNo.SETLINE2.Devices
 		public Mailbox CreateMailbox(UInt32 filter, UInt32 identifier)
 		{
 			Mailbox b = new Mailbox(filter, identifier);
-			mailboxes.Add(b);
+			lock (mailboxes) mailboxes.Add(b);
 			return b;
 		}
 		public Mailbox CreateMailbox()
 		{
 			Mailbox b = new Mailbox();
-			mailboxes.Add(b);
+			lock (mailboxes) mailboxes.Add(b);
 			return b;
 		}
 
 		public void DeleteMailbox(Mailbox mb)
 		{
-			mailboxes.Remove(mb);
+			lock (mailboxes) mailboxes.Remove(mb);
 		}
 
 		protected override void Disconnect()

@@ -133,8 +133,8 @@ namespace DrareNo.SETLINE2.Devices
 
 		/// <summary>
 		/// Reads one byte at a time. IAC starts a command, zero bytes are dropped and the rest go
-		/// to the buffer. Any exception, including an unsupported command, ends the thread
-		/// silently.
+		/// to the buffer. An unsupported command or option is skipped. Any other exception ends
+		/// the thread silently.
 		/// </summary>
 		private void ReceiveThread(Object arg)
 		{
@@ -161,7 +161,12 @@ namespace DrareNo.SETLINE2.Devices
 						}
 						if (r == 1)
 						{
-							if (oneByte[0] == (byte)TelnetCommands.IAC) ReceiveCommand();
+							if (oneByte[0] == (byte)TelnetCommands.IAC)
+							{
+								// An unsupported command or option is skipped and reading goes on.
+								try { ReceiveCommand(); }
+								catch (UnsupportedFeatureException) { }
+							}
 							else
 								if (oneByte[0] == 0) continue;
 								else
@@ -175,7 +180,7 @@ namespace DrareNo.SETLINE2.Devices
 
 		/// <summary>
 		/// Only WILL, DO, WONT and DONT, each followed by an option byte, are handled. Anything
-		/// else throws and stops the receive thread.
+		/// else throws UnsupportedFeatureException, which the receive thread skips.
 		/// </summary>
 		private void ReceiveCommand()
 		{
@@ -270,7 +275,7 @@ namespace DrareNo.SETLINE2.Devices
 					else
 						if (read[i] == 10)
 						{
-							if (nl) nlPosition = 0; else nlPosition = i;
+							if (!nl) nlPosition = i; else if (nlPosition < 0) nlPosition = 0;
 							restPosition = i + 1;
 							break;
 						}
@@ -279,6 +284,7 @@ namespace DrareNo.SETLINE2.Devices
 							{
 								// A CR followed by any other byte also ends the line, and that
 								// byte starts the rest.
+								if (nlPosition < 0) nlPosition = i;
 								restPosition = i;
 								break;
 							}

@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using System.Windows.Forms;
 using System.IO;
+using System.Security;
 using System.Text;
 
 namespace DrareNo.SETLINE2 {
@@ -80,7 +81,7 @@ namespace DrareNo.SETLINE2 {
             if (!XMLSupported) throw new Exception("xml not supported");
             FileStream inFile = File.Open(srcFile, FileMode.Open, FileAccess.Read);
             StreamReader str = new StreamReader(inFile, Encoding.Unicode);
-            XmlReader reader = XmlReader.Create(str);
+            XmlReader reader = XmlReader.Create(str, new XmlReaderSettings { CloseInput = true });
             try {
                 // ActivityFromXML receives the first element and reads to the end of the document
                 // itself, so this loop makes only one call.
@@ -110,7 +111,7 @@ namespace DrareNo.SETLINE2 {
             if (XMLSupported) {
                 // When no title was set, the title attribute is written empty; on import an empty
                 // title restores the derived default.
-                string xmlTag = string.Format(@"<activity name=""{0}"" title=""{1}"">", XmlTagName, this.activityTitle);
+                string xmlTag = string.Format(@"<activity name=""{0}"" title=""{1}"">", XmlTagName, SecurityElement.Escape(this.activityTitle));
                 output.WriteLine(xmlTag);
                 WriteXML(dstFile, output);
                 string xmlCloseTag = @"</activity>";
@@ -141,7 +142,9 @@ namespace DrareNo.SETLINE2 {
         /// is processed. Each non-activity element goes to ReadXML as its own subtree.
         /// </summary>
         public void ActivityFromXML(string srcFile, XmlReader input) {
+            bool advanced;
             do {
+                advanced = false;
                 if (input.NodeType == XmlNodeType.Element) {
                   
                     if (input.Name== @"activity") {
@@ -163,9 +166,10 @@ namespace DrareNo.SETLINE2 {
                         sub.Read();
                         ReadXML(srcFile, sub);
                         input.Skip();
+                        advanced = true;
                     }
                 }
-            } while (input.Read());
+            } while (advanced ? !input.EOF : input.Read());
         }
 
         #endregion

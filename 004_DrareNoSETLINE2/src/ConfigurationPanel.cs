@@ -99,6 +99,13 @@ namespace DrareNo.SETLINE2 {
 				set.Apply();
 			}
 			Enable();
+			bool allSynchronized = true;
+			foreach (IPWFCI set in optionSets) {
+				if (!set.Synchronized) {
+					allSynchronized = false;
+				}
+			}
+			SetSynchronized(allSynchronized);
 		}
 
     protected virtual void Restore() {

@@ -35,9 +35,9 @@ namespace DrareNo.SETLINE2.Devices
             CheckArguments ( x, y ); // both arrays present and of equal length?
 
             // The caller's arrays are stored by reference, not copied, so changing them later also
-            // changes the defaults and the current values.
+            // changes the defaults; the current values start as a copy of them.
             defaultX = x; defaultY = y;
-            xValues  = defaultX; yValues  = defaultY;
+            xValues  = ( decimal [] ) defaultX.Clone ( ); yValues  = ( decimal [] ) defaultY.Clone ( );
             // The minimum and maximum are computed at once so XMin and the other range properties
             // are valid right after construction.
             ScanMinMax ( );
@@ -61,7 +61,7 @@ namespace DrareNo.SETLINE2.Devices
                 {
                     // The protected constructor leaves the defaults null, so derived classes that
                     // use it must override Reset.
-                    xValues = defaultX; yValues = defaultY;
+                    xValues = ( decimal [] ) defaultX.Clone ( ); yValues = ( decimal [] ) defaultY.Clone ( );
                     ScanMinMax ( );
                     OnPropertyUpdated ( );
                 }

@@ -149,8 +149,17 @@ namespace DrareNo.SETLINE2
         {
             StateProperty.Reset ( );
             // Writing false fires OnlinePropertyWritten, which stops polling and calls Disconnect,
-            // but the request list kept by GoOnline is left as it is.
-            OnlineProperty.Write ( false );
+            // and the request list kept by GoOnline is emptied so a later GoOnline switches online again.
+            onlineMutex.WaitOne ( );
+            try
+            {
+                onlineRequests.Clear ( );
+                OnlineProperty.Write ( false );
+            }
+            finally
+            {
+                onlineMutex.ReleaseMutex ( );
+            }
         }
 
         /// <summary>Tell the object to go online or offline. Online means e.g., device is up an runing or communation channel is open</summary>
@@ -331,10 +340,10 @@ namespace DrareNo.SETLINE2
                     // interface thread.
                     PollingThread.Priority = ThreadPriority.BelowNormal;
                     PollingThread.Name = String.Format ( "{0} polling thread", DisplayName );
-                    PollingThread.Start ( );
-                    // The flag is set after Start, but the lock prevents a concurrent StopPolling
-                    // from seeing it in between.
+                    // The flag is set before Start, so the new thread sees it when it first tests
+                    // the loop condition; the lock keeps a concurrent StopPolling out.
                     PollingThreadRunning = true;
+                    PollingThread.Start ( );
                 }
             }
         }
@@ -517,10 +526,10 @@ namespace DrareNo.SETLINE2
         {
             StringBuilder attr = new StringBuilder ( );
             attr.Append ( String.Format ( "type=\"{0}\" ", MakeTag ( this ) ) );    // identify class
-            // Names and aliases are written without escaping, so a quote or angle bracket in them
-            // produces XML that Import cannot read.
-            attr.Append ( String.Format ( "name=\"{0}\" ", DisplayName ) );         // name
-            attr.Append ( String.Format ( "alias=\"{0}\" ", Alias ) );              // alias
+            // Names and aliases are escaped, so a quote or angle bracket in them still produces
+            // XML that Import can read.
+            attr.Append ( String.Format ( "name=\"{0}\" ", System.Security.SecurityElement.Escape ( DisplayName ) ) );         // name
+            attr.Append ( String.Format ( "alias=\"{0}\" ", System.Security.SecurityElement.Escape ( Alias ) ) );              // alias
             return attr.ToString ( );
         }
 

@@ -460,10 +460,10 @@ namespace DrareNo.SETLINE2
 			{
 				// Not a value of the list, so the attribute is taken as an index
 				string attr = input.GetAttribute(attributeName);
-				// When resetIfMissing is false an empty or missing value still reaches
-				// Int32.Parse; a non-numeric value there throws FormatException out of this
-				// method, and an index outside the list throws again from Update.
-				if (!String.IsNullOrEmpty(attr) || !resetIfMissing)
+				// An empty or missing value keeps the current value unless resetIfMissing is set;
+				// a non-numeric value throws FormatException out of this method, and an index
+				// outside the list throws again from Update.
+				if (!String.IsNullOrEmpty(attr))
 				{
 					int index = Int32.Parse(attr);
 					ip.Update(index);

@@ -110,8 +110,8 @@ namespace DrareNo.SETLINE2.Devices
                 }
                 catch (ModbusException)
                 {
-                    // A Modbus error records null at this index; the loop only continues if an
-                    // earlier index set id to a non-null value.
+                    // A Modbus error records null at this index and ends the loop.
+                    id = null;
                     identifiers.Add(null); // answer to the next query
                 }
                 i++;

@@ -85,7 +85,7 @@ namespace DrareNo.SETLINE2.Devices
 				decimal outScale = outputScales[analogOutput.CaliberIndex];
 				result *= outScale;
 			}
-			if(decimalsSensitive) {
+			if(decimalsSensitive && analogInput != null) {
 				result *= (decimal) Math.Pow(10, (double) analogInput.FormattedValueDivider);
 			}
 			if(inputScales !=null && analogInput != null) {
@@ -106,7 +106,7 @@ namespace DrareNo.SETLINE2.Devices
 				decimal outScale = outputScales[analogOutput.CaliberIndex];
 				result /= outScale;
 			}
-			if(decimalsSensitive) {
+			if(decimalsSensitive && analogInput != null) {
 				result /= (decimal) Math.Pow(10, (double) analogInput.FormattedValueDivider);
 			}
 			if(inputScales !=null && analogInput != null) {

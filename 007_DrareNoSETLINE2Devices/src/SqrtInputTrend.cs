@@ -39,8 +39,8 @@ namespace DrareNo.SETLINE2.Devices
 
 			if( dlc<=dhc ){
 				// Y grows with the square root of the distance from LowerCaliber, scaled so it
-				// reaches HigherLimit at HigherCaliber; equal calibers give a zero divisor.
-				Decimal slope = (dhl - dll) / ((Decimal) Math.Sqrt( (double)(dhc - dlc) ));
+				// reaches HigherLimit at HigherCaliber; equal calibers give a zero slope.
+				Decimal slope = (dhc == dlc) ? 0 : (dhl - dll) / ((Decimal) Math.Sqrt( (double)(dhc - dlc) ));
 				// Calculus of each dot coordinates
 				for (int i = 0 ; i < NB_OF_POINTS ; i++) 
 				{

@@ -73,6 +73,7 @@ namespace DrareNo.SETLINE2.Devices {
     #region IDisposable members
 
     private void ZENRETIX_AlarmRelayEditorUI_Disposed(object sender, System.EventArgs e) {
+      alarm.InputAssignmentProperty.PropertyUpdated -= new EventHandler(AnalogInputAssignmentProperty_PropertyUpdated);
       UnregisterEvents();
       threshold1Slider.Dispose();
       threshold1Pen.Dispose();

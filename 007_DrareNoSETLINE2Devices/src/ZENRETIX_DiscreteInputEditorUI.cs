@@ -166,10 +166,11 @@ namespace DrareNo.SETLINE2.Devices
             //Point position comboBox elements
             pointPositionComboBox.Items.AddRange(new object[] { "X", "X.0", "X.00", "X.000", "X.0000" });
 
-            // Default of two decimals; this fires pointPositionComboBox_SelectedIndexChanged and
-            // writes "F2" into the property before InitControlValues replaces it with the stored
-            // setting.
+            // Default of two decimals; pointPositionComboBox_SelectedIndexChanged is detached here so
+            // the stored setting is left as it is until InitControlValues reads it.
+            pointPositionComboBox.SelectedIndexChanged -= pointPositionComboBox_SelectedIndexChanged;
             pointPositionComboBox.SelectedItem = pointPositionComboBox.Items[2];
+            pointPositionComboBox.SelectedIndexChanged += pointPositionComboBox_SelectedIndexChanged;
         }
 
 

@@ -247,14 +247,14 @@ namespace DrareNo.SETLINE2.Devices
             // and C.
             if((mode_index != FCT_NOT_USED) && (mode_index != ADD4))
             {
-                // Inputs are shown 1-based; input 0 prints as "1". The byte cast wraps or throws
-                // on values outside 0 to 255, such as the constructor default -1.
-                AddConfigRow_ForcedValue(table, func, inputA, Convert.ToString((byte)inputA.Value+1));                
-                AddConfigRow_ForcedValue(table, func, inputB, Convert.ToString((byte)inputB.Value+1));
+                // Inputs are shown 1-based; input 0 prints as "1". The int cast truncates, so the
+                // constructor default -1 prints as "0".
+                AddConfigRow_ForcedValue(table, func, inputA, Convert.ToString((int)inputA.Value+1));                
+                AddConfigRow_ForcedValue(table, func, inputB, Convert.ToString((int)inputB.Value+1));
             }
             if (mode_index == ADD3)
             {
-                AddConfigRow_ForcedValue(table, func, inputC, Convert.ToString((byte)inputC.Value + 1));
+                AddConfigRow_ForcedValue(table, func, inputC, Convert.ToString((int)inputC.Value + 1));
             }
  
         }

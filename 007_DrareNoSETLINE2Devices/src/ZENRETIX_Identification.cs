@@ -523,9 +523,9 @@ namespace DrareNo.SETLINE2.Devices
                 // serial. A character outside ASCII is encoded as '?' (63).
                 serialYear = Encoding.ASCII.GetBytes(m.Groups[1].Value)[0];
                 serialMonth = Encoding.ASCII.GetBytes(m.Groups[2].Value)[0];
-                // Digits worth more than 65535 make UInt16.Parse throw an OverflowException, which
-                // escapes from this update handler.
-                serialRank = UInt16.Parse(m.Groups[3].Value);
+                // Digits worth more than 65535 do not fit in the rank, which then falls back to
+                // zero.
+                UInt16.TryParse(m.Groups[3].Value, out serialRank);
             }
             else
             {

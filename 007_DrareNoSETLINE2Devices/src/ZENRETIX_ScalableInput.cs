@@ -355,7 +355,7 @@ namespace DrareNo.SETLINE2.Devices
 				bld.AppendFormat("unit=\"{0}\" ",DisplayUnitProperty.Value);
 			if (FormattedValueCustomUnitProperty.IsSupported)
 				if(FormattedValueCustomUnitProperty.Value!=null)
-					bld.AppendFormat("customunit=\"{0}\" ",FormattedValueCustomUnitProperty.Value);
+					bld.AppendFormat("customunit=\"{0}\" ",System.Security.SecurityElement.Escape(FormattedValueCustomUnitProperty.Value));
 			return bld.ToString();
 		}
 
@@ -546,6 +546,7 @@ namespace DrareNo.SETLINE2.Devices
 		{
             this.ProcessInputSegmentsProperty.Reset();
 			this.DisplayUnitProperty.Reset();
+			this.FormattedValueCustomUnitProperty.Reset();
 			this.FormattedValueFunctionProperty.Reset();
 			this.FormattedValueDecimalsProperty.Reset();
 			this.FormattedValueResolutionProperty.Reset();

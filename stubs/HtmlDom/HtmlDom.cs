@@ -1,7 +1,7 @@
 // Stand-in for the browser engine behind System.Windows.Forms.WebBrowser.Document, which Mono does
 // not have (Document stays null there). It replaces WebBrowser.Document, HtmlDocument and
 // HtmlElement for HtmlReport: a plain document model with only the members HtmlReport calls
-// (Write, Body, CreateElement, SetAttribute, InnerText, AppendChild, Parent, OuterHtml). The
+// (Write, Body, CreateElement, SetAttribute, InnerText, InnerHtml, AppendChild, Parent, OuterHtml). The
 // engine's HtmlDocument and HtmlElement are sealed and have no public constructor, so the page is
 // always built on this model; the WebBrowser control itself (navigation, printing) is the real one.
 using System;
@@ -90,6 +90,25 @@ namespace HtmlDom
 			{
 				children.Clear();
 				AppendChild(new HtmlElement(null, WebUtility.HtmlEncode(value ?? "")));
+			}
+		}
+
+		/// <summary>The markup of the element's children; setting it replaces the children by this markup.</summary>
+		public string InnerHtml
+		{
+			get
+			{
+				StringBuilder sb = new StringBuilder();
+				foreach (HtmlElement child in children)
+				{
+					sb.Append(child.OuterHtml);
+				}
+				return sb.ToString();
+			}
+			set
+			{
+				children.Clear();
+				AppendChild(new HtmlElement(null, value ?? ""));
 			}
 		}
 

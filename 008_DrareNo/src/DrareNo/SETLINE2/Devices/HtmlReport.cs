@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using TRANSLATIONS;
 using System.Text;
+using System.Net;
 using WebBrowser = HtmlDom.WebBrowser;
 using HtmlDocument = HtmlDom.HtmlDocument;
 using HtmlElement = HtmlDom.HtmlElement;
@@ -80,13 +81,14 @@ namespace DrareNo.SETLINE2.Devices
                         /* nothing to add */
                         continue;
                     }
+                    fixedChunk = WebUtility.HtmlEncode(fixedChunk);
                     if (i != 0)
                     {
-                        // InnerText is escaped, so this "<br>" appears as literal text on the page
-                        // rather than as a line break.
+                        // The text is encoded above, so this "<br>" is read as a line break
+                        // rather than as literal text.
                         fixedChunk = "<br>" + fixedChunk;
                     }
-                    paragraph.InnerText += fixedChunk;
+                    paragraph.InnerHtml += fixedChunk;
                 }
             }
 
@@ -269,9 +271,9 @@ namespace DrareNo.SETLINE2.Devices
 
 			try
 			{
-                // FileMode.Append adds to any existing file, so exporting twice to the same name
-                // leaves two documents in one file.
-                fs = File.Open(filePath, FileMode.Append, FileAccess.Write);
+                // FileMode.Create replaces any existing file, so exporting twice to the same name
+                // leaves one document in the file.
+                fs = File.Open(filePath, FileMode.Create, FileAccess.Write);
 				sw = new StreamWriter(fs);
 
 				WebBrowser browser = ProduceReport();

@@ -162,27 +162,7 @@ namespace DrareNo.SETLINE2.Devices
                         fixedChunk = "\r\n" + fixedChunk;
                     }
 
-                    // Italic is flipped relative to the previous kept line, because fontToUse
-                    // carries over between iterations. For example, a regular style with three
-                    // lines gives regular, italic, regular. The first line always keeps the
-                    // style's own face.
-                    if (i > 0)
-                    {
-                        /* toggle italic */
-                        int fontStyle = fontToUse.Style;
-                        if (fontToUse.IsItalic())
-                        {
-                            fontStyle &= ~Font.ITALIC;
-                        }
-                        else
-                        {
-                            fontStyle |= Font.ITALIC;
-                        }
-                        // This rebuilds the font from its BaseFont, size and style only, so the
-                        // colour chosen in LoadFont is not carried onto the toggled lines.
-                        fontToUse = new Font(fontToUse.BaseFont, fontToUse.Size, fontStyle);
-                    }
-
+                    // Every kept line uses the style's own font, face and colour included.
                     Phrase phrase;
                     phrase = new Phrase(fixedChunk, fontToUse);
                     paragraph.Add(phrase);

@@ -436,7 +436,7 @@ namespace DrareNo.SETLINE2
 			 * group separation
 			 */
 
-			int bottomLength = headerGroups[columnCount - 1].Count;
+			int bottomLength = columnCount > 0 ? headerGroups[columnCount - 1].Count : 0;
 			// Working upward from the bottom, nulls are put before each parent until it lines up
 			// over its first child; for example a parent over children at positions 2 and 3 gets
 			// two leading nulls.
@@ -456,7 +456,7 @@ namespace DrareNo.SETLINE2
 					ReportValue nextChild = null;
 					foreach (ReportValue child in children)
                     {
-						if (child.Parent == parent || child == parent)
+						if (child != null && (child.Parent == parent || child == parent))
                         {
 							nextChild = child;
 							break;

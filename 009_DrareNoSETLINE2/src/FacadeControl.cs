@@ -749,12 +749,12 @@ namespace DrareNo.SETLINE2
 			// direction.
 			if (thisBounds.Width + (fX * movementX) < MinimumSize.Width)
 			{
-				movementX = Math.Max(0, thisBounds.Width - MinimumSize.Width);
+				movementX = -fX * Math.Max(0, thisBounds.Width - MinimumSize.Width);
 			}
 			int movementY = (e.Y - startingPoint.Y);
 			if (thisBounds.Height + (fY * movementY) < MinimumSize.Height)
 			{
-				movementY = Math.Max(0, thisBounds.Height - MinimumSize.Height);
+				movementY = -fY * Math.Max(0, thisBounds.Height - MinimumSize.Height);
 			}
 
 			if (fX < 0)
@@ -1051,7 +1051,7 @@ namespace DrareNo.SETLINE2
 		{
 			FileStream fs = File.Open(srcFile, FileMode.Open, FileAccess.Read);
 			StreamReader sr = new StreamReader(fs, Encoding.Unicode);
-			XmlReader xr = XmlReader.Create(sr);
+			XmlReader xr = XmlReader.Create(sr, new XmlReaderSettings { CloseInput = true });
 
 			try
 			{
@@ -1059,7 +1059,7 @@ namespace DrareNo.SETLINE2
 				{
 					if (xr.NodeType == XmlNodeType.Element)
 					{
-						if (xr.Name == "device")
+						if (xr.Name == "control")
 						{
 							FromXML(srcFile, xr);
 						}
@@ -1070,6 +1070,7 @@ namespace DrareNo.SETLINE2
 			{
 				xr.Close();
 			}
+			FinalizeXML();
 		}
 
 		private string _jit_device_name_;

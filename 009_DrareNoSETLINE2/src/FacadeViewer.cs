@@ -104,7 +104,7 @@ namespace DrareNo.SETLINE2
 			{
 				// Only the device's display name is saved, because that is the key ReadXML looks
 				// it up by on restore.
-				string sXML = string.Format("<device name=\"{0}\" facade=\"{1}\" />", ((PropertyStub)facadeDevice).DisplayName, facadeName);
+				string sXML = string.Format("<device name=\"{0}\" facade=\"{1}\" />", System.Security.SecurityElement.Escape(((PropertyStub)facadeDevice).DisplayName), System.Security.SecurityElement.Escape(facadeName));
 				output.WriteLine(sXML);
 			}
 		}

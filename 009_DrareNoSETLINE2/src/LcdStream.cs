@@ -43,7 +43,7 @@ namespace DrareNo.SETLINE2
         {
             lock (_lock_)
             {
-                if (_sinkThread_ != null) if (_sinkThread_.IsAlive) _sinkThread_.Abort();
+                if (_sinkThread_ != null) if (_sinkThread_.IsAlive) { _sinkThread_.Abort(); _sinkThread_.Join(); }
             }
         }
 

@@ -151,7 +151,7 @@ namespace DrareNo.SETLINE2
 
 		private void OpenScriptFile()
 		{
-			string data = System.IO.File.ReadAllText(scriptFile);
+			string data = System.IO.File.ReadAllText(scriptFile, Encoding);
 			scriptEditorUI.Script = data;
 		}
 

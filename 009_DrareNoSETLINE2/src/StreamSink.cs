@@ -57,7 +57,10 @@ namespace DrareNo.SETLINE2
 				if(_sinkThread_ != null)
 				{
 					if(_sinkThread_.IsAlive)
+					{
 						_sinkThread_.Abort();
+						_sinkThread_.Join();
+					}
 				}
 			}
 		}

@@ -59,10 +59,8 @@ namespace DrareNo.SETLINE2
       }
       set
       {
-        // The write runs on a new thread each time, so two quick assignments are not guaranteed to
-        // complete in order.
-        var thread = new Thread( new ParameterizedThreadStart( this.ChangeValue));
-        thread.Start( value);
+        // The write runs on the calling thread, so quick assignments complete in order.
+        this.ChangeValue( value);
       }
     }
 
@@ -74,7 +72,7 @@ namespace DrareNo.SETLINE2
       }
       catch (Exception ex)
       {
-        // Failures are shown to the user here because no caller on this thread could catch them.
+        // Failures are shown to the user here.
         MessageBox.Show( ex.Message, this.interactiveString.DisplayName, MessageBoxButtons.OK, MessageBoxIcon.Error); 
       }
     }

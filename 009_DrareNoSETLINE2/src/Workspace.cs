@@ -1177,7 +1177,7 @@ namespace DrareNo.SETLINE2
 
     private void removeToolStripMenuItem1_Click(object sender, EventArgs e)
     {
-        TreeNode tn = treeView1.SelectedNode;
+        TreeNode tn = (TreeNode)((ToolStripItem)sender).Tag;
         RemoveDeviceNodes(tn);
     }
     
@@ -1242,7 +1242,7 @@ namespace DrareNo.SETLINE2
 
     private void onlineToolStripMenuItem_Click(object sender, EventArgs e)
     {
-        TreeNode tn = treeView1.SelectedNode;
+        TreeNode tn = (TreeNode)((ToolStripItem)sender).Tag;
         DeviceNode dn = (DeviceNode)tn;
         // If switching fails, the message box takes the exception type as its title, and the check
         // mark keeps its previous state.

@@ -159,7 +159,7 @@ namespace DrareNo {
                 }
                 // Leaving a dot sets the index to -1, so the image disappears until the next tick
                 // rather than staying on the hovered one.
-                if (newImageIndex != imageIndex) {
+                if (newImageIndex != imageIndex && (newImageIndex != -1 || this.Cursor == Cursors.Hand)) {
                     imageIndex = newImageIndex;
                     if (imageIndex == -1) {
                         this.Cursor = Cursors.Default;

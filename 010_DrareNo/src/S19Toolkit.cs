@@ -67,6 +67,17 @@ namespace DrareNo
                                 data[i] = Byte.Parse(stringData.Substring(2 * i, 2), NumberStyles.HexNumber);
                             }
 
+                            // Verify the checksum: ones' complement of the byte sum of count, address and data
+                            byte sum = (byte)(count + (address >> 8) + address);
+                            foreach (byte datum in data)
+                            {
+                                sum += datum;
+                            }
+                            if ((byte)~sum != Byte.Parse(stringChecksum, NumberStyles.HexNumber))
+                            {
+                                return false;
+                            }
+
                             if(update != null)
                                 update(null, pcnt);
 

@@ -117,6 +117,7 @@ namespace DrareNo
                 SmtpHost, 
                 SmtpPort);
 
+            smtp.EnableSsl = true;
             smtp.Credentials = Credentials;
 
             smtp.Send(message);

@@ -143,6 +143,7 @@ namespace DrareNo
                 // the thread counts as not yet arrived.
                 this.assemblyPoints[Thread.CurrentThread] = 0;
                 this.checkPoints[Thread.CurrentThread] = -1;
+                Monitor.PulseAll(this);
 
                 // Wait releases the lock; each pulse from another registering or synchronising
                 // thread restarts the full timeout, so registration ends only after wait_sec
@@ -241,8 +242,8 @@ namespace DrareNo
                 do
                 {
                     s = 0;
-                    // Threads already exactly one step ahead are removed from the total, so they
-                    // do not block this step; threads further ahead or behind still count.
+                    // Threads already ahead are removed from the total, so they do not block
+                    // this step; threads behind still count.
                     n = checkPoints.Count;
                     foreach (int steps in checkPoints.Values)
                         if (steps == step)
@@ -251,7 +252,7 @@ namespace DrareNo
                         {
                             // E.g. three threads at steps 2, 2 and 3, waiting on step 2: s = 2 and
                             // n = 3 - 1 = 2, so they may leave.
-                            if(steps-step == 1)
+                            if(steps-step >= 1)
                             n--;
                         }
                     // True when this thread is the only one at the step on some count, in

@@ -125,9 +125,9 @@ namespace DrareNo
         {
             public UInt16 Machine;
             public UInt16 NumberOfSections;
-            public UInt64 TimeDateStamp;
-            public UInt64 PointerToSymbolTable;
-            public UInt64 NumberOfSymbols;
+            public UInt32 TimeDateStamp;
+            public UInt32 PointerToSymbolTable;
+            public UInt32 NumberOfSymbols;
             public UInt16 SizeOfOptionalHeader;
             public UInt16 Characteristics;
         }
@@ -501,11 +501,11 @@ namespace DrareNo
             
             foreach (var queryObj in query.Get())
             {
-                // ToString throws if a WMI property is null, for example a driver without
-                // PathName.
+                // PathName and Description may be null, for example a driver without
+                // PathName; Convert.ToString turns null into an empty string.
                 var usbdriver_name = queryObj["Name"].ToString();
-                var usbdriver_pathName = queryObj["PathName"].ToString();
-                var usbdriver_description = queryObj["Description"].ToString();
+                var usbdriver_pathName = Convert.ToString(queryObj["PathName"]);
+                var usbdriver_description = Convert.ToString(queryObj["Description"]);
                 var usbdriver_state = queryObj["State"].ToString();
                 var usbdriver_startMode = queryObj["StartMode"].ToString();
             }

@@ -24,9 +24,12 @@ namespace DrareNo
 
         void TolerantTrackBar_ValueChanged(object sender, EventArgs e)
         {
-            // Maps the 0-100 tick position linearly, e.g. range 10..20 and Value 25 gives 12.5;
-            // this assumes Minimum 0 and Maximum 100.
-            realValue = realMinimum + Value * (realMaximum - realMinimum) / 100;
+            // Maps the Minimum-Maximum tick position linearly, e.g. range 10..20 with ticks 0..100
+            // and Value 25 gives 12.5.
+            if (Maximum > Minimum)
+            {
+                realValue = realMinimum + (decimal)(Value - Minimum) * (realMaximum - realMinimum) / (Maximum - Minimum);
+            }
         }
 
 
@@ -61,11 +64,11 @@ namespace DrareNo
                 realValue = Math.Min(realMaximum, realValue);
 
                 decimal range = realMaximum - realMinimum;
-                decimal v = 0;
-                // A zero or negative range puts the slider at position 0.
+                decimal v = Minimum;
+                // A zero or negative range puts the slider at its minimum position.
                 if(range > 0)
                 {
-                    v = 100 * (realValue - realMinimum) / (range);
+                    v = Minimum + (decimal)(Maximum - Minimum) * (realValue - realMinimum) / (range);
                 }
 
                 // Detached while setting Value so the rounded tick does not overwrite the exact

@@ -163,9 +163,9 @@ namespace DrareNo
                 if (this.strictMaximum != value)
                 {
                     this.strictMaximum = value;
-                    // Keeps the base maximum wide enough for the current strict minimum, so a
+                    // Keeps the base maximum wide enough for the current value and strict minimum, so a
                     // minimum larger than the new maximum still gives a usable range.
-                    base.Maximum = Toolkit.Max(value, this.strictMinimum, this.strictMaximum);
+                    base.Maximum = Toolkit.Max(base.Value, this.strictMinimum, this.strictMaximum);
                     this.maximumHasBeenRelaxed = (base.Maximum != this.strictMaximum);
                     this.UpdateValidity();
                     this.UpdateToolTip();
@@ -184,9 +184,9 @@ namespace DrareNo
                 if (this.strictMinimum != value)
                 {
                     this.strictMinimum = value;
-                    // Keeps the base minimum low enough for the current strict maximum, so a
+                    // Keeps the base minimum low enough for the current value and strict maximum, so a
                     // maximum smaller than the new minimum still gives a usable range.
-                    base.Minimum = Toolkit.Min(value, this.strictMinimum, this.strictMaximum);
+                    base.Minimum = Toolkit.Min(base.Value, this.strictMinimum, this.strictMaximum);
                     this.minimumHasBeenRelaxed = (base.Minimum != this.strictMinimum);
                     this.UpdateValidity();
                     this.UpdateToolTip();

@@ -95,6 +95,7 @@ namespace DrareNo
             string bestVersion = currentVersionNode.Attributes["number"].Value;
             XmlNode bestVersionNode = null;
             XmlNode incompatibleVersionNode = null;
+            string incompatibleVersion = bestVersion;
 
             foreach (XmlNode node in currentVersionNode.ChildNodes)
             {
@@ -110,20 +111,17 @@ namespace DrareNo
                         compatible = bool.Parse(node.Attributes["compatible"].Value);
                     }
 
-                    if (CompareVersions(number, bestVersion) > 0)
+                    // Compatible and incompatible entries each keep their own bar, so a
+                    // compatible entry listed later only has to beat the best compatible one.
+                    if (compatible && CompareVersions(number, bestVersion) > 0)
                     {
-                        if (compatible)
-                        {
-                            bestVersionNode = node;
-                        }
-                        else
-                        {
-                            incompatibleVersionNode = node;
-                        }
-
-                        // The bar rises even for incompatible entries, so a compatible entry
-                        // listed later must beat the highest version seen so far.
+                        bestVersionNode = node;
                         bestVersion = number;
+                    }
+                    else if (!compatible && CompareVersions(number, incompatibleVersion) > 0)
+                    {
+                        incompatibleVersionNode = node;
+                        incompatibleVersion = number;
                     }
                 }
             }

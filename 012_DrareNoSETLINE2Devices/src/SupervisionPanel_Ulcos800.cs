@@ -105,6 +105,20 @@ namespace DrareNo.SETLINE2.Devices
 			}
 		}
 
+		protected override void UnregisterEvents()
+		{
+			if (ulcos != null)
+			{
+				ulcos.AnalogInput.CaliberChanged -= AnalogInput_CaliberChanged;
+				ulcos.AlarmsChanged -= ulcos_AlarmsChanged;
+				// Both outputs, whatever the count now: the model may have changed since
+				// RegisterEvents, and removing a handler that was not added does nothing.
+				ulcos.AnalogOutputs[1].OutputCaliberProperty.PropertyUpdated -= Output1CaliberProperty_PropertyUpdated;
+				ulcos.AnalogOutputs[2].OutputCaliberProperty.PropertyUpdated -= Output2CaliberProperty_PropertyUpdated;
+			}
+			base.UnregisterEvents();
+		}
+
 		private void Output1CaliberProperty_PropertyUpdated(object sender, EventArgs e)
 		{
 			var unit = ulcos.AnalogOutputs[1].CaliberUnit;

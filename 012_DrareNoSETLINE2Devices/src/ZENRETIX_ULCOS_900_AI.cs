@@ -73,8 +73,8 @@ namespace DrareNo.SETLINE2.Devices
         public static readonly ZENRETIX_Caliber RES_50K = new ZENRETIX_Caliber("50K" + ZENRETIX_Input.RESISTANCE_UNIT, 0, 50000, 0, 55000, new ZENRETIX_ULCOS_900.ResistanceExtrapolationTable(null, 50000, 50000));
 
         /// <summary>
-        /// Potentiometer calibers do not allow over range. Their tables, other than 50K, are filled
-        /// in by each instance's constructor.
+        /// Potentiometer calibers do not allow over range. Each instance's constructor builds its
+        /// own copies of them, whose tables point at that instance's segments.
         /// </summary>
         public static readonly ZENRETIX_Caliber RES_1K_spec = new ZENRETIX_Caliber("1K" + ZENRETIX_Input.RESISTANCE_UNIT, 0, 1000, 0, 1000, null);
         public static readonly ZENRETIX_Caliber RES_5K_spec = new ZENRETIX_Caliber("5K" + ZENRETIX_Input.RESISTANCE_UNIT, 0, 5000, 0, 5000, null);
@@ -191,6 +191,11 @@ namespace DrareNo.SETLINE2.Devices
         /// Temporarily store a reference to <see cref="ZENRETIX_ULCOS_900_ID"/> until "proper firmware detection" has been implemented
         /// </summary>
         private readonly ZENRETIX_ULCOS_900_ID identity;
+
+        /// <summary>
+        /// Potentiometer calibers of this instance, bound to its own ResistanceSegmentsProperty
+        /// </summary>
+        private readonly ZENRETIX_Caliber[] potentiometerCalibers;
 
         /// <summary>
         /// Temporarily return grad of firmware version until "proper firmware detection" has been implemented
@@ -337,14 +342,16 @@ namespace DrareNo.SETLINE2.Devices
                 { 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M },
                 { 1000M, 1000M, 1000M, 100M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M, 1M }
             };
-            // These calibers are static and shared by all instances, so each new instance points
-            // their Table at its own ResistanceSegmentsProperty. The last instance constructed
-            // wins for every instance. Once assigned, Table is non-null, and that changes the
+            // Each instance builds its own potentiometer calibers whose Table points at its own
+            // ResistanceSegmentsProperty. Table is non-null, and that changes the
             // checks in FixResistanceDecimals, FixResolution and IsTemperatureDisplay.
-            RES_1K_spec.Table = ResistanceSegmentsProperty;
-            RES_5K_spec.Table = ResistanceSegmentsProperty;
-            RES_10K_spec.Table = ResistanceSegmentsProperty;
-            RES_50K_spec.Table = ResistanceSegmentsProperty;
+            potentiometerCalibers = new ZENRETIX_Caliber[]
+            {
+                new ZENRETIX_Caliber("1K" + ZENRETIX_Input.RESISTANCE_UNIT, 0, 1000, 0, 1000, null) { Table = ResistanceSegmentsProperty },
+                new ZENRETIX_Caliber("5K" + ZENRETIX_Input.RESISTANCE_UNIT, 0, 5000, 0, 5000, null) { Table = ResistanceSegmentsProperty },
+                new ZENRETIX_Caliber("10K" + ZENRETIX_Input.RESISTANCE_UNIT, 0, 10000, 0, 10000, null) { Table = ResistanceSegmentsProperty },
+                new ZENRETIX_Caliber("50K" + ZENRETIX_Input.RESISTANCE_UNIT, 0, 50000, 0, 50000, null) { Table = ResistanceSegmentsProperty },
+            };
             #endregion
             #region meanings/ipc values
             // These match RawLowestLimit and RawHighestLimit, the -1999..9999 range of the
@@ -478,7 +485,7 @@ namespace DrareNo.SETLINE2.Devices
         {
             get
             {
-                return SupportedPotentiometerCalibers;
+                return potentiometerCalibers;
             }
         }
 

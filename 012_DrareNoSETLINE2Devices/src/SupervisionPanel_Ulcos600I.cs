@@ -330,6 +330,18 @@ namespace DrareNo.SETLINE2.Devices
 		}
 		
 		
+		protected override void UnregisterEvents()
+		{
+			if (ulcos != null)
+			{
+				ulcos.AnalogInput.CaliberChanged -= new ZENRETIX_Input.CaliberEventDelegate(AnalogInput_CaliberChanged);
+				ulcos.AlarmsChanged -= new System.EventHandler(ulcos_AlarmsChanged);
+				ulcos.AnalogOutputs[1].OutputCaliberProperty.PropertyUpdated -= new EventHandler(Output1CaliberProperty_PropertyUpdated);
+				ulcos.AnalogOutputs[2].OutputCaliberProperty.PropertyUpdated -= new EventHandler(Output2CaliberProperty_PropertyUpdated);
+			}
+			base.UnregisterEvents();
+		}
+
 		private void Output1CaliberProperty_PropertyUpdated(object sender, EventArgs e)
 		{
 			string o = ulcos.AnalogOutputs[1].CaliberUnit;

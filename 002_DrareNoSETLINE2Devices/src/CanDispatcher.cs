@@ -254,7 +254,7 @@ namespace DrareNo.SETLINE2.Devices
 			base.XMLTags(dstFile, output);
 			if (Connection != null)
 			{
-				string connectionXml = string.Format("<stream identifier=\"{0}\" />", Connection.DisplayName);
+				string connectionXml = string.Format("<stream identifier=\"{0}\" />", System.Security.SecurityElement.Escape(Connection.DisplayName));
 				output.WriteLine(connectionXml);
 			}
 		}

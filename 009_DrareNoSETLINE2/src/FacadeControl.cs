@@ -1039,7 +1039,7 @@ namespace DrareNo.SETLINE2
 					}
 					else
 					{
-						content = String.Format("<device name=\"{0}\" />", ((PropertyStub)interactiveProperty.Device).DisplayName);
+						content = String.Format("<device name=\"{0}\" />", System.Security.SecurityElement.Escape(((PropertyStub)interactiveProperty.Device).DisplayName));
 						output.WriteLine(content);
 					}
 				}

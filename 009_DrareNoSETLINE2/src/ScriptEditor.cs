@@ -552,7 +552,7 @@ namespace DrareNo.SETLINE2
 			{
 				if (io != console)
 				{
-					string deviceTag = String.Format("<device name=\"{0}\" />", io.DisplayName);
+					string deviceTag = String.Format("<device name=\"{0}\" />", System.Security.SecurityElement.Escape(io.DisplayName));
 					output.WriteLine(deviceTag);
 				}
 			}

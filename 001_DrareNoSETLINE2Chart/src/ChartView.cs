@@ -733,7 +733,7 @@ namespace DrareNo.SETLINE2.Chart
 			Point pp = this.PointToClient( p );
 			// Leaving the view onto one of its own child areas outside the plot, such as the
 			// margins with icons, keeps the actuators shown.
-			if ( this.Bounds.Contains(pp) ) {
+			if ( this.ClientRectangle.Contains(pp) ) {
 				if (!this.chartControl.Bounds.Contains(pp)) {
 					return;
 				}

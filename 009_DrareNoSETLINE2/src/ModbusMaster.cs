@@ -123,6 +123,7 @@ namespace DrareNo.SETLINE2
 					if (this._modbusThread_.IsAlive)
 					{
 						this._modbusThread_.Abort();
+						this._modbusThread_.Join();
 					}
 				}
 			}

@@ -894,8 +894,11 @@ namespace DrareNo.SETLINE2
 			// tab index left over from an earlier load.
 			_jit_selected_tab_ = -1;
 
-			while (xr.Read())
+			bool skipped = false;
+			// Skip already moves to the next node, which Read would pass over.
+			while (skipped ? !xr.EOF : xr.Read())
 			{
+				skipped = false;
 				if (xr.NodeType == XmlNodeType.Element)
 				{
 					switch (xr.Name)
@@ -910,12 +913,14 @@ namespace DrareNo.SETLINE2
 							// Skip moves the outer reader past this element, so elements nested
 							// inside it are not matched again by this switch.
 							xr.Skip();
+							skipped = true;
 							break;
 						case "workspace":
 							subtr = xr.ReadSubtree();
 							subtr.Read();
 							workspace.ActivityFromXML(path, subtr);
 							xr.Skip();
+							skipped = true;
 							break;
 						case "activities":
 							subtr = xr.ReadSubtree();
@@ -927,6 +932,7 @@ namespace DrareNo.SETLINE2
 								LoadAndOpenActivities(path, subtr);
 							});
 							xr.Skip();
+							skipped = true;
 							break;
 						default:
 							break;

@@ -731,8 +731,11 @@ namespace DrareNo.SETLINE2
 
     private void LoadTestBenches(string srcFile, XmlReader input, TreeNode parent, List<InteractiveObject> forFinalization)
     {
-        while (input.Read())
+        bool skipped = false;
+        // Skip already moves to the next node, which Read would pass over.
+        while (skipped ? !input.EOF : input.Read())
         {
+            skipped = false;
             if (input.NodeType == XmlNodeType.Element)
             {
                 if (input.Name == "folder")
@@ -747,6 +750,7 @@ namespace DrareNo.SETLINE2
                     LoadTestBenches(srcFile, subtree, fn, forFinalization);
                     // Skip 'folder' element (already read in by recursive call).
                     input.Skip();
+                    skipped = true;
                 }
                 else if (input.Name == "device")
                 {

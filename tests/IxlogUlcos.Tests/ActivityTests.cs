@@ -105,5 +105,64 @@ namespace IxlogUlcos.Tests
             }
             finally { DeviceRegistry.Unregister(stream); File.Delete(ws); File.Delete(again); }
         }
+
+        [Fact]
+        public void ActivityTitleWithQuotesAndAmpersandComesBackFromItsFile()
+        {
+            string file = Temp();
+            try
+            {
+                new DummyActivity { InstanceTitle = "Pump \"A\" & <B>" }.Export(file);
+                var b = new DummyActivity();
+                b.Import(file);
+                Assert.Equal("Pump \"A\" & <B>", b.InstanceTitle);
+            }
+            finally { File.Delete(file); }
+        }
+
+        class SiblingActivity : DummyActivity
+        {
+            public readonly List<string> Seen = new List<string>();
+            protected override void ReadXML(string srcFile, System.Xml.XmlReader input) { Seen.Add(input.Name); }
+        }
+
+        [Fact]
+        public void ActivityReadsEverySiblingWrittenWithoutWhitespaceAndReleasesItsFile()
+        {
+            var a = new SiblingActivity();
+            string file = Temp();
+            File.WriteAllText(file, "<activity name=\"dummy\" title=\"A\"><a/><b/><c/></activity>", System.Text.Encoding.Unicode);
+            a.Import(file);
+            Assert.Equal("a,b,c", string.Join(",", a.Seen));
+            File.Delete(file);
+            Assert.False(File.Exists(file));
+        }
+
+        [Fact]
+        public void LabelTextReadsBackRightAfterItIsSet()
+        {
+            var c = new StringControl("Hello");
+            c.Text = "One";
+            c.Text = "Two";
+            Assert.Equal("Two", c.Text);
+        }
+
+        [Fact]
+        public void FacadeViewerOfADeviceNamedWithAnAmpersandComesBackFromTheWorkspace()
+        {
+            LoopStream stream = new LoopStream();
+            stream.DisplayName = "Pump & \"valve\"";
+            DeviceRegistry.Register(stream);
+            string ws = Temp();
+            try
+            {
+                new FacadeViewer(stream, null).Export(ws);
+                FacadeViewer restored = new FacadeViewer();
+                restored.Import(ws);
+                Assert.Same(stream, typeof(FacadeViewer).GetField("facadeDevice",
+                    System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(restored));
+            }
+            finally { DeviceRegistry.Unregister(stream); File.Delete(ws); }
+        }
     }
 }

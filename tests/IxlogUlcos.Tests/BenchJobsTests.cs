@@ -417,5 +417,50 @@ namespace IxlogUlcos.Tests
             Assert.Equal("Sent Failed", status);
             Assert.Equal(string.Concat(s1.Select(l => l + "\r\n")), Encoding.ASCII.GetString(board.Got.ToArray()));
         }
+
+        [Fact]
+        public void StreamSinkWhoseStreamIsRemovedWhileRunningTakesItOffline()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            TcpClient client = ClientOf(listener);
+            StreamSink sink = window.CreateStreamSink();
+            Choose(sink.ActivityUI, client);
+            Toggle(sink.ActivityUI);
+            using (Socket peer = listener.AcceptSocket())
+            {
+                WaitFor(() => client.Online);
+                sink.RemoveFromActivity(new object[] { client }, false);
+                Assert.False(client.Online);
+            }
+            listener.Stop();
+        }
+
+        [Fact]
+        public void LcdStreamWhoseCableIsRemovedWhileRunningTakesItOffline()
+        {
+            WithCable((tap, cable) =>
+            {
+                LcdStream lcd = window.CreateLcdStream();
+                Choose(lcd.ActivityUI, cable);
+                Toggle(lcd.ActivityUI);
+                WaitFor(() => cable.Online);
+                lcd.RemoveFromActivity(new object[] { cable }, false);
+                Assert.False(cable.Online);
+            });
+        }
+
+        [Fact]
+        public void TelnetLinesEndedByABareCrOrByCrLfInOneChunkKeepTheirText()
+        {
+            var telnet = new TelnetClient();
+            var buffer = Field<ByteBuffer>(telnet, "receiveBuffer");
+            foreach (byte b in Encoding.ASCII.GetBytes("one\rtwo\r\n")) buffer.Push(new[] { b });
+            Assert.Equal("one", telnet.ReadLine());
+            Assert.Equal("two", telnet.ReadLine());
+            buffer.Push(Encoding.ASCII.GetBytes("ok\r\nnext\r\n"));
+            Assert.Equal("ok", telnet.ReadLine());
+            Assert.Equal("next", telnet.ReadLine());
+        }
     }
 }

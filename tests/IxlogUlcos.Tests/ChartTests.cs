@@ -6,6 +6,8 @@ using System.Windows.Forms;
 using DrareNo;
 using DrareNo.SETLINE2.Chart;
 using Xunit;
+using System.Globalization;
+using System.Threading;
 
 namespace IxlogUlcos.Tests
 {
@@ -140,6 +142,57 @@ namespace IxlogUlcos.Tests
                 }
                 using (Font f = FontToolkit.AppropriateFont(g, 5, 100, new Size(2, 2), "Hello", baseFont, out size))
                     Assert.Equal(5, f.Size);
+            }
+        }
+
+        [Fact]
+        public void RemovingTheHoveredChartLeavesTheControlDrawable()
+        {
+            using (var form = new Form { ClientSize = new Size(300, 300) })
+            using (var cc = new HoverChart { Dock = DockStyle.Fill })
+            using (var bmp = new Bitmap(300, 300))
+            {
+                form.Controls.Add(cc);
+                var low = new ChartData { Name = "low" };
+                low.AddPoints(new decimal[] { 0, 10 }, new decimal[] { 0, 0 });
+                var high = new ChartData { Name = "high" };
+                high.AddPoints(new decimal[] { 0, 10 }, new decimal[] { 10, 10 });
+                cc.Add(low); cc.Add(high);
+                form.Show();
+                Application.DoEvents();
+                cc.Hover(cc.XAxis.ChartToScreen(10), cc.YAxis1.ChartToScreen(10));
+                Assert.True(cc.Controls.OfType<ChartTooltip>().Single().Visible);
+                cc.Remove(high);
+                Assert.False(cc.IsDisposed);
+                cc.DrawToBitmap(bmp, new Rectangle(Point.Empty, cc.Size));
+                Assert.False(cc.Controls.OfType<ChartTooltip>().Single().Visible);
+            }
+        }
+
+        [Fact]
+        public void HitTestGivesTheFootOfThePerpendicularOnASlope()
+        {
+            ChartPoint foot = ChartData.TriangleHeightLocation(new ChartPoint(0, 0), new ChartPoint(2, 2), 0, 2);
+            Assert.Equal(new[] { 1m, 1m }, new[] { foot.X, foot.Y });
+        }
+
+        [Fact]
+        public void GridTakesAClearedCellAsZeroAndADotAsDecimalPointUnderACommaCulture()
+        {
+            CultureInfo old = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                Assert.Equal(new[] { 1.5m, 1.5m }, new[] { ChartDataGridView.Parse("1.5"), ChartDataGridView.Parse("1,5") });
+            }
+            finally { Thread.CurrentThread.CurrentCulture = old; }
+            using (var form = new Form())
+            {
+                var grid = new ChartDataGridView { Chart = Sine() };
+                form.Controls.Add(grid);
+                form.Show();
+                grid.DataGridView[1, 3].Value = null;
+                Assert.Equal(0m, grid.Chart.Points[3].Y);
             }
         }
     }

@@ -205,5 +205,52 @@ namespace IxlogUlcos.Tests
             Assert.Equal(name, dev.DisplayName);
             Assert.Equal(log, string.Join(",", dev.Log));
         }
+
+        [Fact]
+        public void GoOnlineAfterClearStateTakesTheDeviceOnlineAgain()
+        {
+            var dev = new Dev();
+            dev.GoOnline();
+            dev.ClearState();
+            Assert.False(dev.Online);
+            dev.GoOnline();
+            Assert.True(dev.Online);
+        }
+
+        [Fact]
+        public void NameAndAliasWithQuotesAndAmpersandComeBackFromTheirFile()
+        {
+            string file = System.IO.Path.GetTempFileName();
+            try
+            {
+                var d1 = new Dev { DisplayName = "Pump \"A\" <1> & co", Alias = "a&b" };
+                d1.Export(file);
+                var d2 = new Dev();
+                d2.Import(file);
+                Assert.Equal(("Pump \"A\" <1> & co", "a&b"), (d2.DisplayName, d2.Alias));
+            }
+            finally { System.IO.File.Delete(file); }
+        }
+
+        class SyncPanel : ConfigurationPanel
+        {
+            public readonly IPWFCI Set = new IPWFCI(o => { }, o => { });
+            public SyncPanel() { Add(Set); }
+            public void ApplyNow() => Apply();
+            public bool IsSynchronized => Synchronized;
+        }
+
+        [Fact]
+        public void ApplyLeavesTheConfigurationPanelSynchronized()
+        {
+            using (var panel = new SyncPanel())
+            {
+                panel.Populate(null);
+                panel.Set.Synchronized = false;
+                Assert.False(panel.IsSynchronized);
+                panel.ApplyNow();
+                Assert.True(panel.IsSynchronized);
+            }
+        }
     }
 }

@@ -274,5 +274,20 @@ namespace IxlogUlcos.Tests
                 Assert.Equal(new[] { "0", "4" }, new[] { marked.Single().GetValue("value#1"), marked.Single().GetValue("value#2") });
             }
         }
+
+        [Fact]
+        public void CustomUnitWithQuoteAndAmpersandComesBackFromTheConfigurationFile()
+        {
+            string file = Path.GetTempFileName();
+            using (var d1 = new TestDevice())
+            using (var d2 = new TestDevice())
+            {
+                ((TestInput)d1.AnalogInputs[1]).FormattedValueCustomUnit = "m\u00b3 \"A&B\"";
+                d1.Export(file);
+                d2.Import(file);
+                Assert.Equal("m\u00b3 \"A&B\"", ((TestInput)d2.AnalogInputs[1]).FormattedValueCustomUnit);
+            }
+            File.Delete(file);
+        }
     }
 }

@@ -57,5 +57,38 @@ namespace IxlogUlcos.Tests
                     Assert.Contains(s, text);
             }
         }
+
+        [Fact]
+        public void HtmlTitleLinesAreBrokenNotEscapedAndAnExportReplacesTheFile()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            using (var report = new HtmlReport())
+            {
+                report.ReportTitle = "First line\nSecond <line> & more";
+                report.ExportToFile(dir, "report.html");
+                string text = File.ReadAllText(report.ExportToFile(dir, "report.html"));
+                Assert.Contains("First line<br>Second &lt;line&gt; &amp; more", text);
+                Assert.Equal(text.IndexOf("<!DOCTYPE html>"), text.LastIndexOf("<!DOCTYPE html>"));
+            }
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void ColumnHeadersOfAnEmptyTableAndOfThreePaddedLevels()
+        {
+            using (var report = new CsvReport())
+            {
+                Assert.Empty(report.CreateTable("e", "E").GetColumnHeaders());
+                var t = report.CreateTable("t", "T");
+                t.AddColumn("g", "G"); t.AddColumn("x", "X");
+                t.AddColumn("g", "h1", "H1"); t.AddColumn("g", "h2", "H2");
+                t.AddColumn("h1", "k1", "K1"); t.AddColumn("h1", "k2", "K2");
+                var h = t.GetColumnHeaders();
+                Assert.Equal(3, h.Length);
+                Assert.Equal("X", h[0][3].Title);
+                Assert.Equal(new[] { "K1", "K2" }, new[] { h[2][0].Title, h[2][1].Title });
+            }
+        }
     }
 }

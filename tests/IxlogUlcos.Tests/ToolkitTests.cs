@@ -36,6 +36,8 @@ namespace IxlogUlcos.Tests
 
             Assert.False(S19Toolkit.WriteS19(null, records, (u, t, a, d) => t == 0, null));
             Assert.False(S19Toolkit.WriteS19(null, new[] { "S5030001FB" }, (u, t, a, d) => true, null));
+            // A data byte changed (0D to 0E) under the same checksum.
+            Assert.False(S19Toolkit.WriteS19(null, new[] { "S1137AF00A0A0E0000000000000000000000000061" }, (u, t, a, d) => true, null));
         }
 
         [Fact]
@@ -141,6 +143,21 @@ namespace IxlogUlcos.Tests
             {
                 RegistryToolkit.BaseKey = saved;
                 Registry.CurrentUser.DeleteSubKeyTree(@"Software\IxlogUlcosTests", false);
+            }
+        }
+
+        [Fact]
+        public void TolerantUpDownKeepsAValueItsNewMaximumExcludesAndFlagsIt()
+        {
+            using (var up = new TolerantUpDown())
+            {
+                up.Maximum = 100;
+                up.Value = 80;
+                up.Maximum = 50;
+                Assert.Equal(80, up.Value);
+                Assert.False(up.Valid);
+                up.Maximum = 100;
+                Assert.True(up.Valid);
             }
         }
     }

@@ -187,5 +187,20 @@ namespace IxlogUlcos.Tests
                 }
             });
         }
+
+        [Fact]
+        public void EachUlcos900InputKeepsItsOwnPotentiometerSegments()
+        {
+            using (var d1 = new ZENRETIX_ULCOS_900())
+            using (var d2 = new ZENRETIX_ULCOS_900())
+            {
+                var a1 = (ZENRETIX_ULCOS_900_AI)d1.AnalogInputs[1];
+                var a2 = (ZENRETIX_ULCOS_900_AI)d2.AnalogInputs[1];
+                a1.Type = Types.POTENTIOMETER;
+                a2.Type = Types.POTENTIOMETER;
+                Assert.Same(a1.ResistanceSegmentsProperty, a1.Caliber.Table);
+                Assert.Same(a2.ResistanceSegmentsProperty, a2.Caliber.Table);
+            }
+        }
     }
 }

@@ -76,5 +76,33 @@ namespace IxlogUlcos.Tests
                     rows.Select(r => r.GetValue("rel_time") + "|" + r.GetValue("measured_value") + "|" + r.GetValue("formatted_value")));
             }
         }
+
+        [Theory]
+        [InlineData("800")]
+        [InlineData("600V")]
+        [InlineData("600I")]
+        public void AClosedSupervisionPanelNoLongerFollowsTheDeviceEvenAfterAModelChange(string family)
+        {
+            ZENRETIX_ModbusBasedDevice d = family == "800" ? (ZENRETIX_ModbusBasedDevice)new ZENRETIX_ULCOS_800()
+                : family == "600V" ? new ZENRETIX_ULCOS_600V() : new ZENRETIX_ULCOS_600I();
+            using (d)
+            {
+                d.Identity.ProductModel = d.Identity.AvailableModels.Last();
+                var form = new Form();
+                form.Controls.Add(d.CreateSupervisionPanel());
+                form.Show();
+                Pump();
+                d.Identity.ProductModel = d.Identity.AvailableModels[1];
+                Pump();
+                Assert.Equal(1, d.AnalogOutputsCount);
+                form.Dispose();
+                foreach (int output in new[] { 1, 2 })
+                {
+                    d.AnalogOutputs[output].OutputCaliberProperty.Update(1);
+                    d.AnalogOutputs[output].OutputCaliberProperty.Update(2);
+                }
+                Pump();
+            }
+        }
     }
 }

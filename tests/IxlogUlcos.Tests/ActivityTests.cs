@@ -74,8 +74,6 @@ namespace IxlogUlcos.Tests
                 {
                     Assert.Equal(types, r.FacadeControls.Select(c => c.GetType().Name));
                     Assert.Equal(90, r.FacadeControls[3].Bounds.Y);
-                    // The label text is written back to its property on a thread of its own.
-                    for (int n = 0; n < 50 && r.FacadeControls[0].Text != "Hello"; n++) Thread.Sleep(20);
                     Assert.Equal("Hello", r.FacadeControls[0].Text);
                 }
             }

@@ -179,8 +179,7 @@ namespace DrareNo.SETLINE2.Devices
             // The array is changed without taking the lock, and YMin and YMax are not
             // recalculated.
             Decimal currentValue = yValues [index];
-            // The change also affects the array the caller passed to Update or Write, and the
-            // defaults if the table still shares them.
+            // The change also affects the array the caller passed to Update or Write.
             yValues [index] = value;
             return ( currentValue != value ); // true if value has changed!
         }

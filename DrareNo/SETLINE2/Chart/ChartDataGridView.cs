@@ -216,13 +216,13 @@ namespace DrareNo.SETLINE2.Chart
 					if(e.ColumnIndex == 0)
 					{
 						string text = (string)dataGridView1[e.ColumnIndex,e.RowIndex].FormattedValue;
-						decimal nW = string.IsNullOrEmpty(text) ? 0 : Parse(text);
+						decimal nW = ParseCell(text);
 						p = new ChartPoint(nW, NewPointDefaultY);
 					}
 					else if(e.ColumnIndex == 1)
 					{
 						string text = (string)dataGridView1[e.ColumnIndex,e.RowIndex].FormattedValue;
-						decimal nP = string.IsNullOrEmpty(text) ? 0 : Parse(text);
+						decimal nP = ParseCell(text);
 						p = new ChartPoint(NewPointDefaultX, nP);
 					}
 
@@ -262,13 +262,13 @@ namespace DrareNo.SETLINE2.Chart
 					if (e.ColumnIndex == 0)
 					{
 						string text = (string)dataGridView1[e.ColumnIndex,e.RowIndex].FormattedValue;
-						decimal x = string.IsNullOrEmpty(text) ? 0 : Parse(text);
+						decimal x = ParseCell(text);
 						chartData.Points[e.RowIndex].X = x;
 					}
 					else if (e.ColumnIndex == 1)
 					{
 						string text = (string)dataGridView1[e.ColumnIndex,e.RowIndex].FormattedValue;
-						decimal y = string.IsNullOrEmpty(text) ? 0 : Parse(text);
+						decimal y = ParseCell(text);
 						chartData.Points[e.RowIndex].Y = y;
 					}
 
@@ -300,6 +300,14 @@ namespace DrareNo.SETLINE2.Chart
 			}
 		}
 
+		/// <summary>
+		/// An empty cell counts as 0; any other text is read by Parse.
+		/// </summary>
+		static decimal ParseCell(string text)
+		{
+			return string.IsNullOrEmpty(text) ? 0 : Parse(text);
+		}
+
 		private void dataGridView1_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
 		{
             string errorText;
@@ -321,12 +329,7 @@ namespace DrareNo.SETLINE2.Chart
             decimal newValue;
             try
             {
-                // An empty cell counts as 0.
-                newValue = 0;
-                if (!string.IsNullOrEmpty(valueAsString))
-                {
-                    newValue = Parse(valueAsString);
-                }
+                newValue = ParseCell(valueAsString);
             }
             catch
             {

@@ -99,13 +99,7 @@ namespace DrareNo.SETLINE2 {
 				set.Apply();
 			}
 			Enable();
-			bool allSynchronized = true;
-			foreach (IPWFCI set in optionSets) {
-				if (!set.Synchronized) {
-					allSynchronized = false;
-				}
-			}
-			SetSynchronized(allSynchronized);
+			UpdateSynchronized();
 		}
 
     protected virtual void Restore() {
@@ -149,14 +143,18 @@ namespace DrareNo.SETLINE2 {
         SetSynchronized(false);
       }
       else {
-        foreach (IPWFCI i in optionSets) {
-          if (!i.Synchronized) {
-            SetSynchronized(false);
-            return;
-          }
-        }
-        SetSynchronized(true);
+        UpdateSynchronized();
       }
+    }
+
+    void UpdateSynchronized() {
+      foreach (IPWFCI i in optionSets) {
+        if (!i.Synchronized) {
+          SetSynchronized(false);
+          return;
+        }
+      }
+      SetSynchronized(true);
     }
 
     protected virtual void Disable() {

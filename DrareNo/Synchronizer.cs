@@ -252,7 +252,6 @@ namespace DrareNo
                         {
                             // E.g. three threads at steps 2, 2 and 3, waiting on step 2: s = 2 and
                             // n = 3 - 1 = 2, so they may leave.
-                            if(steps-step >= 1)
                             n--;
                         }
                     // True when this thread is the only one at the step on some count, in

@@ -345,13 +345,8 @@ namespace DrareNo.SETLINE2.Devices
             // Each instance builds its own potentiometer calibers whose Table points at its own
             // ResistanceSegmentsProperty. Table is non-null, and that changes the
             // checks in FixResistanceDecimals, FixResolution and IsTemperatureDisplay.
-            potentiometerCalibers = new ZENRETIX_Caliber[]
-            {
-                new ZENRETIX_Caliber("1K" + ZENRETIX_Input.RESISTANCE_UNIT, 0, 1000, 0, 1000, null) { Table = ResistanceSegmentsProperty },
-                new ZENRETIX_Caliber("5K" + ZENRETIX_Input.RESISTANCE_UNIT, 0, 5000, 0, 5000, null) { Table = ResistanceSegmentsProperty },
-                new ZENRETIX_Caliber("10K" + ZENRETIX_Input.RESISTANCE_UNIT, 0, 10000, 0, 10000, null) { Table = ResistanceSegmentsProperty },
-                new ZENRETIX_Caliber("50K" + ZENRETIX_Input.RESISTANCE_UNIT, 0, 50000, 0, 50000, null) { Table = ResistanceSegmentsProperty },
-            };
+            potentiometerCalibers = Array.ConvertAll(SupportedPotentiometerCalibers, spec =>
+                new ZENRETIX_Caliber(spec, spec.SuggestedMinimum, spec.SuggestedMaximum, spec.AbsoluteMinimum, spec.AbsoluteMaximum) { Table = ResistanceSegmentsProperty });
             #endregion
             #region meanings/ipc values
             // These match RawLowestLimit and RawHighestLimit, the -1999..9999 range of the

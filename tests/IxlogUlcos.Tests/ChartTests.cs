@@ -120,6 +120,11 @@ namespace IxlogUlcos.Tests
                 copy.ImportFrom(new MemoryStream(csv.ToArray()));
                 Assert.Equal(points, copy.Chart.Points);
                 Assert.Equal(points.Length, copy.PointsCount);
+
+                // Into a grid that holds points, X out of order in the file: the file's points replace
+                // them, each Y with its own X.
+                copy.ImportFrom(new MemoryStream(System.Text.Encoding.ASCII.GetBytes("x;y\n3;30\n1;10\n2;20\n")));
+                Assert.Equal(new[] { 1m, 10m, 2m, 20m, 3m, 30m }, copy.Chart.Points.SelectMany(p => new[] { p.X, p.Y }));
             }
         }
 

@@ -553,9 +553,9 @@ namespace DrareNo.SETLINE2.Chart
 					string line;
 					List<decimal> Xs = new List<decimal>();
 					int rowIndex = 0;
-					// The grid is cleared first, and each removal reaches chartData through
-					// RowsRemoved.
-					dataGridView1.Rows.Clear();
+					// The chart is cleared first, and the grid follows through ChartDataChanged.
+					// Clearing the grid instead counts its new row too, which the chart refuses.
+					chartData.RemoveAllPoints();
 					while((line = reader.ReadLine()) != null)
 					{
 						string [] textValues = line.Split(separators);
@@ -569,15 +569,24 @@ namespace DrareNo.SETLINE2.Chart
 							{
 								dataGridView1.Rows.Add();
 							}
+							ChartPoint[] before = chartData.Points;
 							dataGridView1[0, rowIndex].Value = nW;
-							dataGridView1[1, rowIndex].Value = nP;
+							// Setting X sorts the new point in among the others: Y and the check
+							// go to the row it landed on, the first whose point is not the old one.
+							ChartPoint[] after = chartData.Points;
+							int pointIndex = 0;
+							while (pointIndex < before.Length && after[pointIndex] == before[pointIndex])
+							{
+								pointIndex++;
+							}
+							dataGridView1[1, pointIndex].Value = nP;
 
                             // validate with validating cells methods
                             string errorText;
                             // Only X is checked against the duplicate rules.
-                            if (!ValidateCellFormatting(0, rowIndex, textValues[0], out errorText))
+                            if (!ValidateCellFormatting(0, pointIndex, textValues[0], out errorText))
                             {
-                                dataGridView1.Rows.RemoveAt(rowIndex);
+                                dataGridView1.Rows.RemoveAt(pointIndex);
                                 throw new FormatException(errorText);
                             }
 

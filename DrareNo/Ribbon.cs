@@ -63,8 +63,9 @@ namespace DrareNo
 		{
 			if (sortedControls.Contains(c))
 			{
-				slavePanel.Controls.Remove(c);
+				// Out of sortedControls first: the panel's ControlRemoved lays out from it.
 				sortedControls.Remove(c);
+				slavePanel.Controls.Remove(c);
 				c.TextChanged -= new EventHandler(control_TextChanged);
 				c.VisibleChanged -= new EventHandler(control_VisibleChanged);
 			}

@@ -53,6 +53,19 @@ namespace IxlogUlcos.Tests
         }
 
         [Fact]
+        public void RibbonButtonsCloseUpOverTheGapOfARemovedOne()
+        {
+            using (var ribbon = new Ribbon { Size = new Size(400, 40) })
+            {
+                Button[] buttons = { new Button { Text = "A" }, new Button { Text = "B" }, new Button { Text = "C" } };
+                foreach (Button b in buttons) ribbon.Add(b);
+                int left = buttons[1].Left;
+                ribbon.Remove(buttons[1]);
+                Assert.Equal(left, buttons[2].Left);
+            }
+        }
+
+        [Fact]
         public void PreviewerShowsTheReportRowsAsTabSeparatedLines()
         {
             string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".html");

@@ -1,3 +1,4 @@
+using System.Security;
 using System.Xml;
 
 namespace DrareNo
@@ -30,12 +31,12 @@ namespace DrareNo
             if (src != null)
             {
                 // With a relative path the output holds both the relative src and the full path as
-                // content. The path text is not escaped.
-                xmlAction = string.Format(@"<{2} src=""{0}"">{1}</{2}>", src, targetFile, tag);
+                // content.
+                xmlAction = string.Format(@"<{2} src=""{0}"">{1}</{2}>", SecurityElement.Escape(src), SecurityElement.Escape(targetFile), tag);
             }
             else
             {
-                xmlAction = string.Format(@"<{1}>{0}</{1}>", targetFile, tag);
+                xmlAction = string.Format(@"<{1}>{0}</{1}>", SecurityElement.Escape(targetFile), tag);
             }
 
             return xmlAction;

@@ -63,16 +63,16 @@ namespace IxlogUlcos.Tests
             Assert.Equal("a_x0020_b", XMLToolkit.Escape("a b"));
             Assert.Equal("a b", XMLToolkit.Unescape("a_x0020_b"));
 
-            string root = Path.Combine(Path.GetTempPath(), "x " + Guid.NewGuid());
-            string target = Path.Combine(root, "sub dir", "doc.pdf");
-            Assert.Equal(Path.Combine("sub dir", "doc.pdf"), FilesToolkit.GetRelativePath(root, target));
+            string root = Path.Combine(Path.GetTempPath(), "x & " + Guid.NewGuid());
+            string target = Path.Combine(root, "sub & dir", "doc.pdf");
+            Assert.Equal(Path.Combine("sub & dir", "doc.pdf"), FilesToolkit.GetRelativePath(root, target));
             Assert.Equal(Path.Combine("..", "doc.pdf"), FilesToolkit.GetRelativePath(Path.Combine(root, "other"), Path.Combine(root, "doc.pdf")));
 
             string xml = XMLToolkit.FileToXML(root, target, "document");
             Assert.Equal(target, ReadBack(root, xml));
             // The relative src wins over the stored full path: a moved workspace finds its files.
             string moved = Path.Combine(Path.GetTempPath(), "moved");
-            Assert.Equal(Path.Combine(moved, "sub dir", "doc.pdf"), ReadBack(moved, xml));
+            Assert.Equal(Path.Combine(moved, "sub & dir", "doc.pdf"), ReadBack(moved, xml));
             Assert.Equal("/abs/doc.pdf", ReadBack(moved, "<document>/abs/doc.pdf</document>"));
         }
 

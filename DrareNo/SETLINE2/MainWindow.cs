@@ -516,22 +516,11 @@ namespace DrareNo.SETLINE2
 		}
 
 		/// <summary>
-		/// Unless the activity is tied to an object, it must already be in the workspace when one
-		/// exists, otherwise this throws.
+		/// Unless the activity is tied to an object, or a single-instance twin of it is open, it
+		/// must already be in the workspace when one exists, otherwise this throws.
 		/// </summary>
 		private ActivityTab CreateActivityTab(Activity a)
 		{
-			if (!a.TiedToAnObject)
-			{
-				if (workspace != null)
-				{
-					if (!workspace.Exists(a))
-					{
-						throw new Exception("Cannot open activity");
-					}
-				}
-			}
-
 			ActivityTab tab = FindActivityTab(a);
 			if (tab != null)
 			{
@@ -551,6 +540,17 @@ namespace DrareNo.SETLINE2
 				else if (opa.Count > 1)
 				{
 					throw new Exception("Flaw!!");
+				}
+			}
+
+			if (!a.TiedToAnObject)
+			{
+				if (workspace != null)
+				{
+					if (!workspace.Exists(a))
+					{
+						throw new Exception("Cannot open activity");
+					}
 				}
 			}
 
@@ -581,6 +581,11 @@ namespace DrareNo.SETLINE2
 
 		public void RemoveActivity(Activity a)
 		{
+			// Refused at the close prompt, the activity stays open and in the workspace.
+			if (!CloseActivity(a))
+			{
+				return;
+			}
 			if (!a.TiedToAnObject)
 			{
 				if (workspace != null)
@@ -589,7 +594,6 @@ namespace DrareNo.SETLINE2
 				}
 				a.Dispose();
 			}
-			CloseActivity(a);
 		}
 
 		public void BringActivityToFront(Activity a)
@@ -819,11 +823,18 @@ namespace DrareNo.SETLINE2
 			}
 		}
 
-		public void ClearWorkspace()
+		/// <summary>
+		/// False, with nothing cleared, when the close prompt is refused.
+		/// </summary>
+		public bool ClearWorkspace()
 		{
-			KillTabPages(tabControl1.TabPages);
+			if (!KillTabPages(tabControl1.TabPages))
+			{
+				return false;
+			}
 			workspace.Clear();
 			DeviceRegistry.UnregisterAll();
+			return true;
 		}
 
 		string UnpackWorkspace(string zipFile)
@@ -834,7 +845,7 @@ namespace DrareNo.SETLINE2
 			DirectoryInfo di = Directory.CreateDirectory(outputPath);
 
 			// The extracted folder is kept until the application exits. The extracted path stays
-			// in use as the workspace source path and as the file status.
+			// in use as the workspace source path.
 			Application.ApplicationExit += new EventHandler(
 				delegate(object sender, EventArgs e)
 				{
@@ -889,7 +900,11 @@ namespace DrareNo.SETLINE2
 			StreamReader sr = new StreamReader(fw, Encoding.Unicode);
 			XmlReader xr = XmlReader.Create(sr);
 
-			ClearWorkspace();
+			if (!ClearWorkspace())
+			{
+				fw.Close();
+				return;
+			}
 			// This is reset before parsing, so a file without a "tabs" element does not select the
 			// tab index left over from an earlier load.
 			_jit_selected_tab_ = -1;
@@ -942,7 +957,8 @@ namespace DrareNo.SETLINE2
 
 			fw.Close();
 
-			FileStatus = path;
+			// An archive's extracted copy is deleted at exit, so Save asks for a file of its own.
+			FileStatus = path == (string)arg ? path : null;
 
 			// The original argument is recorded, not the extracted path. For an archive, the
 			// recent list therefore points at the .jmw file.

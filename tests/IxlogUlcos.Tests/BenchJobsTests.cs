@@ -275,7 +275,9 @@ namespace IxlogUlcos.Tests
         public void EveryActivityIsSavedInTheWorkspaceAndRestoredFromIt()
         {
             var server = Device<TcpServer>("Generic|TCP/IP server");
-            string vbs = Path.Combine(dir, "saved.vbs"), fac = Path.Combine(dir, "saved.fac"), ws = Path.Combine(dir, "ws.xml");
+            // Files in a folder named with an ampersand, which the workspace names beside it.
+            string files = Directory.CreateDirectory(Path.Combine(dir, "a & b")).FullName;
+            string vbs = Path.Combine(files, "saved.vbs"), fac = Path.Combine(files, "saved.fac"), ws = Path.Combine(dir, "ws.xml");
             File.WriteAllText(vbs, "");
             new FacadeRenderer().Export(fac);
             window.CreateScriptEditor();
@@ -289,7 +291,9 @@ namespace IxlogUlcos.Tests
             window.CreateStreamSink();
             window.CreateLcdStream();
             window.CreateDummy();
-            window.CreateBrowser(Path.Combine(dir, "manual.pdf"));
+            window.CreateBrowser(Path.Combine(files, "manual.pdf"));
+            // Opened again, the single browser of that document comes to front.
+            window.CreateBrowser(Path.Combine(files, "manual.pdf"));
             Func<string[]> kinds = () => window.Workspace.FindActivities().Select(a => a.GetType().Name + a.ActivityContext).OrderBy(n => n).ToArray();
             string[] saved = kinds();
             window.SaveWorkspaceTo(ws);

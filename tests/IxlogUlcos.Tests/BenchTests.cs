@@ -199,6 +199,8 @@ namespace IxlogUlcos.Tests
             foreach (string file in new[] { xml, jmw })
             {
                 window.LoadWorkspaceFrom(file);
+                // The archive's extracted copy is deleted at exit: Save must not write there.
+                Assert.Equal(file == jmw ? null : file, window.FileStatus);
                 var client = (TcpClient)Devices.Nodes.OfType<DeviceNode>().Single().Device;
                 Assert.Equal(new object[] { "bench.example", 1502 }, new object[] { client.Host, client.Port });
                 Assert.Equal("Kept", window.Workspace.FindActivities().OfType<DummyActivity>().Single().InstanceTitle);
@@ -206,6 +208,37 @@ namespace IxlogUlcos.Tests
                 Assert.Equal("Kept", window.SelectedActivity.InstanceTitle);
                 Assert.Equal(file, MainWindow.ReadMostRecentlyUsedWorkspaces()[0]);
             }
+        }
+
+        /// <summary>Not safe to close while it runs, as a polling tool is.</summary>
+        class Running : DummyActivity
+        {
+            public bool Busy = true;
+            public override bool IsActivitySafeToClose => !Busy;
+        }
+
+        [Fact]
+        public void ActivityKeptAtTheClosePromptStaysOpenInTheWorkspace()
+        {
+            Open();
+            string other = Path.Combine(dir, "other.xml");
+            window.SaveWorkspaceTo(other);
+            var running = new Running();
+            window.AddActivity(running);
+            Func<IDisposable> answerNo = () => Answer<Form>(f => f.Controls.OfType<Button>().Single(b => b.Text == "No").PerformClick(),
+                f => f.Controls.OfType<Button>().Any(b => b.Text == "No"));
+            try
+            {
+                using (answerNo())
+                    window.RemoveActivity(running);
+                Assert.Contains(running, window.Workspace.FindActivities());
+                using (answerNo())
+                    window.LoadWorkspaceFrom(other);
+                Application.DoEvents();
+                Assert.Same(running, window.SelectedActivity);
+                Assert.Contains(running, window.Workspace.FindActivities());
+            }
+            finally { running.Busy = false; }
         }
 
         [Fact]

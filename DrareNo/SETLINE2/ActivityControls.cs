@@ -75,7 +75,7 @@ namespace DrareNo.SETLINE2
 			Fill();
 		}
 
-		private void Fill()
+		internal void Fill()
 		{
 			object current = SelectedItem;
 			Items.Clear();
@@ -203,6 +203,8 @@ namespace DrareNo.SETLINE2
 			startStop.CheckedChanged += delegate { chooser.Enabled = !startStop.Checked; };
 			startStop.Click += delegate
 			{
+				// Read again first: a stream removed from the workspace is no longer offered.
+				chooser.Fill();
 				if (startStop.Checked)
 				{
 					Run(console, stop);

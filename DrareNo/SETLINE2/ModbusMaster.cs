@@ -143,7 +143,8 @@ namespace DrareNo.SETLINE2
 
 		/// <summary>
 		/// While the removal can still be vetoed, refusing when the connection is among the objects
-		/// keeps this activity's link alive. Once removal is forced, the link is only dropped.
+		/// keeps this activity's link alive. Once removal is forced, polling stops and the link is
+		/// dropped.
 		/// </summary>
 		public override bool RemoveFromActivity(object[] objects, bool vetoable)
 		{
@@ -162,6 +163,8 @@ namespace DrareNo.SETLINE2
 				{
 					if (this.stream != null && obj == this.stream)
 					{
+						// The polling thread is stopped first: it uses the connection until its end.
+						this.StopMaster();
 						this.Connection = null;
 						break;
 					}
@@ -640,11 +643,10 @@ namespace DrareNo.SETLINE2
 		/// <summary>
 		/// Writes the same reference to all three phases: voltages at registers 480-485, currents
 		/// at 486-491. It then triggers the step and logs the measured values from registers 17 and
-		/// 25. Any failure here is swallowed, so the caller gets no error.
+		/// 25. A failure reaches the caller.
 		/// </summary>
 		internal void Wk6000_input_calibration(byte step, float refVoltage, float refCurrent)
 		{
-			try 
 			{
 				Guid serialMonitorId = this.Connection.GoOnline();
 				try
@@ -667,7 +669,6 @@ namespace DrareNo.SETLINE2
 					this.Connection.GoOffline(serialMonitorId);
 				}				
 			}
-			catch {}			
 		}
     }
 }

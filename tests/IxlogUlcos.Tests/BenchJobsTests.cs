@@ -248,6 +248,25 @@ namespace IxlogUlcos.Tests
                 Press(cu.ActivityUI, "Execute all");
                 Assert.True(tap.Seen(">FF1E45DAC800030002"));
                 Assert.Equal(new object[] { 2f, 500f, 100f }, grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells["result"].Value));
+
+                // The cable removed from the workspace while polling, as the workspace does it: polling
+                // stops, the program lives on, and the cable is no longer offered for a new start.
+                ModbusMaster master = window.FindActivities().OfType<ModbusMaster>().Single();
+                Raise(poll, "OnClick", EventArgs.Empty);
+                WaitFor(() => cable.Online);
+                master.RemoveFromActivity(new object[] { cable }, false);
+                DeviceRegistry.Unregister(cable);
+                WaitFor(() => !poll.Checked && !cable.Online);
+                Raise(poll, "OnClick", EventArgs.Empty);
+                WaitFor(() => ConsoleText(ui).Contains("Choose a connection first."));
+                // A calibration step that fails is reported.
+                var closed = new TcpListener(IPAddress.Loopback, 0);
+                closed.Start();
+                TcpClient nobody = ClientOf(closed);
+                closed.Stop();
+                Choose(ui, nobody);
+                Press(ui, "WK6000 input");
+                WaitFor(() => ConsoleText(ui).Contains("refused"));
             });
         }
 

@@ -2163,7 +2163,7 @@ namespace DrareNo.IXLOG
             }
             foreach (BlackRadioButton rb in discreteInputsRB)
             {
-                if (rb.Tag == act) return false;
+                if (rb.Tag == act) return true;
             }
             foreach (BlackRadioButton rb in alarmRelaysRB)
             {
@@ -3116,7 +3116,9 @@ namespace DrareNo.IXLOG
 
                 if (myDevice != null)
                 {
-                    if (!myDevice.Online)
+                    // An ixline slave has no welcome button: its host's device is kept and the
+                    // file is loaded into it.
+                    if (!myDevice.Online && welcomeRB != null)
                     {
                         // PerformClick runs welcomeRB_CheckedChanged, which disposes myDevice and
                         // sets it to null. The branch below then builds the device from the file.

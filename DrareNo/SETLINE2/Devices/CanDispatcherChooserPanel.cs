@@ -26,15 +26,15 @@ namespace DrareNo.SETLINE2.Devices
 		}
 
 		/// <summary>
-		/// The connection is left unchanged when the list is disabled because no dispatcher exists.
-		/// When enabled, an item must be selected; its index matches canDispatchers because
+		/// The connection is left unchanged when the list is disabled because no dispatcher exists,
+		/// or when no item is selected. The selected index matches canDispatchers because
 		/// Populate filled both in the same order.
 		/// </summary>
 		public override void Validate(PropertyStub io)
 		{
 			UsesCanDispatcher item = (UsesCanDispatcher)io;
 
-			if (canDispatcherComboBox.Enabled)
+			if (canDispatcherComboBox.Enabled && canDispatcherComboBox.SelectedIndex >= 0)
 			{
 				int index = canDispatcherComboBox.SelectedIndex;
 				item.Connection = (CanDispatcher)canDispatchers[index];

@@ -98,10 +98,13 @@ namespace DrareNo.SETLINE2.Devices
 
 			reset = new InteractiveBoolean(parent, m_traduction.inputs(Trad.input.RESET), false, false);
 			reset.Description = m_traduction.inputs(Trad.input.RESET_DESCR);
+
+			RegisterEvent();
 		}
 
 		public override void Dispose()
 		{
+			UnRegisterEvent();
 			base.Dispose();
 		}
 

@@ -142,9 +142,7 @@ namespace DrareNo.SETLINE2.Devices
             this.AnalogInputsCountProperty.PropertyUpdated += new EventHandler(this.AnalogInputsCountProperty_PropertyUpdated);
             #endregion
             #region Entrées discrètes
-            // The discrete input count starts at the parent's MaxDiscreteInputs, not at
-            // DefaultDiscreteInputsCount.
-            this.DiscreteInputsCountProperty = new InteractiveDecimal(this.parentDevice, "digital input count", true, parent.MaxDiscreteInputs);
+            this.DiscreteInputsCountProperty = new InteractiveDecimal(this.parentDevice, "digital input count", true, DefaultDiscreteInputsCount);
             #endregion
             this.FirmwareVersionProperty = new InteractiveString(this.parentDevice, m_traduction.identification(Trad.identity.FIRMWARE_VERSION), true, null);
             this.FirmwareVersionProperty.Description = m_traduction.identification(Trad.identity.FIRMWARE_VERSION_DESC);
